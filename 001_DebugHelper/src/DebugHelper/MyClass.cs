@@ -1,0 +1,9 @@
+namespace DebugHelper
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class MyClass
+    {
+    }
+}

@@ -1,0 +1,380 @@
+using System;
+using System.Collections.Generic;
+using Debug;
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Tracks achievement progress, grants rewards on completion and reports tiers to the host.
+/// </summary>
+public class AchievementManager : BaseManager<AchievementManager>, IManager
+{
+    public bool VoiceMemoryClean;
+
+    private bool CanPushData;
+
+    private List<AchievementData> CurrentData = new List<AchievementData>();
+
+    private List<AchievementData> removeList = new List<AchievementData>();
+
+    public AchievementManager()
+    {
+    }
+
+    public void Init()
+    {
+        MessageFactory.RegisterMessageCallback(1010, QueryDataCallBack);
+    }
+
+    private void QueryDataCallBack(AndroidMessage _message)
+    {
+        AndroidMessage androidMessage = new AndroidMessage();
+        androidMessage.MsgId = _message.MsgId;
+        List<AchievementData> list = new List<AchievementData>();
+        // Index 0 of DailyType is skipped; for each type, the tier with the lowest target is sent
+        // once for count-based and once for value-based progress.
+        for (int i = 1; i < DailyType.Count.GetHashCode(); i++)
+        {
+            AchievementData minValueDataHasComplete = GetMinValueDataHasComplete((DailyType)i, DailyValueType.Count);
+            if (minValueDataHasComplete != null)
+            {
+                list.Add(minValueDataHasComplete);
+            }
+            AchievementData minValueDataHasComplete2 = GetMinValueDataHasComplete((DailyType)i, DailyValueType.Vaule);
+            if (minValueDataHasComplete2 != null)
+            {
+                list.Add(minValueDataHasComplete2);
+            }
+        }
+        list.Sort();
+        string msgBody = JsonUtils.SerializeObject<List<AchievementData>>(list);
+        androidMessage.MsgBody = msgBody;
+        if (_message.MsgBack)
+        {
+            Singleton<UnityCallAndroid>.GetInstance().SendMsg2Android<AndroidMessage>(androidMessage);
+        }
+        // Progress updates are pushed only after the host has queried the list once.
+        CanPushData = true;
+    }
+
+    public void ReadLocalData()
+    {
+        Player player = PlayerDict.player;
+        if (player == null)
+        {
+            Debug.Print.LogError("player is null");
+            return;
+        }
+        CurrentData.Clear();
+        string achieveData = player.Param.AchieveData;
+        List<AchievementSaveData> list = JsonUtils.DeserializeObject<List<AchievementSaveData>>(achieveData);
+        // A missing or empty save creates every tier again with zero progress.
+        if (list == null || list.Count == 0)
+        {
+            InitData();
+            return;
+        }
+        for (int i = 0; i < list.Count; i++)
+        {
+            AchievementSaveData achievementSaveData = list[i];
+            achievementSaveData.Parse();
+            achievementData achievementData = ExcelData.Instance.GetachievementData(achievementSaveData.GetId());
+            // Saved entries whose table row no longer exists are dropped, and the pruned list is
+            // saved back.
+            if (achievementData.id != 0)
+            {
+                AchievementData item = new AchievementData(achievementSaveData, achievementData);
+                CurrentData.Add(item);
+            }
+        }
+        SaveData();
+    }
+
+    private void InitData()
+    {
+        if (CurrentData != null)
+        {
+            CurrentData.Clear();
+        }
+        else
+        {
+            CurrentData = new List<AchievementData>();
+        }
+        Dictionary<int, achievementData>.Enumerator enumerator = ExcelData.Instance.GetachievementDic().GetEnumerator();
+        while (enumerator.MoveNext())
+        {
+            KeyValuePair<int, achievementData> current = enumerator.Current;
+            if (current.Value.id != 0)
+            {
+                AchievementData item = new AchievementData(current.Value);
+                CurrentData.Add(item);
+            }
+        }
+        SaveData();
+    }
+
+    private void SaveData()
+    {
+        string achieveData = string.Empty;
+        List<AchievementSaveData> list = new List<AchievementSaveData>();
+        foreach (AchievementData item in CurrentData)
+        {
+            AchievementSaveData item2 = new AchievementSaveData(item);
+            list.Add(item2);
+        }
+        achieveData = JsonUtils.SerializeObject<List<AchievementSaveData>>(list);
+        Player player = PlayerDict.player;
+        if (player == null)
+        {
+            Debug.Print.LogError("AchievementManager SavaData() player is null!!!");
+            return;
+        }
+        player.Param.AchieveData = achieveData;
+        RolePrefs.SetParamData(player.Param);
+    }
+
+    private void ShowFinish(AchievementData _data)
+    {
+        Player player = PlayerDict.player;
+        if (player == null)
+        {
+            Debug.Print.LogError("GetReward   player is  null   DailyRewardId is " + _data.Id);
+            return;
+        }
+        Singleton<UnityCallAndroid>.GetInstance().PushDataBuriedToAndroid("achievement_finish", 0, "achievement_id", _data.Id.ToString());
+        SingletonPanel<MainPanel>.Instance().ShowRewardPanel(_data.name, _data.RewardDatas);
+        RewardData[] rewardDatas = _data.RewardDatas;
+        for (int i = 0; i < rewardDatas.Length; i++)
+        {
+            RewardData rewardData = rewardDatas[i];
+            player.SetParamData(rewardData.Type, rewardData.RewardValue);
+        }
+        if (_data.GetBehaviorID() <= 0)
+        {
+            return;
+        }
+        bool flag = PlayerManager.SetState(_data.GetLogical());
+        if (!flag)
+        {
+            return;
+        }
+        PlayerDict.player.mCharacterBehavior.SetBehaviorData(_data.GetBehaviorID(), BehaViorFinishCallBack);
+    }
+
+    private void BehaViorFinishCallBack()
+    {
+        PlayerManager.RestActionState();
+    }
+
+    public void RefreshCurrentDataFromType(DailyType _type, int _addVaule)
+    {
+        // No progress is recorded unless CharacterConfig.IsLine() is true.
+        if (!CharacterConfig.IsLine())
+        {
+            return;
+        }
+        removeList.Clear();
+        // The same event also updates tasks, guide and daily progress before achievements.
+        BaseManager<TaskManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
+        BaseManager<GuideManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
+        BaseManager<DailyManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
+        for (int i = 0; i < CurrentData.Count; i++)
+        {
+            AchievementData _data = CurrentData[i];
+            if (_data.mGetType() == _type)
+            {
+                // Completed tiers are collected in removeList and removed only after the loop, so
+                // the list is not changed while it is indexed.
+                RefreshCurrentData(ref _data, _addVaule);
+            }
+        }
+        for (int j = 0; j < removeList.Count; j++)
+        {
+            CurrentData.Remove(removeList[j]);
+        }
+    }
+
+    public void RefreshCurrentDataFromType(DailyType _type, DailyValueType _vauleType, int _addVaule)
+    {
+        if (!CharacterConfig.IsLine())
+        {
+            return;
+        }
+        removeList.Clear();
+        BaseManager<TaskManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
+        BaseManager<GuideManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
+        BaseManager<DailyManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
+        for (int i = 0; i < CurrentData.Count; i++)
+        {
+            AchievementData _data = CurrentData[i];
+            if (_data.mGetType() == _type && _data.GetValueType() == _vauleType)
+            {
+                RefreshCurrentData(ref _data, _addVaule);
+            }
+        }
+        for (int j = 0; j < removeList.Count; j++)
+        {
+            CurrentData.Remove(removeList[j]);
+        }
+    }
+
+    public void RefreshCurrentDataFromIntent(string intent, string value)
+    {
+        // Intents are matched by substring in this order; the first match wins, so the earlier
+        // checks take priority.
+        if (intent.Contains("open"))
+        {
+            RefreshCurrentDataFromType(DailyType.Voice_OpenApp, 1);
+            return;
+        }
+        if (intent.Contains("call"))
+        {
+            RefreshCurrentDataFromType(DailyType.Voice_Phone, 1);
+            return;
+        }
+        if (intent.Contains("clear"))
+        {
+            // A voice clean only sets a flag; RefreshMemoryClearData later credits it as a voice
+            // clean instead of a manual one.
+            VoiceMemoryClean = true;
+            return;
+        }
+        // "install" is also a substring of "uninstall", so uninstall is excluded here and handled
+        // below.
+        if (intent.Contains("install") && !intent.Contains("uninstall"))
+        {
+            RefreshCurrentDataFromType(DailyType.Voice_InstallApp, 1);
+            return;
+        }
+        if (intent.Contains("uninstall"))
+        {
+            RefreshCurrentDataFromType(DailyType.Voice_UninstallApp, 1);
+            return;
+        }
+        if (intent.Contains("volume"))
+        {
+            RefreshCurrentDataFromType(DailyType.Voice_Volume, 1);
+            return;
+        }
+        if (intent.Contains("light"))
+        {
+            RefreshCurrentDataFromType(DailyType.Voice_ScreenLight, 1);
+            return;
+        }
+        if (intent.Contains("set") && value.Contains("flashlight_on"))
+        {
+            RefreshCurrentDataFromType(DailyType.Voice_FlashLight, 1);
+        }
+    }
+
+    public void RefreshMemoryClearData(int _addVaule)
+    {
+        if (VoiceMemoryClean)
+        {
+            VoiceMemoryClean = false;
+            RefreshCurrentDataFromType(DailyType.Voice_ClearUpMemory, DailyValueType.Vaule, _addVaule);
+            RefreshCurrentDataFromType(DailyType.Voice_ClearUpMemory, DailyValueType.Count, 1);
+            return;
+        }
+        RefreshCurrentDataFromType(DailyType.Manual_ClearUpMemory, DailyValueType.Vaule, _addVaule);
+        RefreshCurrentDataFromType(DailyType.Manual_ClearUpMemory, DailyValueType.Count, 1);
+    }
+
+    private void RefreshCurrentData(ref AchievementData _data, int _addVaule)
+    {
+        if (!CharacterConfig.IsLine())
+        {
+            return;
+        }
+        if (_data != null && !_data.IsComplete)
+        {
+            // These two types hold an absolute value rather than a running total, so the new value
+            // replaces the current one.
+            if (_data.mGetType() == DailyType.AcquaintanceDay || _data.mGetType() == DailyType.RelationStar)
+            {
+                _data.CurrentValue = ((_addVaule <= _data.TargetValue) ? _addVaule : _data.TargetValue);
+            }
+            else
+            {
+                _data.CurrentValue = ((_data.CurrentValue + _addVaule <= _data.TargetValue) ? (_data.CurrentValue + _addVaule) : _data.TargetValue);
+            }
+            _data.IsComplete = (_data.CurrentValue == _data.TargetValue);
+            _data.Star = _data.GetShowStar();
+            if (_data.IsComplete)
+            {
+                // Finishing a tier also counts toward the Achievement_Finish type; this recursion
+                // clears removeList, so entries added earlier in the outer loop can be lost.
+                RefreshCurrentDataFromType(DailyType.Achievement_Finish, 1);
+                ShowFinish(_data);
+                UpdataToAndroid(_data);
+            }
+            else if (CanPushData)
+            {
+                Singleton<UnityCallAndroid>.GetInstance().PushDataToAndroid(DataType.Achievement, _data.Id, _data.CurrentValue, _data.IsComplete);
+            }
+            SaveData();
+        }
+    }
+
+    private void UpdataToAndroid(AchievementData _data)
+    {
+        // Tiers below star level 3 are replaced on the host by the next unfinished tier of the
+        // same kind and then removed; a 3-star tier stays.
+        if (_data.GetTargetStar() != 3)
+        {
+            AchievementData minValueData = GetMinValueData(_data.mGetType(), _data.GetValueType());
+            if (minValueData != null)
+            {
+                Singleton<UnityCallAndroid>.GetInstance().UpdataAchievementList(_data.Id, minValueData);
+            }
+            removeList.Add(_data);
+        }
+        else
+        {
+            Singleton<UnityCallAndroid>.GetInstance().UpdataAchievementList(_data.Id, _data);
+        }
+    }
+
+    private AchievementData GetMinValueData(DailyType _type, DailyValueType _valueType)
+    {
+        int num = 2147483647;
+        AchievementData result = null;
+        foreach (AchievementData item in CurrentData)
+        {
+            if (item.mGetType() == _type && item.GetValueType() == _valueType && !item.IsComplete && num > item.TargetValue)
+            {
+                num = item.TargetValue;
+                result = item;
+            }
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// Same as GetMinValueData but also includes completed tiers.
+    /// </summary>
+    private AchievementData GetMinValueDataHasComplete(DailyType _type, DailyValueType _valueType)
+    {
+        int num = 2147483647;
+        AchievementData result = null;
+        foreach (AchievementData item in CurrentData)
+        {
+            if (item.mGetType() == _type && item.GetValueType() == _valueType && num > item.TargetValue)
+            {
+                num = item.TargetValue;
+                result = item;
+            }
+        }
+        return result;
+    }
+
+    void IManager.Reset()
+    {
+        Reset();
+    }
+
+    void IManager.Clear()
+    {
+        Clear();
+    }
+}
