@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Debug;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -62,7 +61,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
         Player player = PlayerDict.player;
         if (player == null)
         {
-            Debug.Print.LogError("player is null");
+            Print.LogError("player is null");
             return;
         }
         CurrentData.Clear();
@@ -126,7 +125,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
         Player player = PlayerDict.player;
         if (player == null)
         {
-            Debug.Print.LogError("AchievementManager SavaData() player is null!!!");
+            Print.LogError("AchievementManager SavaData() player is null!!!");
             return;
         }
         player.Param.AchieveData = achieveData;
@@ -138,7 +137,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
         Player player = PlayerDict.player;
         if (player == null)
         {
-            Debug.Print.LogError("GetReward   player is  null   DailyRewardId is " + _data.Id);
+            Print.LogError("GetReward   player is  null   DailyRewardId is " + _data.Id);
             return;
         }
         Singleton<UnityCallAndroid>.GetInstance().PushDataBuriedToAndroid("achievement_finish", 0, "achievement_id", _data.Id.ToString());

@@ -176,7 +176,7 @@ public abstract class BaseCharacter : MonoBehaviour
     /// </summary>
     private void ResetPosition()
     {
-        if (MapInfo.accompanyType == AccompanyType.Dynamic)
+        if (MapInfo.accompanyType == ACCOMPANY_TYPE.Normal)
         {
             Vector3 samplePos = NavCheck.SamplePosition(transform.position.x, transform.position.z);
             param.SetPosition(samplePos);

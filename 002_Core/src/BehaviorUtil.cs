@@ -4,7 +4,7 @@ using System;
 
 public class BehaviorUtil
 {
-    private behaviorData mData = null;
+    private behaviorData mData;
 
     private int _stepCount;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Debug;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -74,7 +73,7 @@ public class CartoonManager : BaseManager<CartoonManager>, IManager
         CurrentData = ExcelData.Instance.Getlink_upData(CurrentDataId);
         if (CurrentData.id == 0)
         {
-            Debug.Print.LogError("Cartoon Data is null!!!  CurrentSceneId:" + CurrentDataId);
+            Print.LogError("Cartoon Data is null!!!  CurrentSceneId:" + CurrentDataId);
         }
         else
         {
@@ -100,14 +99,14 @@ public class CartoonManager : BaseManager<CartoonManager>, IManager
         CartoonQueue.Clear();
         if (CurrentData.id == 0)
         {
-            Debug.Print.LogError("CurrentData.id == 0");
+            Print.LogError("CurrentData.id == 0");
             return;
         }
         bool flag = PlayerManager.SetState(CurrentData.logical_relationship_id);
         // If the state change is refused, IsCartoon stays true and GuideEnd never runs.
         if (!flag)
         {
-            Debug.Print.Log("CurrentData is not play !!!!    CurrentData ID:" + CurrentData.id);
+            Print.Log("CurrentData is not play !!!!    CurrentData ID:" + CurrentData.id);
             return;
         }
         int[] behaviorValues = BehaviorUtil.GetBehaviorValues(CurrentData.behavior_proportion_genre, CurrentData.behavior_proportion, CurrentData.behavior_id);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Debug;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -1,18 +1,29 @@
-using Debug;
 
 /// <summary>
 /// One clothing entry with its ownership flag worked out from the saved property data.
 /// </summary>
 public class ClothingData
 {
+	/// <summary>
+	///  服装ID
+	/// </summary>
 	public int ClothingId;
 
 	public string Name;
 
+	/// <summary>
+	/// 服装名称
+	/// </summary>
 	public string ClothingName;
 
+	/// <summary>
+	/// 获取类型
+	/// </summary>
 	public AcquireCondition mAcquireCondition;
 
+	/// <summary>
+	/// 获取的条件值
+	/// </summary>
 	public int AcquireValue;
 
 	public string ObtainCondition;
@@ -20,6 +31,10 @@ public class ClothingData
 	public string description;
 
 	public bool IsHas;
+
+	public ClothingData()
+	{
+	}
 
 	public ClothingData(model_clothesData _sourceData)
 	{
@@ -42,7 +57,7 @@ public class ClothingData
 		}
 		if (RolePrefs.CurrentProperty == null)
 		{
-			global::Debug.Print.LogError("RolePrefs.CurrentProperty is null");
+			Print.LogError("RolePrefs.CurrentProperty is null");
 			return false;
 		}
 		string clothings = RolePrefs.CurrentProperty.Clothings;

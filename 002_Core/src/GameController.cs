@@ -1,5 +1,4 @@
 using System;
-using Debug;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -145,8 +144,8 @@ public class GameController : SingletonMono<GameController>
     protected override void Init()
     {
         base.Init();
-        Debug.Print.logToggle = false;
-        Debug.Logger.logToggle = false;
+        Print.logToggle = false;
+        Logger.logToggle = false;
         Screen.fullScreen = false;
         // Capped at 27 fps, which keeps the per-frame timers in ScenePathAI running at a low rate.
         Application.targetFrameRate = 27;

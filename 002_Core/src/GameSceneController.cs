@@ -74,7 +74,7 @@ public class GameSceneController : MonoBehaviour
 			mSceneRaycaster.Cameras[0] = mSceneCamera;
 			// Accompany modes keep the camera fixed. Only the foreground follows the player, and
 			// that requires PlayerDict.player to exist.
-			if (MapInfo.accompanyType != AccompanyType.Foreground)
+			if (MapInfo.accompanyType != ACCOMPANY_TYPE.Normal)
 				return;
             tb = BehaviourRef.GetComponent<CameraFollow>(mSceneCamera.gameObject);
 			tb.target = PlayerDict.player.transform;

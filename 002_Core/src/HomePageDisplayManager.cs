@@ -24,7 +24,7 @@ public class HomePageDisplayManager : BaseManager<HomePageDisplayManager>, IMana
         // The unlock counts toward achievements before the location and standing checks.
         BaseManager<AchievementManager>.Instance().RefreshCurrentDataFromType(DailyType.Unlock_Screen, 1);
 
-        if (MapInfo.accompanyType != AccompanyType.Indoor)
+        if (MapInfo.accompanyType != ACCOMPANY_TYPE.Normal)
         {
             return;
         }

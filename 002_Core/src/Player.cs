@@ -5,7 +5,6 @@ using System;
 using DG.Tweening;
 using DebugHelper;
 using UnityEngine.Events;
-using AndroidAPI;
 
 public class Player : BaseCharacter
 {
@@ -587,7 +586,7 @@ public class Player : BaseCharacter
                     }
                     // Each entry is stored as id plus Tag0, so the string always ends with a
                     // separator; RemoveCard relies on this form.
-                    Property.Clothings += _value + StringUtils.Tag0;
+                    Property.Clothings += _value.ToString() + StringUtils.Tag0;
                     RolePrefs.SetPropertyData(Property);
 					BaseManager<AchievementManager>.Instance().RefreshCurrentDataFromType(DailyType.clothing_Collect, 1);
                 }
@@ -599,7 +598,7 @@ public class Player : BaseCharacter
                     {
                         return;
                     }
-                    Property.AccompanyMode += _value + StringUtils.Tag0;
+                    Property.AccompanyMode += _value.ToString() + StringUtils.Tag0;
                     RolePrefs.SetPropertyData(Property);
                 }
                 break;
@@ -622,7 +621,7 @@ public class Player : BaseCharacter
                     {
                         return;
                     }
-                    Property.CardView += _value + StringUtils.Tag0;
+                    Property.CardView += _value.ToString() + StringUtils.Tag0;
                     RolePrefs.SetPropertyData(Property);
                 }
                 break;
@@ -633,7 +632,7 @@ public class Player : BaseCharacter
                     {
                         return;
                     }
-                    string mValue = _value + StringUtils.Tag0;
+                    string mValue = _value.ToString() + StringUtils.Tag0;
                     // Replace removes every occurrence of the id followed by Tag0. It is also a
                     // plain substring match, so an id that ends another entry's text, such as 2
                     // inside 12, is cut from that entry as well.

@@ -16,6 +16,10 @@ public enum BindingPropertys
 	AcquaintanceDay,
 	Exp,
 	AccompanyVigor,
+	ExpNeed,
+	Relation,
+	RelationStar,
+	AccompanyDay,
 }
 #endregion
 
@@ -39,8 +43,8 @@ public class PlayerManager : BaseManager<PlayerManager>, IManager
     #region Init
     public void Init()
 	{
-        MessageFactory.RegisterMessageCallback(MessageID.RoleData, RoleDataCallBack);
-        MessageFactory.RegisterMessageCallback(MessageID.SetRoleData, SetRoleDataCallBack);
+        MessageFactory.RegisterMessageCallback(MessageID.Query_RoleData, RoleDataCallBack);
+        MessageFactory.RegisterMessageCallback(MessageID.Set_RoleData, SetRoleDataCallBack);
         m_sbInited = true;
 	}
 	#endregion

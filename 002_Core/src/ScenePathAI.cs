@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Debug;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -170,14 +169,14 @@ public class ScenePathAI
         if (CurrentAI.id == 0)
         {
             Doing = false;
-            Debug.Print.LogError("CurrentAI.id == 0");
+            Print.LogError("CurrentAI.id == 0");
             return;
         }
         bool flag = PlayerManager.SetState(CurrentAI.logical_relationship_id);
         if (!flag)
         {
             Doing = false;
-            Debug.Print.Log("CurrentAI is not play !!!!    CurrentAI ID:" + CurrentAI.id);
+            Print.Log("CurrentAI is not play !!!!    CurrentAI ID:" + CurrentAI.id);
             return;
         }
         int[] behaviorValues = BehaviorUtil.GetBehaviorValues(CurrentAI.behavior_proportion_genre, CurrentAI.behavior_proportion, CurrentAI.behavior_id);
@@ -194,7 +193,7 @@ public class ScenePathAI
             }
             AIQueue.Enqueue(behaviorInfo);
         }
-        Debug.Print.Log("=================Start AI ===================CurrentAI ID: " + CurrentAI.id);
+        Print.Log("=================Start AI ===================CurrentAI ID: " + CurrentAI.id);
         PlayAction();
     }
 

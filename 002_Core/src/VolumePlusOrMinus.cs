@@ -95,7 +95,7 @@ public class VolumePlusOrMinus : BaseManager<VolumePlusOrMinus>, IManager
 	public void VolumePlus(AndroidMessage msg)
 	{
 		//伴随态声音不产生行为
-		if (MapInfo.accompanyType != AccompanyType.Foreground)
+		if (MapInfo.accompanyType != ACCOMPANY_TYPE.Normal)
 			return;
 
 		//当前动作未执行完成不响应动作
@@ -111,7 +111,7 @@ public class VolumePlusOrMinus : BaseManager<VolumePlusOrMinus>, IManager
 	public void VolumMinus(AndroidMessage msg)
 	{
 		//伴随态声音不产生行为
-		if (MapInfo.accompanyType != AccompanyType.Foreground)
+		if (MapInfo.accompanyType != ACCOMPANY_TYPE.Normal)
 			return;
 
 		//当前动作未执行完成不响应动作

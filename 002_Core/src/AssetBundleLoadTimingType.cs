@@ -1,0 +1,7 @@
+/// <summary>
+/// When an asset bundle is loaded.
+/// </summary>
+public enum AssetBundleLoadTimingType
+{
+    BeginLoad
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Stages reported while asset bundles are checked, downloaded and loaded.
+/// </summary>
+public enum AssetBundleLoadingStateType
+{
+    NetworkError,
+    NeedDownloadAssetBundle,
+    DownloadingAssetBundle,
+    LoadingAssetBundle,
+    DownloadError
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Kinds of character the factory makes.
+/// </summary>
+public enum CharacterType
+{
+    Player,
+    Monster
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// How AutoLinkHierarchyObject finds an array of children.
+/// </summary>
+public enum FindArrayChildType
+{
+}

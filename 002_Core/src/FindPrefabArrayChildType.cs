@@ -1,0 +1,7 @@
+/// <summary>
+/// How AutoLinkPrefab finds an array of prefabs.
+/// </summary>
+public enum FindPrefabArrayChildType
+{
+    Names
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Stage of the game.
+/// </summary>
+public enum GameState
+{
+    Launcher,
+    Scene
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A singleton told when the application quits.
+/// </summary>
+public interface IApplicationQuit
+{
+    void OnApplicationQuit();
+}

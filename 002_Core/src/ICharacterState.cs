@@ -1,0 +1,6 @@
+/// <summary>
+/// Shared character state held in BaseCharacter.CharacterStateEntity.
+/// </summary>
+public interface ICharacterState
+{
+}

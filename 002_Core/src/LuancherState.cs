@@ -1,0 +1,8 @@
+/// <summary>
+/// Stage of the launcher scene.
+/// </summary>
+public enum LuancherState
+{
+    Logo,
+    DownLoad
+}

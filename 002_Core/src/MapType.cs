@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of the current map.
+/// </summary>
+public enum MapType
+{
+    Normal
+}

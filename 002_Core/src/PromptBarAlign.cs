@@ -1,0 +1,8 @@
+/// <summary>
+/// Where a prompt bar is shown.
+/// </summary>
+public enum PromptBarAlign
+{
+    BottomCenter,
+    BottomLeft
+}

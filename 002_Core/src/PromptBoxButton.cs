@@ -1,0 +1,7 @@
+/// <summary>
+/// Buttons that close a prompt box.
+/// </summary>
+public enum PromptBoxButton
+{
+    Cancel
+}

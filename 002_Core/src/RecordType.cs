@@ -1,0 +1,8 @@
+/// <summary>
+/// Kinds of count-down timer.
+/// </summary>
+public enum RecordType
+{
+    DefaultCountDownTimer,
+    SecondUpdateTimer
+}

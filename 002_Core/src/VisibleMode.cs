@@ -1,0 +1,8 @@
+/// <summary>
+/// Visibility of a character model.
+/// </summary>
+public enum VisibleMode
+{
+    ShowAll,
+    HideAll
+}

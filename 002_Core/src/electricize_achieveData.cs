@@ -1,0 +1,16 @@
+/// <summary>
+/// One row of the electricize_achieve config table, filled by ExcelData.Readelectricize_achieveData.
+/// </summary>
+public struct electricize_achieveData
+{
+    public int id;
+    public int kwh;
+    public int motion_id;
+    public string voice_percent;
+    public string voice_id;
+    public int phiz_exclusive;
+    public string phiz_percent;
+    public string phiz_id;
+    public int ui_id;
+    public string ui_duration;
+}
