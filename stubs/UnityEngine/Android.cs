@@ -40,7 +40,10 @@ namespace UnityEngine
         {
             string[] parts = new string[args == null ? 0 : args.Length];
             for (int i = 0; i < parts.Length; i++)
-                parts[i] = args[i] is string ? "\"" + args[i] + "\"" : Convert.ToString(args[i], CultureInfo.InvariantCulture);
+            {
+                AndroidJavaObject o = args[i] as AndroidJavaObject;
+                parts[i] = args[i] is string ? "\"" + args[i] + "\"" : o != null ? o.className : Convert.ToString(args[i], CultureInfo.InvariantCulture);
+            }
             Console.Out.WriteLine("[Android] " + className + "." + method + "(" + string.Join(", ", parts) + ")");
             Console.Out.Flush();
             Action<string, string, object[]> l = Listener;

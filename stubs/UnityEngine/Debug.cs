@@ -31,6 +31,8 @@ namespace UnityEngine
         {
             string text = message == null ? "Null" : message.ToString();
             Console.Error.WriteLine(type == LogType.Log ? text : type + ": " + text);
+            if (type == LogType.Exception)
+                Console.Error.WriteLine(stackTrace);
             Application.RaiseLog(text, stackTrace, type);
         }
     }

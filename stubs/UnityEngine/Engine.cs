@@ -74,6 +74,21 @@ namespace UnityEngine
                 Frame();
         }
 
+        /// <summary>Sets the player's folders (Application.dataPath and persistentDataPath).</summary>
+        public static void SetFolders(string dataPath, string persistentDataPath)
+        {
+            Application.data = dataPath;
+            if (Application.persistent != persistentDataPath)
+                PlayerPrefs.Reload();
+            Application.persistent = persistentDataPath;
+        }
+
+        /// <summary>The key is held during the next frame.</summary>
+        public static void HoldKey(KeyCode key)
+        {
+            Input.keys.Add(key);
+        }
+
         /// <summary>The host leaves or comes back to the app: OnApplicationPause on every script.</summary>
         public static void Pause(bool paused)
         {

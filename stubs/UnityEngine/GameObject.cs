@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's GameObject: hierarchy, active state, tag, layer, components,
-// Find / FindWithTag and SendMessage. A placeholder (the instance of a missing prefab) adds what
-// the code asks it for. Not Unity: just enough to run the project.
+// Find / FindWithTag and SendMessage. A placeholder (the instance of a missing prefab) adds the
+// blank component that GetComponent or GetComponentInChildren asks it for. Not Unity: just enough
+// to run the project.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -120,6 +121,12 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c) && !c.destroyed)
                     return c;
             }
+            return AddBlank(type);
+        }
+
+        /// <summary>A placeholder adds the blank component that the code asks it for.</summary>
+        private Component AddBlank(Type type)
+        {
             if (placeholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
                 return AddComponent(type);
             return null;
@@ -156,7 +163,7 @@ namespace UnityEngine
         {
             List<T> list = new List<T>();
             Collect(list, true, includeInactive);
-            return list.Count > 0 ? list[0] : default(T);
+            return list.Count > 0 ? list[0] : (T)(object)AddBlank(typeof(T));
         }
 
         public T[] GetComponentsInChildren<T>()

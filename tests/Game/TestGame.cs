@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The one booted game that the job tests share: Launcher on the stand-in, user 7, a fresh
+/// persistent folder, and everything the game tells Android recorded.
+/// </summary>
+public static class TestGame
+{
+    /// <summary>Every Android call: class.method(args).</summary>
+    public static readonly List<string> Calls = new List<string>();
+
+    /// <summary>Every message the game sent with receiveMessage, as JSON.</summary>
+    public static readonly List<JObject> Sent = new List<JObject>();
+
+    private static Session session;
+
+    public static readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+    public static Session Session
+    {
+        get
+        {
+            if (session == null)
+            {
+                Engine.SetFolders(AppContext.BaseDirectory, Persistent);
+                AndroidJavaObject.Answers["getUserId"] = "7";
+                AndroidJavaObject.Listener = Record;
+                session = new Session(TextWriter.Null);
+                session.Boot();
+                session.Execute("wait 3");
+            }
+            return session;
+        }
+    }
+
+    private static void Record(string className, string method, object[] args)
+    {
+        Calls.Add(method + "(" + string.Join(",", Array.ConvertAll(args, a => Convert.ToString(a))) + ")");
+        if (method == "receiveMessage")
+            Sent.Add(JObject.Parse((string)args[0]));
+    }
+
+    /// <summary>Runs a Host command and returns the messages the game sent meanwhile.</summary>
+    public static List<JObject> Run(params string[] commands)
+    {
+        Session s = Session;
+        int from = Sent.Count;
+        foreach (string c in commands)
+            s.Execute(c);
+        return Sent.GetRange(from, Sent.Count - from);
+    }
+
+    /// <summary>The body of the message: a JSON object or array.</summary>
+    public static JToken Body(JObject message)
+    {
+        return JToken.Parse((string)message["MsgBody"]);
+    }
+
+    public static List<JObject> WithId(this List<JObject> messages, int id)
+    {
+        return messages.FindAll(m => (int)m["MsgId"] == id);
+    }
+}
