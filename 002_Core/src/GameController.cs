@@ -169,7 +169,7 @@ public class GameController : SingletonMono<GameController>
     private void InitManager()
     {
         string name = ResourcePath.Fullname(ResourcePath.kPrefab, "AndroidCallUnity");
-        RPrefab.Generate(name, transform);
+        RPrefab.Generate<AndroidCallUnity>(name, transform);
         string name2 = ResourcePath.Fullname(ResourcePath.kPrefab, "AudioManager");
         RPrefab.Generate(name2, transform);
         BaseManager<AndroidMessageManger>.Instance();
