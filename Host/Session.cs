@@ -55,14 +55,20 @@ public class Session
                 Click(arg);
                 break;
             case "tap":
-                Gesture("OnTap", new TapGesture { Selection = FindAny(arg), LastTapTime = Time.time });
+                Gesture("OnTap", new TapGesture { Selection = FindAny(arg) ?? AvatarPart(arg), LastTapTime = Time.time });
                 break;
             case "pinch":
                 Continuous("OnPinch", p => new PinchGesture { Phase = p, Delta = Number(arg), Gap = 300f });
                 break;
             case "drag":
                 string[] d = arg.Split(' ');
-                Continuous("OnDrag", p => new DragGesture { Phase = p, DeltaMove = new Vector2(Number(d[0]), Number(d[1])) });
+                Vector2 move = new Vector2(Number(d[0]), Number(d[1]));
+                // Two fingers: the camera turns only while two touches are down.
+                Continuous("OnDrag", p =>
+                {
+                    Engine.HoldTouches(new Vector2(Screen.width / 2f - 150f, Screen.height / 2f), new Vector2(Screen.width / 2f + 150f, Screen.height / 2f));
+                    return new DragGesture { Phase = p, DeltaMove = move };
+                });
                 break;
             case "key":
                 Engine.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), arg));
@@ -99,6 +105,16 @@ public class Session
                 return go;
         }
         return null;
+    }
+
+    /// <summary>A collider of the pet's avatar: the placeholder avatar adds the part it lacks.</summary>
+    private static GameObject AvatarPart(string name)
+    {
+        Player player = PlayerDict.player;
+        if (player == null || player.avatar == null)
+            return null;
+        Transform part = player.avatar.transform.Find(name);
+        return part != null ? part.gameObject : null;
     }
 
     private void Click(string path)

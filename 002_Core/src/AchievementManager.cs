@@ -172,25 +172,28 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
         {
             return;
         }
-        removeList.Clear();
         // The same event also updates tasks, guide and daily progress before achievements.
         BaseManager<TaskManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
         BaseManager<GuideManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
         BaseManager<DailyManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
-        for (int i = 0; i < CurrentData.Count; i++)
+        // A copy is walked, as a completed tier's nested Achievement_Finish refresh may remove
+        // tiers from CurrentData. Completed tiers wait in removeList until they are removed and
+        // saved (so a restart does not bring them back); only then is the list cleared.
+        AchievementData[] list = CurrentData.ToArray();
+        for (int i = 0; i < list.Length; i++)
         {
-            AchievementData _data = CurrentData[i];
+            AchievementData _data = list[i];
             if (_data.mGetType() == _type)
             {
-                // Completed tiers are collected in removeList and removed only after the loop, so
-                // the list is not changed while it is indexed.
                 RefreshCurrentData(ref _data, _addVaule);
             }
         }
         for (int j = 0; j < removeList.Count; j++)
         {
             CurrentData.Remove(removeList[j]);
+            SaveData();
         }
+        removeList.Clear();
     }
 
     public void RefreshCurrentDataFromType(DailyType _type, DailyValueType _vauleType, int _addVaule)
@@ -199,13 +202,13 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
         {
             return;
         }
-        removeList.Clear();
         BaseManager<TaskManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
         BaseManager<GuideManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
         BaseManager<DailyManager>.Instance().RefreshCurrentDataFromType(_type, _addVaule);
-        for (int i = 0; i < CurrentData.Count; i++)
+        AchievementData[] list = CurrentData.ToArray();
+        for (int i = 0; i < list.Length; i++)
         {
-            AchievementData _data = CurrentData[i];
+            AchievementData _data = list[i];
             if (_data.mGetType() == _type && _data.GetValueType() == _vauleType)
             {
                 RefreshCurrentData(ref _data, _addVaule);
@@ -214,7 +217,9 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
         for (int j = 0; j < removeList.Count; j++)
         {
             CurrentData.Remove(removeList[j]);
+            SaveData();
         }
+        removeList.Clear();
     }
 
     public void RefreshCurrentDataFromIntent(string intent, string value)
@@ -301,8 +306,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
             _data.Star = _data.GetShowStar();
             if (_data.IsComplete)
             {
-                // Finishing a tier also counts toward the Achievement_Finish type; this recursion
-                // clears removeList, so entries added earlier in the outer loop can be lost.
+                // Finishing a tier also counts toward the Achievement_Finish type, itself included.
                 RefreshCurrentDataFromType(DailyType.Achievement_Finish, 1);
                 ShowFinish(_data);
                 UpdataToAndroid(_data);

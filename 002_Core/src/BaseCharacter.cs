@@ -429,7 +429,12 @@ public abstract class BaseCharacter : MonoBehaviour
 
     public void SpawnAvatar(string _modelName, UnityEngine.Events.UnityAction<AvatarAgent> callback)
     {
-        if (string.IsNullOrEmpty(_modelName) || _modelName == "-1") { return; }
+        // No model: the current avatar stays, and the caller hears null as for a failed load.
+        if (string.IsNullOrEmpty(_modelName) || _modelName == "-1")
+        {
+            if (callback != null) { callback(null); }
+            return;
+        }
         _modelParam.ModelName = _modelName;
         if (_mover != null && !IsPlayer)
         {

@@ -50,6 +50,9 @@ public class GameSceneController : MonoBehaviour
 		CharacterFactory.kCharacterTransform = transform.Find("Character");
 		if (mSceneRaycaster == null)
 		{
+			// The prefab's InputController child carries the gesture input, so the taps the player
+			// listens to outlive scene loads with this controller.
+			BehaviourRef.GetComponent<InputController>(transform.Find("InputController").gameObject);
 			mSceneRaycaster = transform.Find("InputController").GetComponent<ScreenRaycaster>();
 			if (mSceneRaycaster != null)
 			{

@@ -90,7 +90,8 @@ public class LevelOpenManger : BaseManager<LevelOpenManger>, IManager
             }
             else
             {
-                int[] intArr = StringUtils.SpliteInt(value, StringUtils.Tag0);
+                // CardView ends with Tag0 (Player's AddCard); its empty last piece is no card 0.
+                int[] intArr = StringUtils.SpliteInt(value.TrimEnd(StringUtils.Tag0), StringUtils.Tag0);
                 for (int i = 0; i < intArr.Length; i++)
                 {
                     AddLeftCard(intArr[i]);

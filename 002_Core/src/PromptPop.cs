@@ -51,6 +51,7 @@ public class PromptPop : Prompt
         : base(_info)
     {
         ShowTime = _time;
+        align = PromptPopAlign.TopCenter;
     }
 
     /// <summary>
@@ -468,9 +469,8 @@ public class PromptPopPanel : SingletonPanel<PromptPopPanel>
     {
         Color color = Items[0].content.color;
         PromptPopAlign align;
-        // Range(0, 2) returns 0 or 1; 0 is no defined alignment, so such a prompt is taken but
-        // never shown on screen.
-        align = (PromptPopAlign)UnityEngine.Random.Range(0, 2);
+        // Range(0, 2) returns 0 or 1: the top or the bottom row.
+        align = UnityEngine.Random.Range(0, 2) == 0 ? PromptPopAlign.TopCenter : PromptPopAlign.BottomCenter;
 
         Show(_info.Type, _info.Title, _info.Content, _info.Target, color,  align);
     }

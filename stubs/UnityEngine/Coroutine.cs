@@ -32,12 +32,15 @@ namespace UnityEngine
             get { return done; }
         }
 
+        /// <summary>A scene load held by allowSceneActivation = false stops at 0.9, as in Unity.</summary>
+        internal bool held;
+
         public float progress
         {
-            get { return done ? 1f : 0f; }
+            get { return done ? 1f : held ? 0.9f : 0f; }
         }
 
-        public bool allowSceneActivation { get; set; }
+        public bool allowSceneActivation { get; set; } = true;
 
         internal virtual void Finish()
         {

@@ -89,6 +89,20 @@ namespace UnityEngine
             Input.keys.Add(key);
         }
 
+        /// <summary>The left mouse button is held at that screen point during the next frame; a
+        /// frame without this call releases it.</summary>
+        public static void HoldMouse(Vector3 position)
+        {
+            Input.mouse = true;
+            Input.mousePosition = position;
+        }
+
+        /// <summary>Fingers are moving on the screen at these points during the next frame.</summary>
+        public static void HoldTouches(params Vector2[] positions)
+        {
+            Input.touches = Array.ConvertAll(positions, p => new Touch { position = p, phase = TouchPhase.Moved });
+        }
+
         /// <summary>The host leaves or comes back to the app: OnApplicationPause on every script.</summary>
         public static void Pause(bool paused)
         {
@@ -376,8 +390,16 @@ namespace UnityEngine
 
         internal static void LoadScene(int index, bool additive, AsyncOperation op)
         {
-            pendingScene = () =>
+            Action load = null;
+            load = () =>
             {
+                // An async load waits, loaded, until allowSceneActivation is set.
+                if (op != null && !op.allowSceneActivation)
+                {
+                    op.held = true;
+                    pendingScene = load;
+                    return;
+                }
                 if (!additive)
                 {
                     foreach (GameObject go in roots.ToArray())
@@ -393,6 +415,7 @@ namespace UnityEngine
                     op.Finish();
                 Broadcast("OnLevelWasLoaded", index);
             };
+            pendingScene = load;
         }
 
         // ---- instantiation ----

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's GameObject: hierarchy, active state, tag, layer, components,
-// Find / FindWithTag and SendMessage. A placeholder (the instance of a missing prefab) adds the
-// blank component that GetComponent or GetComponentInChildren asks it for. Not Unity: just enough
-// to run the project.
+// Find / FindWithTag and SendMessage (a receiver's exception is logged). A placeholder (the
+// instance of a missing prefab) adds the blank component that GetComponent or
+// GetComponentInChildren asks it for (a blank Toggle gets a blank Image as its target graphic).
+// Not Unity: just enough to run the project.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -127,9 +128,14 @@ namespace UnityEngine
         /// <summary>A placeholder adds the blank component that the code asks it for.</summary>
         private Component AddBlank(Type type)
         {
-            if (placeholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type))
-                return AddComponent(type);
-            return null;
+            if (!placeholder || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type))
+                return null;
+            Component blank = AddComponent(type);
+            // A prefab's toggle draws through its graphic: a blank one gets a blank Image as target.
+            UI.Toggle toggle = blank as UI.Toggle;
+            if (toggle != null)
+                toggle.targetGraphic = (UI.Graphic)GetComponent(typeof(UI.Image));
+            return blank;
         }
 
         public T GetComponent<T>()
@@ -210,7 +216,8 @@ namespace UnityEngine
                 if (m == null)
                     continue;
                 found = true;
-                m.Invoke(mb, m.GetParameters().Length == 0 ? null : new object[] { value });
+                // As in Unity, an exception in the receiver is logged and the sender goes on.
+                Engine.Call(() => m.Invoke(mb, m.GetParameters().Length == 0 ? null : new object[] { value }));
             }
             if (!found)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");

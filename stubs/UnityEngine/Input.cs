@@ -82,6 +82,7 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             mouseBefore = mouse;
+            mouse = false;
             keys.Clear();
             axes.Clear();
             touches = new Touch[0];

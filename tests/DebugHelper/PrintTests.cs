@@ -5,7 +5,7 @@ using Xunit;
 
 public class PrintTests
 {
-    private static List<string> Capture(System.Action action)
+    internal static List<string> Capture(System.Action action)
     {
         List<string> lines = new List<string>();
         Application.LogCallback cb = (condition, stack, type) => lines.Add(type + ":" + condition);

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's SceneManager. Engine scenes are not rebuilt: each scene loads as
-// Unity's new empty scene (a "Main Camera"); a name the build list lacks gets the next index.
-// Not Unity: just enough to run the project.
+// Unity's new empty scene (a "Main Camera"); a name the build list lacks gets the next index; an
+// async load waits until allowSceneActivation is true. Not Unity: just enough to run the project.
 using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement

@@ -58,7 +58,8 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
+    /// <summary>A click flips isOn, as Unity's Toggle does.</summary>
+    public class Toggle : Selectable, IPointerClickHandler
     {
         public class ToggleEvent : UnityEvent<bool>
         {
@@ -82,6 +83,11 @@ namespace UnityEngine.UI
                 on = value;
                 changed.Invoke(value);
             }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            isOn = !isOn;
         }
     }
 
