@@ -9,30 +9,14 @@ using Xunit;
 /// </summary>
 public class ClothingTests
 {
-    private static string Message(int id, string body)
-    {
-        return new JObject { ["MsgId"] = id, ["MsgBack"] = true, ["MsgBody"] = body }.ToString(Newtonsoft.Json.Formatting.None);
-    }
-
     private static string Outfit(int msgId, int clothingId)
     {
-        return Message(msgId, "{\"currentId\":" + clothingId + "}");
+        return TestGame.Message(msgId, "{\"currentId\":" + clothingId + "}");
     }
 
     private static JToken Answer(List<JObject> sent, int msgId)
     {
         return TestGame.Body(Assert.Single(sent.WithId(msgId)));
-    }
-
-    /// <summary>
-    /// A fresh role only reaches the scene state (the timers run) once the host has played the
-    /// intro, so play it when that has not happened yet.
-    /// </summary>
-    private static void EnterScene()
-    {
-        TestGame.Run("wait 0");
-        if (!SingletonMono<GameController>.Instance().IsScene)
-            TestGame.Run(Message(1300, ""), "wait 12");
     }
 
     /// <summary>The Android side reports the outfits' packaged bundles as present.</summary>
@@ -57,7 +41,7 @@ public class ClothingTests
     [Fact]
     public void QueryAnswersPushClothingsWithCurrentOutfitAndOwnership()
     {
-        JToken body = Answer(TestGame.Run(Message(1200, "")), 1200);
+        JToken body = Answer(TestGame.Run(TestGame.Message(1200, "")), 1200);
 
         Assert.Equal(PlayerDict.player.Param.DataID, (int)body["currentId"]);
         JArray list = (JArray)body["currentList"];
@@ -70,8 +54,8 @@ public class ClothingTests
     [Fact]
     public void PutOnChangesAvatarCountsAchievementAndReactsTwoSecondsLater()
     {
-        EnterScene();
-        JToken achievements = Answer(TestGame.Run(Message(1010, "")), 1010);
+        TestGame.PlayIntro();
+        JToken achievements = Answer(TestGame.Run(TestGame.Message(1010, "")), 1010);
         int changes = (int)achievements.First(a => (int)a["Id"] == 301)["CurrentValue"];
         int target = PlayerDict.player.Param.DataID == 2 ? 3 : 2;
 
@@ -92,8 +76,8 @@ public class ClothingTests
     [Fact]
     public void PutOnOutfitWithoutAvatarAnswersMinusOneAndKeepsTheAvatar()
     {
-        EnterScene();
-        TestGame.Run(Message(1010, ""));
+        TestGame.PlayIntro();
+        TestGame.Run(TestGame.Message(1010, ""));
         int before = PlayerDict.player.Param.DataID;
         AvatarAgent avatar = PlayerDict.player.avatar;
 
@@ -119,7 +103,7 @@ public class ClothingTests
     [Fact]
     public void BuyingWithEnoughVigorOwnsTheOutfitAndTakesItsPrice()
     {
-        TestGame.Run(Message(1200, ""));
+        TestGame.Run(TestGame.Message(1200, ""));
         if (Vigor < 30)
             PlayerDict.player.SetParamValue(ParamType.AccompanyVigorType, 30);
         int vigor = Vigor;
@@ -128,21 +112,21 @@ public class ClothingTests
 
         Assert.True((bool)Answer(sent, 1202)["Success"]);
         Assert.Equal(vigor - 30, Vigor);
-        JToken list = Answer(TestGame.Run(Message(1200, "")), 1200)["currentList"];
+        JToken list = Answer(TestGame.Run(TestGame.Message(1200, "")), 1200)["currentList"];
         Assert.True((bool)list.First(c => (int)c["ClothingId"] == 2)["IsHas"]);
     }
 
     [Fact]
     public void BuyingIsRefusedWithoutEnoughVigorOrForAnUnknownId()
     {
-        TestGame.Run(Message(1200, ""));
+        TestGame.Run(TestGame.Message(1200, ""));
         int vigor = Vigor;
 
         List<JObject> sent = TestGame.Run(Outfit(1202, 4), Outfit(1202, 399));
 
         Assert.Equal(new[] { false, false }, sent.WithId(1202).Select(m => (bool)TestGame.Body(m)["Success"]));
         Assert.Equal(vigor, Vigor);
-        JToken list = Answer(TestGame.Run(Message(1200, "")), 1200)["currentList"];
+        JToken list = Answer(TestGame.Run(TestGame.Message(1200, "")), 1200)["currentList"];
         Assert.False((bool)list.First(c => (int)c["ClothingId"] == 4)["IsHas"]);
         Assert.Equal(4, ((JArray)list).Count);
     }
@@ -150,7 +134,7 @@ public class ClothingTests
     [Fact]
     public void IntroClosesTheSceneWindowPlaysThenSends1301AndReopensIt()
     {
-        List<JObject> sent = TestGame.Run(Message(1300, ""));
+        List<JObject> sent = TestGame.Run(TestGame.Message(1300, ""));
         Assert.DoesNotContain("SceneWindow/MainPanel/", Session.Show());
         Assert.False(CharacterConfig.CanTouch);
         Assert.NotNull(GameObject.Find("effect_shoujibaozha_01"));

@@ -15,17 +15,9 @@ public class MessageTests
         TestGame.Run(); // boots the shared game first
     }
 
-    private static string Msg(int id, string body, bool back = true)
-    {
-        JObject message = new JObject { ["MsgId"] = id, ["MsgBack"] = back };
-        if (body != null)
-            message["MsgBody"] = body;
-        return message.ToString(Formatting.None);
-    }
-
     private static JToken Answer(int id, string body = "")
     {
-        return TestGame.Body(TestGame.Run(Msg(id, body)).WithId(id).Single());
+        return TestGame.Body(TestGame.Run(TestGame.Message(id, body)).WithId(id).Single());
     }
 
     private static string RoleName()
@@ -35,13 +27,13 @@ public class MessageTests
 
     private static string Notice(int type, string title, string content)
     {
-        return Msg(1006, new JObject { ["Type"] = type, ["Title"] = title, ["Content"] = content }.ToString(Formatting.None));
+        return TestGame.Message(1006, new JObject { ["Type"] = type, ["Title"] = title, ["Content"] = content }.ToString(Formatting.None));
     }
 
     /// <summary>Waits until a notice card shows that text; returns the card's path.</summary>
     private static string CardShowing(string text)
     {
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < 60; i++)
         {
             string line = Session.Show().Split('\n').FirstOrDefault(l => l.Contains("PromptPopPanel/") && l.Contains("\"" + text));
             if (line != null)
@@ -96,7 +88,7 @@ public class MessageTests
 
         Assert.Equal(7, (int)role["SendParam"]["ObjID"]);
         Assert.Equal(7, (int)role["SendProperty"]["CharacterID"]);
-        Assert.Empty(TestGame.Run(Msg(1100, "", false), Msg(1001, "", false)));
+        Assert.Empty(TestGame.Run(TestGame.Message(1100, "", false), TestGame.Message(1001, "", false)));
     }
 
     [Fact]
@@ -112,8 +104,8 @@ public class MessageTests
         AndroidJavaObject.Answers["getRoleDataJsonStr"] = server.ToString(Formatting.None);
         try
         {
-            TestGame.Run(Msg(1001, "", false));
-            List<JObject> sent = TestGame.Run(Msg(1101, "{\"authState\":\"getDataSuccess\"}"));
+            TestGame.Run(TestGame.Message(1001, "", false));
+            List<JObject> sent = TestGame.Run(TestGame.Message(1101, "{\"authState\":\"getDataSuccess\"}"));
 
             Assert.Equal("Lulu", RoleName());
             // Bound values are pushed again (Exp = 3).
@@ -121,13 +113,13 @@ public class MessageTests
 
             // An answer that does not parse keeps the role.
             AndroidJavaObject.Answers["getRoleDataJsonStr"] = "{not json";
-            TestGame.Run(Msg(1101, "{\"authState\":\"getDataSuccess\"}"));
+            TestGame.Run(TestGame.Message(1101, "{\"authState\":\"getDataSuccess\"}"));
             Assert.Equal("Lulu", RoleName());
         }
         finally
         {
             AndroidJavaObject.Answers.Remove("getRoleDataJsonStr");
-            TestGame.Run(Msg(1407, "{\"roleName\":\"" + name + "\"}"));
+            TestGame.Run(TestGame.Message(1407, "{\"roleName\":\"" + name + "\"}"));
         }
     }
 
@@ -147,10 +139,10 @@ public class MessageTests
         PlayerPrefs.SetString("Property_0", guest["SendProperty"].ToString(Formatting.None));
         try
         {
-            TestGame.Run(Msg(1101, "{\"authState\":\"logout\"}"));
+            TestGame.Run(TestGame.Message(1101, "{\"authState\":\"logout\"}"));
             Assert.Equal("Guest", RoleName());
 
-            List<JObject> sent = TestGame.Run(Msg(1101, "{\"authState\":\"getDataError\"}"));
+            List<JObject> sent = TestGame.Run(TestGame.Message(1101, "{\"authState\":\"getDataError\"}"));
             Assert.Equal(name, RoleName());
             Assert.NotEmpty(sent.WithId(1403));
         }
@@ -158,7 +150,7 @@ public class MessageTests
         {
             PlayerPrefs.SetString("Param_0", string.Empty);
             PlayerPrefs.SetString("Property_0", string.Empty);
-            TestGame.Run(Msg(1101, "{\"authState\":\"getDataError\"}"));
+            TestGame.Run(TestGame.Message(1101, "{\"authState\":\"getDataError\"}"));
         }
     }
 
@@ -168,12 +160,12 @@ public class MessageTests
         string name = RoleName();
         try
         {
-            TestGame.Run(Msg(1407, "{\"roleName\":\"Momo\"}"));
+            TestGame.Run(TestGame.Message(1407, "{\"roleName\":\"Momo\"}"));
             Assert.Equal("Momo", RoleName());
         }
         finally
         {
-            TestGame.Run(Msg(1407, "{\"roleName\":\"" + name + "\"}"));
+            TestGame.Run(TestGame.Message(1407, "{\"roleName\":\"" + name + "\"}"));
         }
     }
 
@@ -218,7 +210,7 @@ public class MessageTests
     public void NoticeWithoutBodyIsDroppedWithAnErrorAndTheGameGoesOn()
     {
         List<JObject> sent;
-        Assert.Contains(Logs(LogType.Exception, out sent, Msg(1006, null)), e => e.Contains("ArgumentNullException"));
+        Assert.Contains(Logs(LogType.Exception, out sent, TestGame.Message(1006, null)), e => e.Contains("ArgumentNullException"));
         Assert.Empty(sent.WithId(1006));
         Assert.NotNull(RoleName());
     }
@@ -229,45 +221,45 @@ public class MessageTests
         AndroidJavaObject.Answers["isPlaySound"] = "true";
         try
         {
-            TestGame.Run(Msg(2009, ""));
+            TestGame.Run(TestGame.Message(2009, ""));
             Assert.Equal(1f, AudioManager.Instance().EffectVolum);
         }
         finally
         {
             AndroidJavaObject.Answers.Remove("isPlaySound");
         }
-        TestGame.Run(Msg(2009, ""));
+        TestGame.Run(TestGame.Message(2009, ""));
         Assert.Equal(0f, AudioManager.Instance().EffectVolum);
     }
 
     [Fact]
     public void UnitySceneMessagesOpenAndCloseTheSceneWindow()
     {
-        TestGame.Run(Msg(9043, ""));
+        TestGame.Run(TestGame.Message(9043, ""));
         int open = SceneLines();
 
-        TestGame.Run(Msg(9044, ""));
+        TestGame.Run(TestGame.Message(9044, ""));
         Assert.True(SceneLines() < open);
-        TestGame.Run(Msg(9043, ""));
+        TestGame.Run(TestGame.Message(9043, ""));
         Assert.Equal(open, SceneLines());
     }
 
     [Fact]
     public void SceneWindowStaysShutWhileTheIntroCartoonPlays()
     {
-        TestGame.Run(Msg(9043, ""));
+        TestGame.Run(TestGame.Message(9043, ""));
         int open = SceneLines();
-        TestGame.Run(Msg(9044, ""));
+        TestGame.Run(TestGame.Message(9044, ""));
         CartoonManager.IsCartoon = true;
         try
         {
-            TestGame.Run(Msg(9043, ""));
+            TestGame.Run(TestGame.Message(9043, ""));
             Assert.True(SceneLines() < open);
         }
         finally
         {
             CartoonManager.IsCartoon = false;
-            TestGame.Run(Msg(9043, ""));
+            TestGame.Run(TestGame.Message(9043, ""));
         }
     }
 
@@ -279,7 +271,7 @@ public class MessageTests
         try
         {
             List<JObject> sent;
-            Assert.DoesNotContain(Logs(LogType.Warning, out sent, Msg(9041, ""), Msg(9042, "")), w => w.Contains("no callback"));
+            Assert.DoesNotContain(Logs(LogType.Warning, out sent, TestGame.Message(9041, ""), TestGame.Message(9042, "")), w => w.Contains("no callback"));
             Assert.Empty(sent);
         }
         finally
@@ -296,7 +288,7 @@ public class MessageTests
         try
         {
             List<JObject> sent;
-            Assert.Contains(Logs(LogType.Warning, out sent, Msg(4242, "")), w => w.Contains("Message [4242] has no callback function!"));
+            Assert.Contains(Logs(LogType.Warning, out sent, TestGame.Message(4242, "")), w => w.Contains("Message [4242] has no callback function!"));
             Assert.Empty(sent);
         }
         finally

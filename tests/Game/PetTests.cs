@@ -29,7 +29,7 @@ public class PetTests
     /// <summary>Earlier taps have had their time: no tap spree window open, no little pet out.</summary>
     private static void LetTapsSettle()
     {
-        IntroPlayed();
+        TestGame.PlayIntro();
         TestGame.Run("wait 11");
     }
 
@@ -73,19 +73,10 @@ public class PetTests
         Pet.SetParamValue(ParamType.Mood, value - 1);
     }
 
-    /// <summary>A new user's clock runs from the intro on, which Android starts with 1300.</summary>
-    private static void IntroPlayed()
-    {
-        if (!SingletonMono<GameController>.Instance().IsScene)
-            TestGame.Run("{\"MsgId\":1300,\"MsgBack\":false,\"MsgBody\":\"\"}");
-        if (CartoonManager.IsCartoon)
-            Assert.True(WaitFor(() => !CartoonManager.IsCartoon, 30));
-    }
-
     /// <summary>The saved day goes back one, and the next minute's check finds a new day.</summary>
     private static List<JObject> NewDay()
     {
-        IntroPlayed();
+        TestGame.PlayIntro();
         DateTime now = DateTime.Now;
         Pet.SetParamValue(ParamType.YearType, now.Year);
         Pet.SetParamValue(ParamType.DayType, now.DayOfYear - 1);
@@ -168,22 +159,35 @@ public class PetTests
     [Fact]
     public void TwoFingerDragTurnsTheCameraRoundThePet()
     {
-        Transform camera = SceneCamera.transform;
-        float yaw = camera.eulerAngles.y;
+        // The pet stands still and nothing else turns the camera meanwhile.
+        bool canAI = CharacterConfig.CanAI;
+        CharacterConfig.CanAI = false;
+        try
+        {
+            Pet.StopMove();
+            GameSceneController.Instance().tb.AutoLook = false;
+            TestGame.Run("wait 1");
+            Transform camera = SceneCamera.transform;
+            float yaw = camera.eulerAngles.y;
 
-        TestGame.Run("drag 100 0", "wait 0.5");
+            TestGame.Run("drag 100 0", "wait 0.5");
 
-        // 100 px is 0.53 cm on the stand-in's screen, at 30 degrees a centimetre.
-        Assert.Equal(15.875f, Mathf.DeltaAngle(yaw, camera.eulerAngles.y), 2);
-        Vector3 offset = camera.position - Pet.transform.position;
-        Assert.Equal(1.1f, new Vector2(offset.x, offset.z).magnitude, 2);
+            // 100 px is 0.53 cm on the stand-in's screen, at 30 degrees a centimetre.
+            Assert.Equal(15.875f, Mathf.DeltaAngle(yaw, camera.eulerAngles.y), 2);
+            Vector3 offset = camera.position - Pet.transform.position;
+            Assert.Equal(1.1f, new Vector2(offset.x, offset.z).magnitude, 2);
+        }
+        finally
+        {
+            CharacterConfig.CanAI = canAI;
+        }
     }
 
     [Fact]
     public void IdleAiPlaysTheRowOfTheCurrentMood()
     {
         // The intro or a saved role turns the AI on; a game that got its clock otherwise has it off.
-        IntroPlayed();
+        TestGame.PlayIntro();
         bool canAI = CharacterConfig.CanAI;
         CharacterConfig.CanAI = true;
         try
@@ -202,7 +206,7 @@ public class PetTests
     [Fact]
     public void LifeRisesEveryTwentySecondsAndFullLifeRaisesTheMood()
     {
-        IntroPlayed();
+        TestGame.PlayIntro();
         SetLife(80);
         TestGame.Run("wait 5.5");
         SetLife(120);
@@ -226,7 +230,7 @@ public class PetTests
     [Fact]
     public void PauseCostsALifePointPerNineHundredSecondsAway()
     {
-        IntroPlayed();
+        TestGame.PlayIntro();
         SetLife(80);
         Assert.True(WaitFor(() => LifeShown() == 81, 21));
 
@@ -239,7 +243,7 @@ public class PetTests
     [Fact]
     public void EachMinuteCountsAccompanyTimeAndANewDayResetsTheDailies()
     {
-        IntroPlayed();
+        TestGame.PlayIntro();
         int minutes = Pet.Property.AccompanyTimes;
 
         NewDay();

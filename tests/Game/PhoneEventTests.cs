@@ -22,7 +22,7 @@ public class PhoneEventTests : IDisposable
         Ready();
         int before = Progress(401);
 
-        List<JObject> sent = TestGame.Run(Msg(9001), "wait 0.1");
+        List<JObject> sent = TestGame.Run(TestGame.Message(9001, "", false), "wait 0.1");
 
         Assert.Equal(before + 1, Progress(401, sent));
         int hour = DateTime.Now.Hour;
@@ -45,7 +45,7 @@ public class PhoneEventTests : IDisposable
         player.Move(player.transform.position.x + 50f, player.transform.position.z);
         try
         {
-            List<JObject> sent = TestGame.Run(Msg(9001), "wait 0.1");
+            List<JObject> sent = TestGame.Run(TestGame.Message(9001, "", false), "wait 0.1");
 
             Assert.Equal(before + 1, Progress(401, sent));
             Assert.Equal("", Bubble());
@@ -80,7 +80,7 @@ public class PhoneEventTests : IDisposable
 
         for (int i = 0; i < 5; i++)
         {
-            List<JObject> sent = TestGame.Run(Msg(9011 + i), "wait 0.1");
+            List<JObject> sent = TestGame.Run(TestGame.Message(9011 + i, "", false), "wait 0.1");
             Assert.Equal(bubbles[i], Bubble());
             if (i == 0)
                 Assert.Equal(before + 1, Progress(403, sent));
@@ -97,7 +97,7 @@ public class PhoneEventTests : IDisposable
         int before = Progress(404);
 
         // A second start while charging keeps the first start time; one second is taken off.
-        TestGame.Run(Msg(9011), "wait 5", Msg(9011), "wait 5");
+        TestGame.Run(TestGame.Message(9011, "", false), "wait 5", TestGame.Message(9011, "", false), "wait 5");
         List<JObject> sent = TestGame.Run(CancelCharging);
         Assert.Equal(before + 9, Progress(404, sent));
 
@@ -111,27 +111,27 @@ public class PhoneEventTests : IDisposable
         Ready();
         // The down key, then a pause longer than the extreme window (10 s): the up key starts at
         // its first tier.
-        TestGame.Run(Msg(9023), "wait 11");
+        TestGame.Run(TestGame.Message(9023, "", false), "wait 11");
         int before = Progress(402);
 
         string[] bubbles = { "声音大一点了", "再大一点也行", "好响呀", "耳朵要受不了啦!" };
         for (int i = 0; i < 4; i++)
         {
-            List<JObject> sent = TestGame.Run(Msg(9021), "wait 0.1");
+            List<JObject> sent = TestGame.Run(TestGame.Message(9021, "", false), "wait 0.1");
             Assert.Equal(bubbles[i], Bubble());
             Assert.Equal(before + i + 1, Progress(402, sent));
             // A press while the behaviour plays is neither played nor counted.
-            Assert.Empty(TestGame.Run(Msg(9021)).FindAll(m => IsProgress(m, 402)));
+            Assert.Empty(TestGame.Run(TestGame.Message(9021, "", false)).FindAll(m => IsProgress(m, 402)));
             TestGame.Run("wait 2.5");
         }
 
         // Past the third tier the extreme window is open: in its 5 s cool-down a press (of either
         // key) only counts; after it the extreme behaviour plays again.
-        List<JObject> cooling = TestGame.Run(Msg(9023), "wait 0.1");
+        List<JObject> cooling = TestGame.Run(TestGame.Message(9023, "", false), "wait 0.1");
         Assert.Equal(before + 5, Progress(402, cooling));
         Assert.Equal("", Bubble());
         TestGame.Run("wait 2.5");
-        TestGame.Run(Msg(9023), "wait 0.1");
+        TestGame.Run(TestGame.Message(9023, "", false), "wait 0.1");
         Assert.Equal("太安静了吧!", Bubble());
         TestGame.Run("wait 2.5");
     }
@@ -142,7 +142,7 @@ public class PhoneEventTests : IDisposable
         Ready();
         for (int i = 0; i < 3; i++)
         {
-            TestGame.Run(Msg(9031 + i));
+            TestGame.Run(TestGame.Message(9031 + i, "", false));
             Assert.Contains("MainPanel/ImagePanel/Image01/Image [Clear_0" + (i + 1) + "]", Session.Show());
         }
         TestGame.Run("wait 9.5");
@@ -157,7 +157,7 @@ public class PhoneEventTests : IDisposable
         Ready();
         // 2007 may complete a memory achievement, whose behaviour (priority 6) would take over the
         // clean's: it is sent first and has ended when the clean starts.
-        TestGame.Run(Msg(9032), "{\"MsgId\":2007,\"MsgBody\":\"{\\\"cleanedMB\\\":120}\"}", "wait 3");
+        TestGame.Run(TestGame.Message(9032, "", false), "{\"MsgId\":2007,\"MsgBody\":\"{\\\"cleanedMB\\\":120}\"}", "wait 3");
 
         List<JObject> sent = TestGame.Run("click ImagePanel/Image01", "wait 0.1");
 
@@ -177,26 +177,21 @@ public class PhoneEventTests : IDisposable
         // The intro cartoon's function (priority 9) holds the pet: the phone's events (4) are
         // refused, the clean button too.
         Assert.True(PlayerManager.SetState(9));
-        TestGame.Run(Msg(9012), Msg(9001), Msg(9021), Msg(9031), "wait 0.1");
+        TestGame.Run(TestGame.Message(9012, "", false), TestGame.Message(9001, "", false), TestGame.Message(9021, "", false), TestGame.Message(9031, "", false), "wait 0.1");
         List<JObject> sent = TestGame.Run("click ImagePanel/Image01", "wait 0.1");
         Assert.Equal("", Bubble());
         Assert.Empty(sent.WithId(2004));
 
         // Once it is over, they play; an equal priority (Cover) takes over at once.
         PlayerManager.RestActionState();
-        TestGame.Run(Msg(9012), "wait 0.1");
+        TestGame.Run(TestGame.Message(9012, "", false), "wait 0.1");
         Assert.Equal("电充满啦!", Bubble());
-        TestGame.Run(Msg(9013), "wait 0.1");
+        TestGame.Run(TestGame.Message(9013, "", false), "wait 0.1");
         Assert.Equal("电量只剩20%了", Bubble());
         TestGame.Run("wait 2.5", "wait 10");
     }
 
     private const string CancelCharging = "{\"MsgId\":1402,\"MsgBody\":\"{\\\"dailyType\\\":20}\"}";
-
-    private static string Msg(int id)
-    {
-        return "{\"MsgId\":" + id + ",\"MsgBack\":false,\"MsgBody\":\"\"}";
-    }
 
     /// <summary>
     /// The pet idle in its own mode with the managers' timers running (a new role's start with
@@ -209,14 +204,11 @@ public class PhoneEventTests : IDisposable
         Session s = TestGame.Session;
         if (MapInfo.accompanyType != ACCOMPANY_TYPE.Normal)
             TestGame.Run("key Escape", "wait 4");
-        if (!SingletonMono<GameController>.Instance().IsScene)
-            TestGame.Run(Msg(1300));
-        for (int i = 0; i < 60 && CartoonManager.IsCartoon; i++)
-            TestGame.Run("wait 1");
+        TestGame.PlayIntro();
         ready = true;
         canAI = CharacterConfig.CanAI;
         CharacterConfig.CanAI = false;
-        TestGame.Run(Msg(9043), Msg(1010), "wait 5");
+        TestGame.Run(TestGame.Message(9043, "", false), TestGame.Message(1010, "", false), "wait 5");
         PlayerManager.RestActionState();
         Assert.Equal(ACCOMPANY_TYPE.Normal, MapInfo.accompanyType);
     }

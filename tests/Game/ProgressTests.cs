@@ -109,7 +109,7 @@ public class ProgressTests
         Ready();
         TestGame.Run(Event(DailyType.Cancel_Charging));
         JToken charging = Open(Ask(1010), DailyType.Cancel_Charging, DailyValueType.Vaule);
-        TestGame.Run(Message(9011, string.Empty), "wait 5.5");
+        TestGame.Run(TestGame.Message(9011, string.Empty), "wait 5.5");
 
         List<JObject> ended = TestGame.Run(Event(DailyType.Cancel_Charging));
         List<JObject> again = TestGame.Run(Event(DailyType.Cancel_Charging));
@@ -129,7 +129,7 @@ public class ProgressTests
         JToken megabytes = Open(list, DailyType.Manual_ClearUpMemory, DailyValueType.Vaule);
         JToken cleans = Open(list, DailyType.Manual_ClearUpMemory, DailyValueType.Count);
 
-        List<JObject> sent = TestGame.Run(Message(2007, "{\"cleanedMB\":10}"));
+        List<JObject> sent = TestGame.Run(TestGame.Message(2007, "{\"cleanedMB\":10}"));
 
         AssertCounted(sent, megabytes, 10);
         AssertCounted(sent, cleans, 1);
@@ -178,7 +178,7 @@ public class ProgressTests
         BaseManager<AchievementManager>.Instance().RefreshCurrentDataFromIntent("clear", string.Empty);
         int cleaned = second.requirement_value - (int)first["CurrentValue"];
 
-        List<JObject> sent = TestGame.Run(Message(2007, "{\"cleanedMB\":" + cleaned + "}"));
+        List<JObject> sent = TestGame.Run(TestGame.Message(2007, "{\"cleanedMB\":" + cleaned + "}"));
         JArray list = Ask(1010);
 
         int[] removed = sent.WithId(1405).Select(m => (int)TestGame.Body(m)["RemoveDataId"]).ToArray();
@@ -204,7 +204,7 @@ public class ProgressTests
         TestGame.Run("wait 61");
         string saved = File.ReadAllText(Path.Combine(TestGame.Persistent, "PlayerPrefs.txt"));
         // Android reports that its copy of the role failed: the game reads its own save back.
-        TestGame.Run(Message(1101, "{\"authState\":\"getDataError\"}"));
+        TestGame.Run(TestGame.Message(1101, "{\"authState\":\"getDataError\"}"));
         JArray list = Ask(1010);
 
         Assert.Contains(next + "," + value + ",", saved);
@@ -215,24 +215,15 @@ public class ProgressTests
 
     // --- helpers ---
 
-    private static string Message(int id, string body)
-    {
-        JObject message = new JObject();
-        message["MsgId"] = id;
-        message["MsgBack"] = true;
-        message["MsgBody"] = body;
-        return message.ToString(Formatting.None);
-    }
-
     private static string Event(DailyType type)
     {
-        return Message(1402, "{\"dailyType\":" + type.GetHashCode() + "}");
+        return TestGame.Message(1402, "{\"dailyType\":" + type.GetHashCode() + "}");
     }
 
     /// <summary>The game's answer to Android's question: a list.</summary>
     private static JArray Ask(int id)
     {
-        return (JArray)TestGame.Body(Assert.Single(TestGame.Run(Message(id, string.Empty)).WithId(id)));
+        return (JArray)TestGame.Body(Assert.Single(TestGame.Run(TestGame.Message(id, string.Empty)).WithId(id)));
     }
 
     /// <summary>
@@ -241,11 +232,7 @@ public class ProgressTests
     /// </summary>
     private static void Ready()
     {
-        Session s = TestGame.Session;
-        if (!SingletonMono<GameController>.Instance().IsScene)
-            TestGame.Run(Message(1300, string.Empty));
-        for (int i = 0; i < 60 && CartoonManager.IsCartoon; i++)
-            TestGame.Run("wait 1");
+        TestGame.PlayIntro();
         PlayerManager.RestActionState();
     }
 

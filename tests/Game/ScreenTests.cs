@@ -148,7 +148,7 @@ public class ScreenTests
     [Fact]
     public void TheForumButtonAsksAndroidToOpenTheForum()
     {
-        EnsureScene();
+        TestGame.PlayIntro();
         GameObject forum = MainPanel("ImagePanel/Platform_button");
         for (int i = 0; i < 62 && !forum.activeSelf; i++)
             TestGame.Run("wait 10");
@@ -164,7 +164,7 @@ public class ScreenTests
     [Fact]
     public void TheVoiceButtonSends2005AndPlaysTheVoiceUnfoldRowOfThe2006Reply()
     {
-        EnsureScene();
+        TestGame.PlayIntro();
         List<JObject> sent = TestGame.Run("click Voice_button", "wait 0.5");
         Assert.Single(sent.WithId(2005));
         Assert.Contains("\"我在听，你说吧~\"", Session.Show());
@@ -181,7 +181,7 @@ public class ScreenTests
     [Fact]
     public void WithoutNetworkOrRecordPermissionTheVoiceButtonAnswersAndSendsNothing()
     {
-        EnsureScene();
+        TestGame.PlayIntro();
         AndroidJavaObject.Answers["isNotNetworkStatus"] = "true";
         List<JObject> sent;
         try
@@ -214,7 +214,7 @@ public class ScreenTests
     [Fact]
     public void ThreeNotUnderstoodRepliesInARowGiveTheVoiceTips()
     {
-        EnsureScene();
+        TestGame.PlayIntro();
         GameObject tips = MainPanel("ImagePanel/Voice_Tips");
         string fail = Reply("{\\\"status\\\":\\\"fail\\\"}");
         Talk(fail);
@@ -240,14 +240,6 @@ public class ScreenTests
     private static string Reply(string talkResult)
     {
         return string.Format(VoiceReply, talkResult);
-    }
-
-    /// <summary>The pet's managers tick once the intro has run (Android's 1300) on a first start.</summary>
-    private static void EnsureScene()
-    {
-        TestGame.Run("wait 1");
-        if (!SingletonMono<GameController>.Instance().IsScene)
-            TestGame.Run("{\"MsgId\":1300,\"MsgBody\":\"\"}", "wait 15");
     }
 
     private static void OpenModeList()

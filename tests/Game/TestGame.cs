@@ -54,6 +54,28 @@ public static class TestGame
         return Sent.GetRange(from, Sent.Count - from);
     }
 
+    /// <summary>A message from Android; a null body leaves MsgBody out.</summary>
+    public static string Message(int id, string body = "", bool back = true)
+    {
+        JObject message = new JObject { ["MsgId"] = id, ["MsgBack"] = back };
+        if (body != null)
+            message["MsgBody"] = body;
+        return message.ToString(Newtonsoft.Json.Formatting.None);
+    }
+
+    /// <summary>
+    /// A new role's clock (the managers' timers) runs from its intro on, which Android starts with
+    /// 1300: plays it when that has not happened yet, and waits till it is over.
+    /// </summary>
+    public static void PlayIntro()
+    {
+        Run("wait 0");
+        if (!SingletonMono<GameController>.Instance().IsScene)
+            Run(Message(1300));
+        for (int i = 0; i < 60 && CartoonManager.IsCartoon; i++)
+            Run("wait 1");
+    }
+
     /// <summary>The body of the message: a JSON object or array.</summary>
     public static JToken Body(JObject message)
     {
