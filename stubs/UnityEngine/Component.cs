@@ -165,10 +165,5 @@ namespace UnityEngine
         {
             return Engine.IsInvoking(this, methodName);
         }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

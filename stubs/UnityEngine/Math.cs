@@ -555,7 +555,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random random = new System.Random();
+        private static readonly System.Random random = new System.Random();
 
         /// <summary>A float between min and max, both included.</summary>
         public static float Range(float min, float max)
@@ -567,11 +567,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return max <= min ? min : random.Next(min, max);
-        }
-
-        public static int seed
-        {
-            set { random = new System.Random(value); }
         }
     }
 }

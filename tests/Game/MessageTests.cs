@@ -198,12 +198,22 @@ public class MessageTests
     [Fact]
     public void NoticesKeepShowingOneAfterAnother()
     {
-        TestGame.Run(Notice(2, "A", "first"), Notice(2, "B", "second"), Notice(2, "C", "third"), Notice(2, "D", "fourth"));
+        // The pet's own bubbles take the place of a shown notice: its idle AI stays off meanwhile.
+        bool canAI = CharacterConfig.CanAI;
+        CharacterConfig.CanAI = false;
+        try
+        {
+            TestGame.Run("wait 5", Notice(2, "A", "first"), Notice(2, "B", "second"), Notice(2, "C", "third"), Notice(2, "D", "fourth"));
 
-        Assert.NotNull(CardShowing("A:first"));
-        Assert.NotNull(CardShowing("B:second"));
-        Assert.NotNull(CardShowing("C:third"));
-        Assert.NotNull(CardShowing("D:fourth"));
+            Assert.NotNull(CardShowing("A:first"));
+            Assert.NotNull(CardShowing("B:second"));
+            Assert.NotNull(CardShowing("C:third"));
+            Assert.NotNull(CardShowing("D:fourth"));
+        }
+        finally
+        {
+            CharacterConfig.CanAI = canAI;
+        }
     }
 
     [Fact]

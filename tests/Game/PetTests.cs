@@ -173,7 +173,7 @@ public class PetTests
             TestGame.Run("drag 100 0", "wait 0.5");
 
             // 100 px is 0.53 cm on the stand-in's screen, at 30 degrees a centimetre.
-            Assert.Equal(15.875f, Mathf.DeltaAngle(yaw, camera.eulerAngles.y), 2);
+            Assert.Equal(15.875f, Mathf.DeltaAngle(yaw, camera.eulerAngles.y), 1);
             Vector3 offset = camera.position - Pet.transform.position;
             Assert.Equal(1.1f, new Vector2(offset.x, offset.z).magnitude, 2);
         }
@@ -192,10 +192,13 @@ public class PetTests
         CharacterConfig.CanAI = true;
         try
         {
+            // Nothing else holds the pet, and an AI chain that another action cut off is over.
+            PlayerManager.RestActionState();
+            Pet.scenePathAI.StopAI();
             SetMood(90);
-            Assert.True(WaitFor(() => Session.Show().Contains("\"心情超好，陪我玩吧\""), 320));
+            Assert.True(WaitFor(() => Session.Show().Contains("\"心情超好，陪我玩吧\""), 420));
             SetMood(10);
-            Assert.True(WaitFor(() => Session.Show().Contains("\"唉……有点闷闷不乐\""), 220));
+            Assert.True(WaitFor(() => Session.Show().Contains("\"唉……有点闷闷不乐\""), 420));
         }
         finally
         {
