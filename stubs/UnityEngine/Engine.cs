@@ -16,7 +16,6 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static Action pendingScene;
-        internal static Action endOfFrame;
 
         private class InvokeEntry
         {
@@ -30,7 +29,6 @@ namespace UnityEngine
         public static void Frame()
         {
             Time.Advance();
-            Input.BeginFrame();
             RunStarts();
             Broadcast("FixedUpdate");
             Broadcast("Update");
@@ -50,12 +48,6 @@ namespace UnityEngine
             Broadcast("LateUpdate");
             GUI.BeginFrame();
             Broadcast("OnGUI");
-            if (endOfFrame != null)
-            {
-                Action a = endOfFrame;
-                endOfFrame = null;
-                Call(a);
-            }
             RunDestroys();
             if (pendingScene != null)
             {
@@ -221,12 +213,6 @@ namespace UnityEngine
             foreach (GameObject go in roots.ToArray())
                 AddTree(go.transform, list);
             return list;
-        }
-
-        /// <summary>The root objects of the scene, in the order they were made.</summary>
-        public static GameObject[] Roots()
-        {
-            return roots.ToArray();
         }
 
         private static void AddTree(Transform t, List<GameObject> list)

@@ -32,7 +32,6 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static Touch[] touches = new Touch[0];
         internal static bool mouse;
         private static bool mouseBefore;
@@ -54,10 +53,10 @@ namespace UnityEngine
             return keys.Contains(key);
         }
 
+        /// <summary>The host moves no axes: always at rest.</summary>
         public static float GetAxis(string axisName)
         {
-            float v;
-            return axes.TryGetValue(axisName, out v) ? v : 0f;
+            return 0f;
         }
 
         public static bool GetMouseButton(int button)
@@ -75,16 +74,11 @@ namespace UnityEngine
             return button == 0 && !mouse && mouseBefore;
         }
 
-        internal static void BeginFrame()
-        {
-        }
-
         internal static void EndFrame()
         {
             mouseBefore = mouse;
             mouse = false;
             keys.Clear();
-            axes.Clear();
             touches = new Touch[0];
         }
     }
