@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's assets: Resources, AssetBundle, WWW and the asset types. A
 // TextAsset comes from a real file <dataPath>/Resources/<path>.bytes (or .txt, .json), null when
 // there is none; any other asset (prefab, sprite, texture, clip, ...) is a blank placeholder named
-// after the path's last part. Not Unity: just enough to run the project.
+// after the path's last part, but a prefab with a view file <path>.view holds just the UI objects
+// that the file lists. Not Unity: just enough to run the project.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -373,6 +374,8 @@ namespace UnityEngine
     internal static class Assets
     {
         private static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
+        private static string viewsFolder;
+        private static HashSet<string> views;
 
         internal static Object Load(string path, Type type)
         {
@@ -400,7 +403,8 @@ namespace UnityEngine
             string name = path.Substring(path.LastIndexOf('/') + 1);
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject go = new GameObject(name, true, true);
+                string view = Path.Combine(Application.dataPath, "Resources", path + ".view");
+                GameObject go = File.Exists(view) ? FromView(name, view) : new GameObject(name, true, true);
                 o = type == typeof(GameObject) ? (Object)go : go.GetComponent(type);
             }
             else
@@ -410,6 +414,54 @@ namespace UnityEngine
             }
             placeholders[key] = o;
             return o;
+        }
+
+        /// <summary>A prefab with a view file holds only the UI objects it lists, one a line: the
+        /// path under the prefab's root, then the full names of the object's components.</summary>
+        private static GameObject FromView(string name, string file)
+        {
+            GameObject root = new GameObject(name, true, false);
+            root.AddComponent(typeof(RectTransform));
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string[] parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                if (parts.Length == 0)
+                    continue;
+                Transform t = root.transform;
+                foreach (string part in parts[0].Split('/'))
+                {
+                    Transform next = t.Find(part);
+                    if (next == null)
+                    {
+                        GameObject child = new GameObject(part, true, false);
+                        child.AddComponent(typeof(RectTransform));
+                        next = child.transform;
+                        next.SetParent(t, false);
+                    }
+                    t = next;
+                }
+                for (int i = 1; i < parts.Length; i++)
+                    t.gameObject.AddComponent(typeof(Object).Assembly.GetType(parts[i], true));
+            }
+            return root;
+        }
+
+        /// <summary>Whether a prefab of that name has a view file: a placeholder does not make it
+        /// up as a child, since the code loads it.</summary>
+        internal static bool HasView(string name)
+        {
+            string folder = Path.Combine(Application.dataPath, "Resources");
+            if (viewsFolder != folder)
+            {
+                viewsFolder = folder;
+                views = new HashSet<string>();
+                if (Directory.Exists(folder))
+                {
+                    foreach (string file in Directory.GetFiles(folder, "*.view", SearchOption.AllDirectories))
+                        views.Add(Path.GetFileNameWithoutExtension(file));
+                }
+            }
+            return views.Contains(name);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity player's loop (not a Unity type): the host calls Frame() to run one frame
 // of Awake/OnEnable/Start/FixedUpdate/Update/coroutines/invokes/LateUpdate/OnGUI, deferred
-// destroys and scene loads, on a virtual clock. Not Unity: just enough to run the project.
+// destroys and scene loads, on a virtual clock (while the app is paused, Run moves only the
+// real-time clock). Not Unity: just enough to run the project.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         internal static Action pendingScene;
+        private static bool paused;
 
         private class InvokeEntry
         {
@@ -58,9 +60,15 @@ namespace UnityEngine
             Input.EndFrame();
         }
 
-        /// <summary>Runs frames until that much game time has passed.</summary>
+        /// <summary>Runs frames until that much game time has passed; while the app is paused no frame
+        /// runs and only the real-time clock moves on.</summary>
         public static void Run(float seconds)
         {
+            if (paused)
+            {
+                Time.realtimeSinceStartup += seconds;
+                return;
+            }
             float end = Time.time + seconds;
             while (Time.time < end - 0.0001f)
                 Frame();
@@ -96,9 +104,10 @@ namespace UnityEngine
         }
 
         /// <summary>The host leaves or comes back to the app: OnApplicationPause on every script.</summary>
-        public static void Pause(bool paused)
+        public static void Pause(bool pause)
         {
-            Broadcast("OnApplicationPause", paused);
+            paused = pause;
+            Broadcast("OnApplicationPause", pause);
         }
 
         /// <summary>The app ends: OnApplicationQuit on every script, PlayerPrefs are written.</summary>
@@ -438,6 +447,8 @@ namespace UnityEngine
         private static GameObject CopyTree(GameObject go, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject copy = new GameObject(go.name, false, go.placeholder);
+            if (go.transform is RectTransform && !copy.placeholder)
+                copy.AddComponent(typeof(RectTransform));
             copy.activeSelfFlag = go.activeSelfFlag;
             copy.tag = go.tag;
             copy.layer = go.layer;

@@ -10,7 +10,7 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
-        public static float realtimeSinceStartup { get; private set; }
+        public static float realtimeSinceStartup { get; internal set; }
 
         public static int frameCount { get; private set; }
 

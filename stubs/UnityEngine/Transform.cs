@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Transform and RectTransform: parent and children, Find by path,
-// local and world position, rotation and scale. A placeholder's Find adds the child it lacks.
+// local and world position, rotation and scale. A placeholder's Find adds the child it lacks
+// (not one that has a view file: the code loads that prefab).
 // Not Unity: just enough to run the project.
 using System.Collections;
 using System.Collections.Generic;
@@ -112,7 +113,7 @@ namespace UnityEngine
                 }
                 if (next == null)
                 {
-                    if (!owner.placeholder)
+                    if (!owner.placeholder || Assets.HasView(part))
                         return null;
                     next = Engine.NewPlaceholder(part, owner.isAsset).transform;
                     next.SetParent(t, false);

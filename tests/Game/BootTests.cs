@@ -19,6 +19,7 @@ public class BootTests
         Assert.Equal(new[] { 1, 2, 3 }, TestGame.Body(TestGame.Sent.WithId(1403)[0])["mList"].ToObject<int[]>());
         Assert.False((bool)TestGame.Body(TestGame.Sent.WithId(1404)[0])["IsAccompany"]);
         Assert.Contains("SceneWindow/MainPanel/", Session.Show());
+        Assert.Empty(TestGame.BootExceptions);
     }
 
     [Fact]

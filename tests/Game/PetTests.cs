@@ -237,10 +237,14 @@ public class PetTests
         SetLife(80);
         Assert.True(WaitFor(() => LifeShown() == 81, 21));
 
-        // The frames go on while the app is away, so the clock that measures the pause moves.
+        int minutes = Pet.Property.AccompanyTimes;
+
+        // No frame runs while the app is away; only the real-time clock that measures the pause moves.
         TestGame.Run("pause", "wait 950", "resume");
 
         Assert.Equal(80, LifeShown());
+        // The one-minute check reads real time too: it ends once on the first frame back.
+        Assert.Equal(minutes + 1, Pet.Property.AccompanyTimes);
     }
 
     [Fact]

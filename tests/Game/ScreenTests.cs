@@ -176,6 +176,26 @@ public class ScreenTests
         TestGame.Run("wait 2");
         Assert.True(MainPanel("ImagePanel/Voice_button").activeSelf);
         Assert.Equal(VoiceState.End, BaseManager<VoiceAssistantManager>.Instance().m_state);
+
+        // A setting answer is looked up by its setting type too.
+        Talk(Reply("{\\\"domain\\\":\\\"setting\\\",\\\"intent\\\":\\\"set\\\",\\\"settingtype\\\":\\\"flashlight_on\\\",\\\"status\\\":\\\"success\\\"}"));
+        Assert.Contains("\"好的，交给我吧~\"", Session.Show());
+        TestGame.Run("wait 2");
+        Assert.True(MainPanel("ImagePanel/Voice_button").activeSelf);
+        Assert.Equal(VoiceState.End, BaseManager<VoiceAssistantManager>.Instance().m_state);
+    }
+
+    [Fact]
+    public void AnAppThatIsNotInstalledGetsTheInstallHintOnTheBarAndTheTalkEnds()
+    {
+        TestGame.PlayIntro();
+        Talk(Reply("{\\\"domain\\\":\\\"app\\\",\\\"intent\\\":\\\"open\\\",\\\"status\\\":\\\"success\\\",\\\"resultInfo\\\":\\\"uninstalled\\\",\\\"appname\\\":\\\"WeChat\\\"}"));
+        Assert.Contains("PromptBarPanel/Panel/BottomRoot/BottomScrollText \"试试说 安装WeChat\"", Session.Show());
+
+        TestGame.Run("wait 10");
+        Assert.DoesNotContain("PromptBarPanel", Session.Show());
+        Assert.True(MainPanel("ImagePanel/Voice_button").activeSelf);
+        Assert.Contains(TestGame.Run("tap toubu", "wait 0.5").WithId(2001), m => (string)TestGame.Body(m)["eventid"] == "touch");
     }
 
     [Fact]

@@ -16,6 +16,9 @@ public static class TestGame
     /// <summary>Every message the game sent with receiveMessage, as JSON.</summary>
     public static readonly List<JObject> Sent = new List<JObject>();
 
+    /// <summary>The exceptions logged while the game booted.</summary>
+    public static readonly List<string> BootExceptions = new List<string>();
+
     private static Session session;
 
     public static readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
@@ -29,9 +32,16 @@ public static class TestGame
                 Engine.SetFolders(AppContext.BaseDirectory, Persistent);
                 AndroidJavaObject.Answers["getUserId"] = "7";
                 AndroidJavaObject.Listener = Record;
+                Application.LogCallback log = (text, stack, type) =>
+                {
+                    if (type == LogType.Exception)
+                        BootExceptions.Add(text);
+                };
+                Application.logMessageReceived += log;
                 session = new Session(TextWriter.Null);
                 session.Boot();
                 session.Execute("wait 3");
+                Application.logMessageReceived -= log;
             }
             return session;
         }
