@@ -53,13 +53,15 @@ public class Logger
                 File.Create(path).Dispose();
             }
             Encoding encoding = Encoding.UTF8;
-            StreamWriter sw = new StreamWriter(path, false, encoding);
-            foreach (var val in logInfos)
+            using (StreamWriter sw = new StreamWriter(path, false, encoding))
             {
-                sw.Write(val);
+                foreach (var val in logInfos)
+                {
+                    sw.Write(val);
+                }
+                sw.Flush();
+                sw.Close();
             }
-            sw.Flush();
-            sw.Close();
         }
         catch (Exception ex)
         {

@@ -84,7 +84,7 @@ public class Air_Mathf
             rand += nums[i];
         }
         tick = Int64.Parse(rand);
-        return (int)(tick % (maxValue - minValue) + minValue);
+        return (int)(tick % Math.Max(maxValue - minValue, 1) + minValue);
     }
 
     /// <summary>
@@ -146,10 +146,9 @@ public class Air_Mathf
             return 0;
 
         ulong multi = 1;
+        // Dividing at each step keeps the product small and exact: after step i it is C(n, i + 1).
         for (int i = 0; i < m; i++)
-            multi *= (ulong)n - (ulong)i;
-        for (int i = 0; i < m; i++)
-            multi /= (ulong)i + 1;
+            multi = multi * ((ulong)n - (ulong)i) / ((ulong)i + 1);
 
         Print.LogError("s = " + multi);
         return multi;

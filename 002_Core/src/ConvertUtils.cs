@@ -336,7 +336,7 @@ public static class ConvertUtils
         hexString = hexString.Replace(" ", String.Empty);
         if ((hexString.Length % 2) != 0)
         {
-            hexString += " ";
+            hexString = "0" + hexString;
         }
         byte[] returnBytes = new byte[hexString.Length / 2];
         for (int i = 0; i < returnBytes.Length; i++)
@@ -416,7 +416,7 @@ public static class ConvertUtils
         }
 
         float num = 0.0f;
-        if (!float.TryParse(text, out num))
+        if (!float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num))
         {
             Print.LogError("text = " + text);
         }
@@ -983,8 +983,7 @@ public static class ConvertUtils
 
     public static T GetObject<T>(string[] text, ref int index) where T : UnityEngine.Object
     {
-        Type type = typeof(T);
-        return Convert.ChangeType(text[index++], type) as T;
+        return AssetBundleRef.LoadAsset<T>(text[index++]);
     }
 
     public static T[] GetObjectArray<T>(string[] text, ref int index, char[] separator) where T : UnityEngine.Object
@@ -995,8 +994,7 @@ public static class ConvertUtils
             T[] result         = new T[elements.Length];
             for(int convertor  = 0; convertor < elements.Length; convertor++)
             {
-                Type type      = typeof(T);
-                result[convertor] = Convert.ChangeType(elements[convertor], type) as T;
+                result[convertor] = AssetBundleRef.LoadAsset<T>(elements[convertor]);
             }
 
             return result;

@@ -164,17 +164,18 @@ public class FileHelper
     }
 
     /// <summary>
-    /// Appends in GB2312 with a local timestamp prefix and a CRLF ending. The stream is not closed
-    /// if Write throws.
+    /// Appends in GB2312 with a local timestamp prefix and a CRLF ending.
     /// </summary>
     public static void WriteLog(string text, string path)
     {
         Encoding utf8 = Encoding.GetEncoding("gb2312");
         byte[] bytes = utf8.GetBytes(System.DateTime.Now.ToString() + ":" + text + "\r\n");
 
-        FileStream fileStream = new FileStream(path, FileMode.Append);
-        fileStream.Write(bytes, 0, bytes.Length);
-        fileStream.Flush();
-        fileStream.Close();
+        using (FileStream fileStream = new FileStream(path, FileMode.Append))
+        {
+            fileStream.Write(bytes, 0, bytes.Length);
+            fileStream.Flush();
+            fileStream.Close();
+        }
     }
 }

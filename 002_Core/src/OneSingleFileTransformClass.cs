@@ -82,8 +82,9 @@ public class OneSingleFileTransformClass
             fs = new FileStream(strPath, FileMode.CreateNew,
                 FileAccess.Write);
             binWriter = new BinaryWriter(fs, encoding);
-            // Header order is row count, then column count. Each row is followed by a separator
-            // string.
+            // The layout ReadAllFromDisk reads: the table name, row count, column count, then the
+            // cells row by row.
+            binWriter.Write(Path.GetFileNameWithoutExtension(strPath));
             binWriter.Write(nRows);
             binWriter.Write(nColumns);
             foreach (KeyValuePair<string, string[]> kv in AllData)
@@ -92,7 +93,6 @@ public class OneSingleFileTransformClass
                 {
                     binWriter.Write(AllData[kv.Key][j]);
                 }
-                binWriter.Write("???");
             }
             binWriter.Close();
             fs.Close();
@@ -107,6 +107,7 @@ public class OneSingleFileTransformClass
             fs = new FileStream(strPath, FileMode.CreateNew,
                 FileAccess.Write);
             binWriter = new BinaryWriter(fs, encoding);
+            binWriter.Write(Path.GetFileNameWithoutExtension(strPath));
             // The count rises before it is written, so the header matches the row just added.
             binWriter.Write(++nRows);
             binWriter.Write(nColumns);
@@ -116,7 +117,6 @@ public class OneSingleFileTransformClass
                 {
                     binWriter.Write(AllData[kv.Key][j]);
                 }
-                binWriter.Write("???");
             }
             binWriter.Close();
             fs.Close();
@@ -138,6 +138,7 @@ public class OneSingleFileTransformClass
             fs = new FileStream(strPath, FileMode.CreateNew,
             FileAccess.Write);
             binWriter = new BinaryWriter(fs, encoding);
+            binWriter.Write(Path.GetFileNameWithoutExtension(strPath));
             // The count drops before being written, keeping the header equal to the number of rows
             // left.
             binWriter.Write(--nRows);
@@ -148,7 +149,6 @@ public class OneSingleFileTransformClass
                 {
                     binWriter.Write(AllData[kv.Key][j]);
                 }
-                binWriter.Write("???");
             }
             binWriter.Close();
             fs.Close();
@@ -205,7 +205,7 @@ public class OneSingleFileTransformClass
         #endregion
 
         binReader = new BinaryReader(stream, encoding);
-        // A leading string comes before the counts in this layout and is skipped unread.
+        // A leading string, the table name, comes before the counts and is skipped unread.
         binReader.ReadString();
         nRows = binReader.ReadInt32();
         nColumns = binReader.ReadInt32();

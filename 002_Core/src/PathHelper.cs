@@ -95,13 +95,13 @@ public class PathHelper
             switch (rootType)
             {
                 case RootType.Project:
-                    return Path.Combine(ProjectRoot, path);
+                    return Combine(ProjectRoot, path);
                 case RootType.Streaming:
-                    return Path.Combine(StreamingRoot, path);
+                    return Combine(StreamingRoot, path);
                 case RootType.Temporary:
-                    return Path.Combine(TemporaryRoot, path);
+                    return Combine(TemporaryRoot, path);
                 case RootType.Persistent:
-                    return Path.Combine(PersistentRoot, path);
+                    return Combine(PersistentRoot, path);
             }
         }
 

@@ -44,6 +44,7 @@ public class ReadExcelDataManager {
 			// exists.
 			int lastI = path.LastIndexOf('/') ;
 			int lastII = path.LastIndexOf('.');
+			if (lastII <= lastI) lastII = path.Length;
 			string className = path.Substring(lastI + 1,lastII - lastI - 1);
 
 			System.Reflection.MethodInfo m = typeof(ExcelData).GetMethod(string.Format("Read{0}Data", className));

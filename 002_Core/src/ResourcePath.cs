@@ -47,7 +47,7 @@ public class ResourcePath {
 		
 		// 当{‘/’不位于path末端,且不位于name开头时, 中间用‘/’连接
 		// 或者{‘/’同时位于path末端和name开头时, 中间去掉一个‘/’
-		bool _bPathEnd = (_path.IndexOf('/') == _path.Length - 1);
+		bool _bPathEnd = (_path.LastIndexOf('/') == _path.Length - 1);
 		bool _bNameStart = (_name.IndexOf('/') == 0);
 		
 		if (!_bPathEnd && !_bNameStart) {

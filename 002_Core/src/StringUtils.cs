@@ -264,7 +264,7 @@ public class StringUtils {
 		
 		float[] result = new float[strs.Length];
 		for(int i = 0 ; i < result.Length ; i ++) {
-			if(!float.TryParse(strs[i] , out result[i])) {
+			if(!float.TryParse(strs[i] , System.Globalization.NumberStyles.Float , System.Globalization.CultureInfo.InvariantCulture , out result[i])) {
 				Print.LogError("text = " + strs[i]);
 			}
 		}
@@ -361,9 +361,9 @@ public class StringUtils {
             type = CharType.CHINESE;
         } else if (c >= 0xff00 && c <= 0xffef) {
             if (c >= 0xff21 && c <= 0xff3a) {
-                type = CharType.LITTLELETTER;
-            } else if (c >= 0xff41 && c <= 0xff5a) {
                 type = CharType.CAPITALLETTER;
+            } else if (c >= 0xff41 && c <= 0xff5a) {
+                type = CharType.LITTLELETTER;
             } else if (c >= 0xff10 && c <= 0xff19) {
                 type = CharType.NUM;
             }
@@ -496,7 +496,7 @@ public class StringUtils {
 	public static string TrimZero(string text) {
 		int index = text.IndexOf('\0');
 		if(index >= 0) {
-			text = text.Substring(0 ,index + 1);
+			text = text.Substring(0 ,index);
 		}
 		return text;
 	}
@@ -548,7 +548,7 @@ public class StringUtils {
 		int getValueIndex = Utility.RandomByTheWeight(percentValues , emoValues , split);
 		if(getValueIndex != -1){
 			float outValue = 0;
-			if(float.TryParse(emoValues.Split(split)[getValueIndex] , out outValue))
+			if(float.TryParse(emoValues.Split(split)[getValueIndex] , System.Globalization.NumberStyles.Float , System.Globalization.CultureInfo.InvariantCulture , out outValue))
 				return outValue;
 			else return -1;
 		}
@@ -576,7 +576,7 @@ public class StringUtils {
 	/// </summary>
 	public static void RamdomValuesPhiz(string _percentArray , string _exclusiveArray , string _ValuesArray , int ArrayIndex,out int exclusive , out int phizId){
 			// Uses the smallest of the three group counts. An ArrayIndex past the end is clamped
-			// to the last group. exclusive and phizId each call RandomByTheWeight on their own.
+			// to the last group. One weighted pick chooses both exclusive and phizId.
 			int arroys = 0;
 			string[] _presentArroy = SpliteString(_percentArray , Tag0);
 			string[] _exclusiveArroy = SpliteString(_exclusiveArray , Tag0);
@@ -587,8 +587,10 @@ public class StringUtils {
 			if(ArrayIndex >= arroys){ArrayIndex = arroys - 1;}
 			if(arroys != 0)
 			{
-				exclusive = RandomValues(_presentArroy[ArrayIndex] , _exclusiveArroy[ArrayIndex] , Tag1);
-				phizId = RandomValues(_presentArroy[ArrayIndex] , _ValuesArroy[ArrayIndex] , Tag1);
+				int pick;
+				exclusive = RandomValues(_presentArroy[ArrayIndex] , _exclusiveArroy[ArrayIndex] , Tag1 , out pick);
+				string[] phizIds = _ValuesArroy[ArrayIndex].Split(Tag1);
+				phizId = pick != -1 && pick < phizIds.Length && int.TryParse(phizIds[pick] , out phizId) ? phizId : -1;
 			}
 			else
 			{

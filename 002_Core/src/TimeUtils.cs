@@ -53,7 +53,7 @@ public class TimeUtils  {
 		int minutes = seconds / 60;
 		int sec = seconds % 60;
 		
-		return string.Format("{0:0D}:{1:0D}:{2:0D}:{3:0D}" , days , hours , minutes , sec);
+		return string.Format("{0:D2}:{1:D2}:{2:D2}:{3:D2}" , days , hours , minutes , sec);
 	}	
 	
 	public static string FormatHMS(float time) {		
@@ -65,7 +65,7 @@ public class TimeUtils  {
 		
 		int sec = seconds % 60;
 		
-		return string.Format("{0:0D}:{1:0D}:{2:0D}" , hours , minutes , sec);
+		return string.Format("{0:D2}:{1:D2}:{2:D2}" , hours , minutes , sec);
 	}
 	
 	public static string FormatMS(float time) {
@@ -75,13 +75,13 @@ public class TimeUtils  {
 		
 		int sec = seconds % 60;
 		
-		return string.Format("{0:0D}:{1:0D}" , minutes , sec);
+		return string.Format("{0:D2}:{1:D2}" , minutes , sec);
 	}
 	
 	public static string FormatS(float time) {		
 		int _seconds = Mathf.FloorToInt(time);
 		
-		return string.Format("{0:0D}" , _seconds);
+		return string.Format("{0:D2}" , _seconds);
 	}
 
 

@@ -255,25 +255,20 @@ public static class Utility
         int sum2 = 0;
         for (int i = 0; i < noramlizePercent.Length; i++)
         {
-            // Each entry gets a random factor 0..100. If every factor is 0, sum2 is 0 and the
-            // division throws DivideByZeroException.
-            noramlizePercent[i] = UnityEngine.Random.Range(0, 101);
-            sum += noramlizePercent[i] * int.Parse(array[i]);
-            sum2 += noramlizePercent[i];
+            noramlizePercent[i] = int.Parse(array[i]);
+            sum += noramlizePercent[i];
         }
-        // Weights "30,70" with factors 50 and 20: 2900/70 = 41.
-        randomIndex = sum / sum2;
+        // A roll in 0..sum-1 lands in an entry's share: weights "30,70" give index 0 for rolls
+        // 0..29 and index 1 for rolls 30..99.
+        randomIndex = UnityEngine.Random.Range(0, sum);
         int index = 0;
-        int minNumber = int.MaxValue;
         for (int i = 0; i < noramlizePercent.Length; i++)
         {
-            // Signed difference, so the most negative wins and ties go to the later entry. Here 9
-            // vs -21 picks index 1.
-            int distance = noramlizePercent[i] - randomIndex;
-            if (distance <= minNumber)
+            sum2 += noramlizePercent[i];
+            if (randomIndex < sum2)
             {
-                minNumber = distance;
                 index = i;
+                break;
             }
         }
         return index;
