@@ -248,7 +248,7 @@ public static class Utility
             return UnityEngine.Random.Range(0, array.Length);
         }
 
-        //生成权重数组,生成随机百分比数组
+        //生成权重数组
         int[] noramlizePercent = new int[array.Length];
         int randomIndex = 0;
         int sum = 0;
