@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 
 //--资源管理器
@@ -411,9 +412,9 @@ public class AssetBundleLoadAssetOperationSimulation : AssetBundleLoadAssetOpera
     /// <returns></returns>
     public override T[] GetAllAsset<T>()
     {
-        // Checks the runtime array type, so an Object[] holding only textures still gives null for
+        // Keeps the objects that are a T, so an Object[] holding textures gives them for
         // T = Texture.
-        return simulatedObjectArray as T[];
+        return simulatedObjectArray == null ? null : simulatedObjectArray.OfType<T>().ToArray();
     }
 
     /// <summary>
@@ -580,6 +581,12 @@ public class AssetBundleLoadAssetOperationFull : AssetBundleLoadAssetOperation
         }
         else
         {
+            //--判断是否有错误内容
+            if (!isDone && downloadingError != null)
+            {
+                Print.LogError(downloadingError + "  " + assetBundleName + "  " + assetName);
+                return true;
+            }
             return isDone;
         }
     }
@@ -643,7 +650,7 @@ public class AssetBundleLoadAllAssetsOperationFull : AssetBundleLoadAssetOperati
             if (isAsyncWhenLoadAssets)
             {
                 if (assetBundleRequest != null && assetBundleRequest.isDone)
-                    return assetBundleRequest.allAssets as T[];
+                    return assetBundleRequest.allAssets.OfType<T>().ToArray();
                 else
                     return null;
             }
@@ -677,7 +684,7 @@ public class AssetBundleLoadAllAssetsOperationFull : AssetBundleLoadAssetOperati
                 //--保存资源
                 if (isAutoSaveAssetsUnloadAB)
                 {
-                    AssetActor.Instance.OnSaveAllAssets(assetBundleName, loadedAssetBundle.assetBundle.LoadAllAssets(type));
+                    AssetActor.Instance.OnSaveAllAssets(assetBundleName, loadedAssetBundle.assetBundle.LoadAllAssets(type), type);
                 }
                 isDone = true;
             }
@@ -711,7 +718,7 @@ public class AssetBundleLoadAllAssetsOperationFull : AssetBundleLoadAssetOperati
                 {
                     if (loadedAssetBundle == null || loadedAssetBundle.assetBundle == null)
                         return true;
-                    AssetActor.Instance.OnSaveAllAssets(assetBundleName, loadedAssetBundle.assetBundle.LoadAllAssets(type));
+                    AssetActor.Instance.OnSaveAllAssets(assetBundleName, loadedAssetBundle.assetBundle.LoadAllAssets(type), type);
                     isLoadedAssets = true;
                 }
             }
@@ -719,6 +726,12 @@ public class AssetBundleLoadAllAssetsOperationFull : AssetBundleLoadAssetOperati
         }
         else
         {
+            //--判断是否有错误内容
+            if (!isDone && downloadingError != null)
+            {
+                Print.LogError(downloadingError + "  " + assetBundleName);
+                return true;
+            }
             return isDone;
         }
     }
@@ -727,7 +740,7 @@ public class AssetBundleLoadAllAssetsOperationFull : AssetBundleLoadAssetOperati
 public class AssetBundleLoadManifestOperation : AssetBundleLoadAssetOperationFull
 {
     public AssetBundleLoadManifestOperation(string assetBundleName, string assetName, System.Type type)
-        : base(assetBundleName, assetName, type,false,false)
+        : base(assetBundleName, assetName, type,true,false)
     {
 
     }

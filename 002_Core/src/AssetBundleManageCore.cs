@@ -288,7 +288,7 @@ public abstract class AssetBundleManager : MonoBehaviour
 
         foreach (var dependency in dependencies)
         {
-            if (downloadingErrorDic.TryGetValue(assetBundleName, out error))
+            if (downloadingErrorDic.TryGetValue(dependency, out error))
             {
                 return bundle;
             }
@@ -354,6 +354,7 @@ public abstract class AssetBundleManager : MonoBehaviour
             if (isSaveAssetBundle)
             {
                 downLoadingWWWDic[assetBundleName].referencedCount++;
+                downLoadingWWWDic[assetBundleName].isSaveAssetBundle = true;
             }
             return true;
         }
@@ -385,6 +386,8 @@ public abstract class AssetBundleManager : MonoBehaviour
             download = WWW.LoadFromCacheOrDownload(url, assetBundleManifest.GetAssetBundleHash(assetBundleName), 0);
         }
 
+        //重新下载时清除上次失败的记录
+        downloadingErrorDic.Remove(assetBundleName);
         downLoadingWWWDic.Add(assetBundleName, new DownloadingWWW(download, isSaveAssetBundle ? 1 : 0, isSaveAssetBundle));
         return false;
     }
@@ -876,7 +879,8 @@ public abstract class AssetBundleManager : MonoBehaviour
         {
             subReference = 1;
         }
-        UnloadAssetBundleInternal(assetBundleName, unloadAllLoadedObjects, subReference);
+        bool isUnloaded = UnloadAssetBundleInternal(assetBundleName, unloadAllLoadedObjects, subReference);
+        UnloadDependencies(assetBundleName, unloadAllLoadedObjects, subReference, isUnloaded);
     }
 
     /// <summary>
@@ -1012,7 +1016,8 @@ public abstract class AssetBundleManager : MonoBehaviour
         while (i < inProgressOperationList.Count)
         {
             //操作中false说明 1.没有Ab 2.操作的类型是加载一个ab包的整个asset资源而不使用manage的接口，注意操作将返回true如果同时isdone为false则不移除操作，isdone为true强制移出队列
-            if (!inProgressOperationList[i].Update() && inProgressOperationList[i].IsDone())
+            inProgressOperationList[i].Update();
+            if (inProgressOperationList[i].IsDone())
             {
                 inProgressOperationList.RemoveAt(i);
                 finishedTimes++;
@@ -1069,8 +1074,10 @@ public abstract class AssetBundleManager : MonoBehaviour
             case RuntimePlatform.IPhonePlayer:
                 return "iOS";
             case RuntimePlatform.WindowsPlayer:
+            case RuntimePlatform.WindowsEditor:
                 return "Windows";
             case RuntimePlatform.OSXPlayer:
+            case RuntimePlatform.OSXEditor:
                 return "OSX";
             default:
                 return null;

@@ -335,8 +335,12 @@ public class AssetBundleRef
 
             asset = _request_loadasset.asset as T;
 
-            // Unload(false) frees the bundle but keeps the loaded asset alive for the caller.
-            bundle.Unload(false);
+            // Unload(false) frees the bundle but keeps the loaded asset alive for the caller; a
+            // bundle cached as a dependency stays loaded.
+            if (!ABDependencies.ContainsValue(bundle))
+            {
+                bundle.Unload(false);
+            }
 
             if (callback != null)
             {
@@ -378,11 +382,13 @@ public class AssetBundleRef
                 yield return false;
             }
 
-            // allAssets is an Object[]; the cast to T[] gives null unless the array's real type is
-            // T[].
-            assets = _request_loadasset.allAssets as T[];
+            // allAssets is an Object[]; only its T objects are kept in a T[].
+            assets = _request_loadasset.allAssets.OfType<T>().ToArray();
 
-            bundle.Unload(false);
+            if (!ABDependencies.ContainsValue(bundle))
+            {
+                bundle.Unload(false);
+            }
 
             if (callback != null)
             {
@@ -393,9 +399,8 @@ public class AssetBundleRef
         {
             if (assets == null || assets.Length == 0)
             {
-                // The Resources fallback uses the non-generic LoadAll, which also returns Object[]
-                // before the same cast.
-                assets = Resources.LoadAll(fullname) as T[];
+                // The Resources fallback loads the T assets of that path.
+                assets = Resources.LoadAll<T>(fullname);
             }
 
             if (callback != null)
@@ -466,15 +471,15 @@ public class AssetBundleRef
         //Streaming 资源, 去掉后缀名
         _manifestPath2 = PathHelper.RemoveSuffix(_manifestPath2, FileHelper.kAssetBundleSuffix);
 
-        //先假设这个资源是属于 Streaming, 如果不存在则判断在 Persistent 是否存在
+        //先假设这个资源是属于 Persistent, 如果不存在则判断在 Streaming 是否存在
         string _manifestPath = string.Empty;
-        // The streaming check runs second and overwrites, so the bundled manifest wins when both
-        // exist.
+        // As in GetBundlePath, the persistent manifest wins when both exist, so it matches the
+        // bundles that load from there.
         if (IsBundleExist(_manifestPath1))
         {
             _manifestPath = _manifestPath1;
         }
-        if (IsBundleExist(_manifestPath2))
+        else if (IsBundleExist(_manifestPath2))
         {
             _manifestPath = _manifestPath2;
         }
@@ -760,8 +765,11 @@ public class AssetBundleRef
 
             ret = bundle.LoadAsset<T>(assetName);
             // The bundle is unloaded right after the single asset is read, so each call reloads it
-            // from file.
-            bundle.Unload(false);
+            // from file; a bundle cached as a dependency stays loaded.
+            if (!ABDependencies.ContainsValue(bundle))
+            {
+                bundle.Unload(false);
+            }
         }
 
         // Also falls back to Resources when the bundle exists but has no asset with that name.
@@ -788,8 +796,11 @@ public class AssetBundleRef
 
         if (bundle != null)
         {
-            ret = bundle.LoadAllAssets() as T[];
-            bundle.Unload(false);
+            ret = bundle.LoadAllAssets<T>();
+            if (!ABDependencies.ContainsValue(bundle))
+            {
+                bundle.Unload(false);
+            }
         }
 
         if (ret == null || ret.Length == 0)

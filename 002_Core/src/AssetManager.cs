@@ -10,6 +10,12 @@ public class AssetManager : AssetBundleManager
     /// </summary>
     Dictionary<string, Dictionary<string, List<UnityEngine.Object>>> objectDic = new Dictionary<string, Dictionary<string, List<UnityEngine.Object>>>();
 
+    /// <summary>
+    /// Bundles whose assets were all cached, with the types they were loaded as; only these answer
+    /// a load of all assets from the cache.
+    /// </summary>
+    Dictionary<string, List<System.Type>> allAssetsTypeDic = new Dictionary<string, List<System.Type>>();
+
 
 
     /// <summary>
@@ -57,9 +63,10 @@ public class AssetManager : AssetBundleManager
                 if (loadedAssetBundle != null)
                 {
                     // The bundle is unloaded right after the asset is cached (OnSaveAsset unloads
-                    // with false), so the lookup that follows must be served from the cache.
-                    OnSaveAsset(assetBundleName, loadedAssetBundle.assetBundle.LoadAsset<T>(assetName));
-                    return GetLoadedAssetByType<T>(assetBundleName, assetName);
+                    // with false), so the loaded asset itself is returned.
+                    T asset = loadedAssetBundle.assetBundle.LoadAsset<T>(assetName);
+                    OnSaveAsset(assetBundleName, asset);
+                    return asset;
                 }
                 else
                 {
@@ -105,8 +112,9 @@ public class AssetManager : AssetBundleManager
         }
 
         // The name is not lower-cased here as it is in LoadAsset, so a mixed-case name misses the
-        // cache keyed by lower-case names and goes to the async load.
-        if (objectDic.ContainsKey(assetBundleName) && objectDic[assetBundleName].ContainsKey(assetName))
+        // cache keyed by lower-case names and goes to the async load, as does a name cached only as
+        // another type.
+        if (GetLoadedAssetByType<T>(assetBundleName, assetName) != null)
         {
             // On a cache hit the asset is wrapped in a simulation operation, so callers can treat
             // cached and bundle loads alike.
@@ -141,8 +149,7 @@ public class AssetManager : AssetBundleManager
         switch (abnData.loadType)
         {
             case AssetBundleLoadType.AutoSaveABDestroyAB:
-                // Returns null only when the bundle has no cache entry; if the bundle is cached
-                // but holds nothing of type T, an empty array comes back and no load is tried.
+                // Returns null unless all assets of the bundle were cached as T or a base of T.
                 T[] t = GetLoadedAllAssetsByType<T>(assetBundleName);
                 if (t != null)
                 {
@@ -153,7 +160,7 @@ public class AssetManager : AssetBundleManager
                 LoadedAssetBundle loadedAssetBundle = GetLoadedAssetBundle(assetBundleName, out stringErrorItems);
                 if (loadedAssetBundle != null)
                 {
-                    OnSaveAllAssets(assetBundleName, loadedAssetBundle.assetBundle.LoadAllAssets<T>());
+                    OnSaveAllAssets(assetBundleName, loadedAssetBundle.assetBundle.LoadAllAssets<T>(), typeof(T));
                     return GetLoadedAllAssetsByType<T>(assetBundleName);
                 }
                 else
@@ -179,6 +186,7 @@ public class AssetManager : AssetBundleManager
                 {
                     SaveAssets(assetBundleName, returnOA[i]);
                 }
+                SaveAllAssetsType(assetBundleName, typeof(T));
                 return returnOA;
         }
         return null;
@@ -197,9 +205,9 @@ public class AssetManager : AssetBundleManager
             return null;
         }
 
-        // Any cache entry for the bundle counts as a hit, even if it holds no asset of type T; the
-        // result is then an empty array.
-        if (objectDic.ContainsKey(assetBundleName))
+        // Only a bundle whose assets were all cached as T or a base of T counts as a hit; the
+        // result is then an empty array if it holds no asset of type T.
+        if (GetLoadedAllAssetsByType<T>(assetBundleName) != null)
         {
             AssetBundleLoadAssetOperation abLoadOperation = new AssetBundleLoadAssetOperationSimulation(GetLoadedAllAssetsByType<T>(assetBundleName));
             return abLoadOperation;
@@ -233,7 +241,7 @@ public class AssetManager : AssetBundleManager
     }
 
 
-    public void OnSaveAllAssets(string assetBundleName, UnityEngine.Object[] oArray)
+    public void OnSaveAllAssets(string assetBundleName, UnityEngine.Object[] oArray, System.Type type)
     {
         // An empty array is treated as a failure: nothing is cached and the bundle is not
         // unloaded.
@@ -247,6 +255,7 @@ public class AssetManager : AssetBundleManager
         {
             SaveAssets(assetBundleName, oArray[i]);
         }
+        SaveAllAssetsType(assetBundleName, type);
 
         UnloadAssetBundle(assetBundleName, false, false);
 
@@ -265,7 +274,7 @@ public class AssetManager : AssetBundleManager
     {
         if (!objectDic.ContainsKey(assetBundleName))
         {
-            objectDic.Add(assetBundleName, new Dictionary<string, List<UnityEngine.Object>>());
+            objectDic.Add(assetBundleName, new Dictionary<string, List<UnityEngine.Object>>(StringComparer.OrdinalIgnoreCase));
         }
         if (!objectDic[assetBundleName].ContainsKey(o.name))
         {
@@ -281,6 +290,18 @@ public class AssetManager : AssetBundleManager
             }
         }
         objectDic[assetBundleName][o.name].Add(o);
+    }
+
+    /// <summary>
+    /// Records that all assets of the bundle were cached as that type.
+    /// </summary>
+    private void SaveAllAssetsType(string assetBundleName, System.Type type)
+    {
+        if (!allAssetsTypeDic.ContainsKey(assetBundleName))
+        {
+            allAssetsTypeDic.Add(assetBundleName, new List<System.Type>());
+        }
+        allAssetsTypeDic[assetBundleName].Add(type);
     }
 
 
@@ -300,6 +321,7 @@ public class AssetManager : AssetBundleManager
         if (isClearLoadedAssets && objectDic.ContainsKey(assetBundleName))
         {
             objectDic.Remove(assetBundleName);
+            allAssetsTypeDic.Remove(assetBundleName);
         }
         UnloadAssetBundle(assetBundleName, unloadAllLoadedObjects, ignoreReference);
     }
@@ -324,6 +346,7 @@ public class AssetManager : AssetBundleManager
             for (int i = 0; i < nameList.Count; i++)
             {
                 this.objectDic.Remove(nameList[i]);
+                this.allAssetsTypeDic.Remove(nameList[i]);
             }
         }
         UnLoadAllAssetBundleByAssetBundleTagName(tagName, unloadAllLoadedObjects, ignoreReference);
@@ -355,7 +378,8 @@ public class AssetManager : AssetBundleManager
 
     public T[] GetLoadedAllAssetsByType<T>(string assetBundleName) where T : UnityEngine.Object
     {
-        if (objectDic.ContainsKey(assetBundleName))
+        List<System.Type> types;
+        if (objectDic.ContainsKey(assetBundleName) && allAssetsTypeDic.TryGetValue(assetBundleName, out types) && types.Exists(type => type.IsAssignableFrom(typeof(T))))
         {
             Dictionary<string, List<UnityEngine.Object>> dic = objectDic[assetBundleName];
             List<T> tList = new List<T>();
