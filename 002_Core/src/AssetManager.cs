@@ -5,8 +5,8 @@ using System;
 public class AssetManager : AssetBundleManager
 {
     /// <summary>
-    /// Cache of loaded assets: bundle name, then asset name, then at most one object per runtime
-    /// type, so a texture and a sprite sharing a name can both be kept.
+    /// Cache of loaded assets: bundle name, then asset name in any case, then at most one object
+    /// per runtime type, so a texture and a sprite sharing a name can both be kept.
     /// </summary>
     Dictionary<string, Dictionary<string, List<UnityEngine.Object>>> objectDic = new Dictionary<string, Dictionary<string, List<UnityEngine.Object>>>();
 
