@@ -213,6 +213,11 @@ public class AndroidMessageManger : BaseManager<AndroidMessageManger>,IManager
     void AndroidEventCallBack(AndroidMessage _message)
     {
         AndroidTaskEvent taskevent = JsonUtils.DeserializeObject<AndroidTaskEvent>(_message.MsgBody);
+        // A body that is empty or does not parse carries no event.
+        if (taskevent == null)
+        {
+            return;
+        }
         // Each listed action counts once toward achievements; any other type, including
         // Message_Push, is ignored here.
         switch (taskevent.dailyType)

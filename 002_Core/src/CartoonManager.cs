@@ -103,10 +103,11 @@ public class CartoonManager : BaseManager<CartoonManager>, IManager
             return;
         }
         bool flag = PlayerManager.SetState(CurrentData.logical_relationship_id);
-        // If the state change is refused, IsCartoon stays true and GuideEnd never runs.
+        // If the state change is refused, the behaviours are skipped and the intro still ends.
         if (!flag)
         {
             Print.Log("CurrentData is not play !!!!    CurrentData ID:" + CurrentData.id);
+            GuideEnd();
             return;
         }
         int[] behaviorValues = BehaviorUtil.GetBehaviorValues(CurrentData.behavior_proportion_genre, CurrentData.behavior_proportion, CurrentData.behavior_id);

@@ -173,11 +173,12 @@ public class ClothingManager : BaseManager<ClothingManager>, IManager
 
         ClothingData mData = GetData(skin.currentId);
 
-        // Buying needs a vigor-type item and enough vigor; an unknown id or any other condition
-        // answers Success false without changing anything.
-        if (mData != null && mData.mAcquireCondition==AcquireCondition.FormByVigor && player.Property.AccompanyVigor >= mData.AcquireValue)
+        // Buying needs a vigor-type item not owned yet and enough vigor; an unknown id or any
+        // other condition answers Success false without changing anything.
+        if (mData != null && mData.mAcquireCondition==AcquireCondition.FormByVigor && !mData.IsHas && player.Property.AccompanyVigor >= mData.AcquireValue)
         {
             message.Success = true;
+            mData.IsHas = true;
             player.SetParamValue(ParamType.GetClothing, mData.ClothingId);
             // Vigor is taken off by passing the price as a negative amount, e.g. price 30 passes
             // -30.

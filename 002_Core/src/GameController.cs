@@ -10,6 +10,8 @@ public class GameController : SingletonMono<GameController>
 {
     private GameState state;
 
+    private bool escapeHeld;
+
     public GameController()
     {
     }
@@ -49,9 +51,10 @@ public class GameController : SingletonMono<GameController>
 
     private void Update()
     {
-        // GetKey is true on every frame the key is held, so OnBack can fire on several consecutive
-        // frames for one press.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKey is true on every frame the key is held, so only the frame it goes down counts:
+        // one press fires OnBack once.
+        bool escape = Input.GetKey(KeyCode.Escape);
+        if (escape && !escapeHeld)
         {
             BasePanel basePanel = SceneWindow.Instance().CurrentPanel;
             // MainPanel is the root screen, so Back is ignored there; inactive panels are skipped
@@ -61,6 +64,7 @@ public class GameController : SingletonMono<GameController>
                 basePanel.OnBack();
             }
         }
+        escapeHeld = escape;
     }
 
     private void OnLevelWasLoaded(int level)

@@ -107,8 +107,7 @@ public class LevelOpenManger : BaseManager<LevelOpenManger>, IManager
     }
 
     /// <summary>
-    /// Returns false with no player; returns true whenever the current level has no row in the
-    /// unlock table, without scanning.
+    /// Returns false with no player.
     /// </summary>
     public bool IsOpen(OpenType _openType)
     {
@@ -118,11 +117,6 @@ public class LevelOpenManger : BaseManager<LevelOpenManger>, IManager
         }
 
         int level = mPlayer.Property.Level;
-        if (!mOpenDict.ContainsKey(level))
-        {
-            return true;
-        }
-
         // Scans every level from 1 up to the current one, so a feature unlocked at level 3 stays
         // open at level 10.
         for (int i = 1; i <= level; i++) //上辈子遗留下来的balabala 现在修改成必须从1级开始一直检测到当前等级 不然不行

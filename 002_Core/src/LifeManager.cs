@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Drains the life value over play time and charges for time spent paused.
+/// Raises the life value over play time and charges for time spent paused.
 /// </summary>
 public class LifeManager : BaseManager<LifeManager>, IManager
 {

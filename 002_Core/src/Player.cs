@@ -469,15 +469,17 @@ public class Player : BaseCharacter
                     if (Property.Exp > Property.ExpForNextLevel)//等级提升
                     {
                         // Carry the overflow into the next level. For example, with Exp 120 and
-                        // ExpForNextLevel 100, Exp is reset to 0, then 20 is re-added and the
-                        // level goes up by 1. The recursion repeats while the remainder still
-                        // exceeds the new threshold.
+                        // ExpForNextLevel 100, Exp is reset to 0, the level goes up by 1, then 20
+                        // is re-added. The recursion repeats while the remainder still exceeds the
+                        // new threshold.
                         int tLvValue = Property.Exp - Property.ExpForNextLevel;
                         Property.Exp = 0;
-                        SetParamValue(ParamType.ExpType, tLvValue);
-                        // The level step runs after the remainder is re-added, so the remainder is
-                        // checked against the old ExpForNextLevel before LvType loads the new one.
+                        // The level step runs first, so the remainder is checked against the new
+                        // level's ExpForNextLevel.
                         SetParamValue(ParamType.LvType, 1);
+                        SetParamValue(ParamType.ExpType, tLvValue);
+                        // The call above has counted the remainder toward the daily experience.
+                        _value -= tLvValue;
                     }
                     BaseManager<AchievementManager>.Instance().RefreshCurrentDataFromType(DailyType.Get_EXp, DailyValueType.Vaule,_value);	//每日任务完成数据统计的接口
 
@@ -632,11 +634,10 @@ public class Player : BaseCharacter
                     {
                         return;
                     }
-                    string mValue = _value.ToString() + StringUtils.Tag0;
-                    // Replace removes every occurrence of the id followed by Tag0. It is also a
-                    // plain substring match, so an id that ends another entry's text, such as 2
-                    // inside 12, is cut from that entry as well.
-                    Property.CardView=Property.CardView.Replace(mValue, string.Empty);
+                    string mValue = StringUtils.Tag0 + _value.ToString() + StringUtils.Tag0;
+                    // Replace removes every occurrence of the id between two Tag0; a Tag0 put in
+                    // front of the first entry lets it match too, so 2 is not cut from 12.
+                    Property.CardView=(StringUtils.Tag0 + Property.CardView).Replace(mValue, StringUtils.Tag0.ToString()).Substring(1);
                     RolePrefs.SetPropertyData(Property);
                 }
                 break;

@@ -43,15 +43,22 @@ public class RolePrefs
         string paramString = string.Empty;
         string propertyString = string.Empty;
         ReadData(_characterID, out paramString, out propertyString);
-        // An empty stored string leaves the previous value in place, so data from an earlier
-        // character can remain.
+        // An empty stored string leaves no data, so nothing from an earlier character remains.
         if (!string.IsNullOrEmpty(paramString))
         {
             CurrentParam = JsonUtils.DeserializeObject<CharacterParam>(paramString);
         }
+        else
+        {
+            CurrentParam = null;
+        }
         if (!string.IsNullOrEmpty(propertyString))
         {
             CurrentProperty = JsonUtils.DeserializeObject<CharacterProperty>(propertyString);
+        }
+        else
+        {
+            CurrentProperty = null;
         }
     }
 

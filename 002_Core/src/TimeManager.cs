@@ -185,13 +185,17 @@ public class TimeManager : BaseManager<TimeManager>, IManager
 			// Update clamps to exactly 0, so this equality check holds once time has run out.
 			if(countDownTimes[i].Timer == 0)
 			{
-				//回调之后马上调用回调方法的目的是，防止回调中重置为0
-				if(countDownTimes[i].End != null)
+				// The handler is cleared before it runs, so a callback that restarts this timer
+				// keeps the new handler it sets, and the restarted timer stays in the list.
+				CountDownTimer cdTimer = countDownTimes[i];
+				Action<CountDownTimer> end = cdTimer.End;
+				cdTimer.End = null;
+				if(end != null)
 				{
-					countDownTimes[i].End(countDownTimes[i]);
-					countDownTimes[i].End = null;
+					end(cdTimer);
 				}
-				countDownTimes.RemoveAt(i);
+				if(cdTimer.Timer == 0)
+					countDownTimes.RemoveAt(i);
 				
 			}
 		}

@@ -181,13 +181,16 @@ public class VoiceAssistantManager : BaseManager<VoiceAssistantManager>, IManage
 	private void ParseVoiceData()
 	{
 		// The queue is cleared first so that an empty row or a failed probability roll leaves
-		// nothing queued from the previous round. In those two cases m_state is left unchanged.
+		// nothing queued from the previous round. In those two cases a reply round still ends the
+		// dialogue; otherwise m_state is left unchanged.
 		VoiceQueue.Clear();
 
 		//语音数据为空
 		if (CurrentVoiceData.id == 0)
 		{
 			Print.LogError("CurrentVoiceData.id == 0");
+			if (m_state == VoiceState.Start)
+				PlayAction();
 			return;
 		}
 
@@ -196,6 +199,8 @@ public class VoiceAssistantManager : BaseManager<VoiceAssistantManager>, IManage
 		if (!isPlay)
 		{
 			Print.Log("CurrentVoiceData is not play !!!!    ID:" + CurrentVoiceData.id);
+			if (m_state == VoiceState.Start)
+				ResetState();
 			return;
 		}
 
@@ -333,7 +338,7 @@ public class VoiceAssistantManager : BaseManager<VoiceAssistantManager>, IManage
 			{
 				TalkOpenResult openResult = JsonUtils.DeserializeObject<TalkOpenResult>(msg.MsgBody);
 				CurrentVoiceData = GetData(openResult.intent, "none", openResult.status, talk.resultInfo);
-				if (openResult.domain.Equals("app") && openResult.resultInfo.Equals("uninstalled"))
+				if (openResult.domain.Equals("app") && talk.resultInfo.Equals("uninstalled"))
 				{
 					SingletonPanel<PromptBarPanel>.Instance().Show("试试说 安装" + openResult.appname, PromptBarAlign.BottomLeft);
 				}
