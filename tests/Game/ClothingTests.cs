@@ -151,4 +151,32 @@ public class ClothingTests
         Assert.True(CharacterConfig.CanAI);
         Assert.Contains("SceneWindow/MainPanel/", Session.Show());
     }
+
+    [Fact]
+    public void IntroThatCannotTakeThePetStillEndsWith1301()
+    {
+        TestGame.PlayIntro();
+        bool canAI = CharacterConfig.CanAI;
+        CharacterConfig.CanAI = false;
+        try
+        {
+            // No AI chain ends meanwhile and frees the pet.
+            PlayerManager.RestActionState();
+            PlayerDict.player.scenePathAI.StopAI();
+            List<JObject> sent = TestGame.Run(TestGame.Message(1300, ""), "wait 5");
+            // The pet is held at the intro's own priority when its behaviours would start.
+            Assert.True(PlayerManager.SetState(ExcelData.Instance.Getlink_upData(1).logical_relationship_id));
+
+            sent.AddRange(TestGame.Run("wait 2"));
+
+            Assert.Single(sent.WithId(1301));
+            Assert.False(CartoonManager.IsCartoon);
+            Assert.True(CharacterConfig.CanTouch);
+            Assert.Contains("SceneWindow/MainPanel/", Session.Show());
+        }
+        finally
+        {
+            CharacterConfig.CanAI = canAI;
+        }
+    }
 }

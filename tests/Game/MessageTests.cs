@@ -155,6 +155,30 @@ public class MessageTests
     }
 
     [Fact]
+    public void LogoutToAnAccountWithNoSavedRoleStartsAFreshRole()
+    {
+        JObject role = (JObject)Answer(1100);
+        PlayerPrefs.SetString("Param_7", role["SendParam"].ToString(Formatting.None));
+        PlayerPrefs.SetString("Property_7", role["SendProperty"].ToString(Formatting.None));
+        PlayerPrefs.SetString("Param_0", string.Empty);
+        PlayerPrefs.SetString("Property_0", string.Empty);
+        try
+        {
+            TestGame.Run(TestGame.Message(1101, "{\"authState\":\"logout\"}"));
+
+            // The logged-out user's role is a new one, not user 7's.
+            Assert.Equal(0, (int)Answer(1100)["SendParam"]["ObjID"]);
+        }
+        finally
+        {
+            PlayerPrefs.SetString("Param_0", string.Empty);
+            PlayerPrefs.SetString("Property_0", string.Empty);
+            TestGame.Run(TestGame.Message(1101, "{\"authState\":\"getDataError\"}"));
+        }
+        Assert.Equal(7, (int)Answer(1100)["SendParam"]["ObjID"]);
+    }
+
+    [Fact]
     public void ChangeRoleNameRenamesTheRole()
     {
         string name = RoleName();

@@ -30,6 +30,10 @@ public class ScreenTests
     [Fact]
     public void AGuestChoosingAModeIsAskedToLogIn()
     {
+        // User 7's role is saved, to be read back when the guest is done.
+        JToken role = TestGame.Body(TestGame.Run(TestGame.Message(1100)).WithId(1100)[0]);
+        PlayerPrefs.SetString("Param_7", role["SendParam"].ToString(Newtonsoft.Json.Formatting.None));
+        PlayerPrefs.SetString("Property_7", role["SendProperty"].ToString(Newtonsoft.Json.Formatting.None));
         TestGame.Run("{\"MsgId\":1101,\"MsgBody\":\"{\\\"authState\\\":\\\"logout\\\"}\"}");
         try
         {
@@ -43,7 +47,7 @@ public class ScreenTests
         }
         finally
         {
-            TestGame.Run("{\"MsgId\":1101,\"MsgBody\":\"{\\\"authState\\\":\\\"getDataSuccess\\\"}\"}");
+            TestGame.Run("{\"MsgId\":1101,\"MsgBody\":\"{\\\"authState\\\":\\\"getDataError\\\"}\"}");
         }
         Assert.Equal(7, CharacterConfig.CharacterId);
     }
@@ -196,6 +200,20 @@ public class ScreenTests
         Assert.DoesNotContain("PromptBarPanel", Session.Show());
         Assert.True(MainPanel("ImagePanel/Voice_button").activeSelf);
         Assert.Contains(TestGame.Run("tap toubu", "wait 0.5").WithId(2001), m => (string)TestGame.Body(m)["eventid"] == "touch");
+    }
+
+    [Fact]
+    public void AnOpenReplyWithoutResultInfoAndAReplyWithNoRowBothEndTheTalk()
+    {
+        TestGame.PlayIntro();
+        Talk(Reply("{\\\"domain\\\":\\\"app\\\",\\\"intent\\\":\\\"open\\\",\\\"status\\\":\\\"success\\\"}"));
+        Assert.Contains("\"好的，交给我吧~\"", Session.Show());
+        TestGame.Run("wait 2");
+        Assert.Equal(VoiceState.End, BaseManager<VoiceAssistantManager>.Instance().m_state);
+
+        // voice_unfold has no row for this intent: nothing plays, and the talk is over.
+        Talk(Reply("{\\\"domain\\\":\\\"instruction\\\",\\\"intent\\\":\\\"weather\\\",\\\"status\\\":\\\"success\\\"}"));
+        Assert.Equal(VoiceState.End, BaseManager<VoiceAssistantManager>.Instance().m_state);
     }
 
     [Fact]
