@@ -237,8 +237,10 @@ public class AnimatorUtils
     {
         // value is a float for every type. Bool and Trigger treat exactly 1 as true or set and
         // anything else as false or reset. Int truncates toward zero, e.g. 2.9 gives 2 and -1.5
-        // gives -1.
+        // gives -1. A name the controller has no parameter for is ignored.
         AnimatorControllerParameter parameter = GetParameter(animator, paramName);
+        if (parameter == null)
+            return;
         switch (parameter.type)
         {
             case AnimatorControllerParameterType.Bool:

@@ -19,7 +19,7 @@ public class AudioManager : MonoBehaviour
     private float _backGroundVolume = 0.6f;
 
 
-    void Start()
+    void Awake()
     {
         if (effMusicParent == null)
         {
@@ -325,12 +325,13 @@ public class AudioManager : MonoBehaviour
         if (m_AudioMgr == null)
         {
             // The first background source is a child of this manager and is never auto-deleted.
-            // Later calls only swap its clip, so a new bLoop value is ignored.
+            // Later calls swap its clip and take the new bLoop value.
             m_AudioMgr = PlayAudio(pClip, base.gameObject.transform, this.BackGroundVolum, 1.0f, bLoop, false);
         }
         else
         {
             m_AudioMgr.clip = pClip;
+            m_AudioMgr.loop = bLoop;
         }
         if (m_AudioMgr != null)
         {

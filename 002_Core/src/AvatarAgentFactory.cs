@@ -48,8 +48,8 @@ public class AvatarAgentFactory
     { 
         string modelPath = ResourcePath.Fullname(ResourcePath.kPlayerPath, modelId);
 
-        // The part is only loaded here; it is neither attached nor returned.
-        GameObject avatarObj = RPrefab.Generate(modelPath); 
+        // The part is loaded under go, so it is attached to the avatar.
+        GameObject avatarObj = RPrefab.Generate(modelPath, go.transform); 
         if (avatarObj == null) 
         { 
             Print.LogError("load modelPath (" + modelPath + ") failure! "); 
@@ -134,11 +134,11 @@ public class AvatarAgentFactory
                                             return; 
                                         } 
                                         // Every remaining skinned part is removed before the
-                                        // loaded object is placed and then deleted.
+                                        // loaded object is placed and then attached under go.
                                         RemoveModel(go, modelName); 
                                         avatarObj.transform.localPosition = Vector3.zero; 
                                         avatarObj.transform.localRotation = Quaternion.identity; 
-                                        RPrefab.Delete(avatarObj); 
+                                        avatarObj.transform.SetParent(go.transform, false); 
                                         if (callback != null) 
                                         { 
                                             callback(); 

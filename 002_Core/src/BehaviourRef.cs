@@ -83,7 +83,7 @@ public class BehaviourRef
         {
             // Goes through FindChild below, which searches the whole subtree including inactive
             // objects and returns the first name match, not only direct children.
-            Transform _transform = transform.FindChild(childName);
+            Transform _transform = FindChild(transform, childName);
             if (_transform != null)
             {
                 T _component = _transform.gameObject.GetComponent<T>();

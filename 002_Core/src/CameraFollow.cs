@@ -98,7 +98,7 @@ public class CameraFollow : MonoBehaviour {
         //用阻尼效果来插值的计算一个角度 
         currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle, rotationDamping * Time.deltaTime);
         //如果当前角度和目前角度相差0.01度的话，重置当前角度
-        if (rotation && Mathf.Abs(currentRotationAngle - wantedRotationAngle) < 0.01f) {
+        if (rotation && Mathf.Abs(Mathf.DeltaAngle(currentRotationAngle, wantedRotationAngle)) < 0.01f) {
             // Once within 0.01 degrees the damping returns to zero, so the camera stops easing and
             // keeps any later drag offset instead of being pulled back.
             rotation = false;

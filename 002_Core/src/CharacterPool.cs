@@ -83,8 +83,8 @@ public class CharacterPool
         {
             foreach (var mch in monster)
             {
-                // Needs PlayerDict.player to be set; monsters owned by the player are kept.
-                if (mch.Param.OwnerID == PlayerDict.player.Param.ObjID)
+                // Monsters owned by the player are kept; without a player none are.
+                if (PlayerDict.player != null && mch.Param.OwnerID == PlayerDict.player.Param.ObjID)
                 {
                     continue;
                 }

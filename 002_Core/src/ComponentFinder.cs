@@ -104,15 +104,20 @@ public class ComponentFinder
     {
         List<T> result = new List<T>();
         Transform node = FindByName<Transform>(obj, nodeName);
+        if (null == node)
+        {
+            return result;
+        }
         T component = node.GetComponent<T>();
         if (null != component)
         {
             result.Add(component);
         }
+        // The array includes the node itself, so the component added above is skipped here.
         T[] components = node.GetComponentsInChildren<T>(true);
         if (null != components && components.Length > 0)
         {
-            result.AddRange(components);
+            result.AddRange(System.Array.FindAll(components, item => item != component));
         }
         return result;
     }

@@ -24,12 +24,7 @@ public class ComponentRef
             _component = go.AddComponent(_type);
         }
 
-        if (_component != null)
-        {
-            // Setting a component's name renames its GameObject.
-            _component.name = componentName;
-        }
-        else
+        if (_component == null)
         {
             Print.LogError("componentName = " + componentName);
         }

@@ -152,6 +152,11 @@ public class EffectObject : MonoBehaviour {
 
     public void Stop()
     {
+        // A pending delayed start would show the stopped effect again.
+        if (this.IsInvoking("PlayDelay")) {
+            this.CancelInvoke("PlayDelay");
+        }
+
         foreach (var animator in animatorList){
             animator.StopRecording();
         }

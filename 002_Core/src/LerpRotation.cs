@@ -64,7 +64,7 @@ public class LerpRotation
         begAngle = ReclacAngle3(_begAngle);
         // The end angle is shifted by 360 as needed to lie within 180 degrees of the start, so the
         // turn takes the short way; e.g. 10 to 350 becomes 10 to -10.
-        endAngle = ReclacNearestAngle3(_endAngle, _begAngle);
+        endAngle = ReclacNearestAngle3(_endAngle, begAngle);
         curAngle = begAngle;
         // With stand set, only yaw turns and pitch and roll are forced to zero.
         if (stand)

@@ -150,7 +150,7 @@ public class MorphController : MonoBehaviour {
                 CancelInvoke(FunctionName);
             }
 
-            if (!name.Equals("phiz_shuohua_00"))
+            if (!name.StartsWith("phiz_shuohua_00"))
             {
                 // duration is in milliseconds, so 1500 schedules the return to neutral after 1.5
                 // s.
@@ -322,6 +322,18 @@ public class MorphController : MonoBehaviour {
         {
             mMorph.animate = true;
             mMorph.animtime = 0;
+        }
+
+        // Contexts of the same morph are equal, so replaying a label adds no second one.
+        public override bool Equals(object obj)
+        {
+            MorphContex other = obj as MorphContex;
+            return other != null && other.mMorph == mMorph;
+        }
+
+        public override int GetHashCode()
+        {
+            return mMorph.GetHashCode();
         }
 
         public void OnFinished()

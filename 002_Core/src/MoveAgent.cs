@@ -176,6 +176,8 @@ public class MoveAgent : MonoBehaviour
 
     public virtual void Path(Vector3 _destination, float _speed, float _stoppingDistance)
     {
+        List<Vector3> oldPath = new List<Vector3>(path);
+        int oldIndex = pathIndex;
         if (path.Count > 0)
         {
             path.Clear();
@@ -183,10 +185,14 @@ public class MoveAgent : MonoBehaviour
         }
 
         // Fewer than two points means no usable path (index 0 is the start), and the previous
-        // destination and speed stay in place.
+        // path, destination and speed stay in place.
         NavCheck.TryCalcPath(transform.position, _destination, ref path);
         if(path.Count < 2)
+        {
+            path = oldPath;
+            pathIndex = oldIndex;
             return;
+        }
 
         destination = _destination;
         speed = _speed;

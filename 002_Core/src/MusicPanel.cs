@@ -174,8 +174,12 @@ public class MusicPanel : BasePanel
         SetMusicName(md.name);
         if (temp != null && temp.clip != null)
         {
-            // If no clip comes back, MusicTime keeps its old value.
             MusicTime = temp.clip.length;
+        }
+        else
+        {
+            // No clip counts as an empty track, so the next one follows after the grace time.
+            MusicTime = 0;
         }
     }
 

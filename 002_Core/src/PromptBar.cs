@@ -159,6 +159,7 @@ public class PromptBarPanel : SingletonPanel<PromptBarPanel>
 
     //string
     public void Show(string _text) {
+        if (Uninitialized) Initialize();
         Show(_text, topStayLabel.color);
     }
 
@@ -166,6 +167,7 @@ public class PromptBarPanel : SingletonPanel<PromptBarPanel>
     {
         // Messages from MessageInfo always go to the centre bar with the default font size,
         // whatever their type.
+        if (Uninitialized) Initialize();
         Show(_info.Type,_info.Content, topStayLabel.color, PromptBar.kFontSize, PromptBarAlign.BottomCenter);
     }
 
@@ -176,6 +178,7 @@ public class PromptBarPanel : SingletonPanel<PromptBarPanel>
 
     public void Show(string _text, PromptBarAlign _align)
     {
+        if (Uninitialized) Initialize();
         Show(_text, topStayLabel.color, _align);
     }
 
@@ -192,10 +195,10 @@ public class PromptBarPanel : SingletonPanel<PromptBarPanel>
 
     public void Show(PromptBar _prompt)
     {
-        // Made visible before the Initialize check, so a first call still leaves it visible even
+        // Made visible after the Initialize check, so a first call still leaves it visible even
         // though Initialize hides it.
-        SetVisible(true);
         if (Uninitialized) Initialize();
+        SetVisible(true);
 
         prompts.Enqueue(_prompt);
     }

@@ -678,9 +678,11 @@ public class PromptPopPanel : SingletonPanel<PromptPopPanel>
 
     private void OnDisable()
     {
-        // Disabling drops every pending prompt; currentPop is left as it is.
+        // Disabling drops every pending prompt and the one on screen, so Update opens the next
+        // prompt once the panel is enabled again.
         pushPrompts.Clear();
         pushMessage.Clear();
+        currentPop = null;
 
         if (lastItem != null)
         {

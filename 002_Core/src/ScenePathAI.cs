@@ -227,6 +227,13 @@ public class ScenePathAI
     public void StopAI()
     {
         Doing = false;
+        // The rest of the sequence and its pending wait are dropped, so Tick starts afresh.
+        AIQueue.Clear();
+        if (mBehaviorTimer != null)
+        {
+            mBehaviorTimer.Clear();
+            mBehaviorTimer = null;
+        }
         if (baseCharacter != null && baseCharacter.IsMoving)
         {
             baseCharacter.Stand();

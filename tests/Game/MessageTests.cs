@@ -217,6 +217,26 @@ public class MessageTests
     }
 
     [Fact]
+    public void NoticesStillShowAfterLeavingTheSleepSceneWithACardUp()
+    {
+        TestGame.Run("wait 1");
+        if (!Session.Show().Contains("ModeView/ModeItem1/"))
+            TestGame.Run("click ChooseMode");
+        TestGame.Run("click ModeItem1", "wait 4");
+        try
+        {
+            TestGame.Run(Notice(3, "Cat", "in sleep"));
+            Assert.NotNull(CardShowing("Cat:in sl"));
+        }
+        finally
+        {
+            TestGame.Run("key Escape", "wait 4");
+        }
+        TestGame.Run(Notice(3, "Ann", "after sleep"));
+        Assert.NotNull(CardShowing("Ann:after"));
+    }
+
+    [Fact]
     public void NoticeWithoutBodyIsDroppedWithAnErrorAndTheGameGoesOn()
     {
         List<JObject> sent;

@@ -184,6 +184,30 @@ public class PetTests
     }
 
     [Fact]
+    public void PressRotatingPastZeroDegreesSettlesTheCamera()
+    {
+        CameraFollow follow = GameSceneController.Instance().tb;
+        follow.AutoLook = false;
+        try
+        {
+            // 1500 frames of pressing turn the wanted angle 400 degrees down, below 0.
+            follow.mfDir = -1;
+            follow.mbPressRotate = true;
+            for (int i = 0; i < 1500; i++)
+                follow.UpdatePressRotate();
+            follow.mbPressRotate = false;
+            TestGame.Run("wait 3");
+            Assert.False(follow.rotation);
+        }
+        finally
+        {
+            follow.mfDir = 1;
+            follow.Reset();
+            TestGame.Run("wait 3");
+        }
+    }
+
+    [Fact]
     public void IdleAiPlaysTheRowOfTheCurrentMood()
     {
         // The intro or a saved role turns the AI on; a game that got its clock otherwise has it off.

@@ -251,6 +251,28 @@ public class ScreenTests
         Assert.False(tips.activeSelf);
     }
 
+    [Fact]
+    public void APromptBarShownBeforeItsPanelWokeShowsItsText()
+    {
+        TestGame.Run("wait 0");
+        System.Func<string, PromptBarPanel> early = name =>
+        {
+            GameObject bar = RPrefab.Generate(ResourcePath.kUIPromptPath, "PromptBarPanel");
+            bar.name = name;
+            bar.SetActive(false);
+            Object.DontDestroyOnLoad(bar);
+            return bar.AddComponent<PromptBarPanel>();
+        };
+        early("EarlyBarA").Show("早到的提示");
+        early("EarlyBarB").Show(new PromptBar(PushMessageType.None, "另一条", Color.white, PromptBar.kFontSize, PromptBarAlign.BottomCenter));
+
+        TestGame.Run("wait 0.5");
+        Assert.Contains("EarlyBarA/Panel/TopRoot/TopStayText \"早到的提示\"", Session.Show());
+        Assert.Contains("EarlyBarB/Panel/TopRoot/TopStayText \"另一条\"", Session.Show());
+        TestGame.Run("wait 3");
+        Assert.DoesNotContain("EarlyBar", Session.Show());
+    }
+
     /// <summary>One voice round: the button, the start row, then Android's reply.</summary>
     private static void Talk(string reply)
     {
