@@ -467,6 +467,7 @@ public class PromptPopPanel : SingletonPanel<PromptPopPanel>
 
     public void Show(MessageInfo _info)
     {
+        if (Uninitialized) Initialize();
         Color color = Items[0].content.color;
         PromptPopAlign align;
         // Range(0, 2) returns 0 or 1: the top or the bottom row.
@@ -488,12 +489,14 @@ public class PromptPopPanel : SingletonPanel<PromptPopPanel>
 
     public void Show(MessageInfo _info, PromptPopAlign _align)
     {
+        if (Uninitialized) Initialize();
         Color color = Items[0].content.color;
         Show(_info.Type,_info.Content, color, _align);
     }
 
     public void Show(string _text)
     {
+        if (Uninitialized) Initialize();
         Color color = Items[0].content.color;
         // Color channels run from 0 to 1, so 255 is simply treated as fully opaque.
         color.a = 255;
@@ -509,6 +512,7 @@ public class PromptPopPanel : SingletonPanel<PromptPopPanel>
 
     public void Show(string _text, PromptPopAlign _align)
     {
+        if (Uninitialized) Initialize();
         Color color = Items[0].content.color;
         color.a = 255;
         Show(_text, color, _align);

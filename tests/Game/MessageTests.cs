@@ -237,6 +237,21 @@ public class MessageTests
     }
 
     [Fact]
+    public void ANoticeGivenBeforeTheCardPanelWokeShowsOnceItIsActive()
+    {
+        GameObject pops = RPrefab.Generate(ResourcePath.kUIPromptPath, "PromptPopPanel");
+        pops.name = "EarlyPops";
+        pops.SetActive(false);
+        Object.DontDestroyOnLoad(pops);
+        pops.AddComponent<PromptPopPanel>().Show(new MessageInfo { Type = PushMessageType.Sms, Title = "Eve", Content = "early" });
+
+        pops.SetActive(true);
+        TestGame.Run("wait 0.5");
+        Assert.Contains("EarlyPops/", Session.Show().Split('\n').Single(l => l.Contains("\"Eve:early\"")));
+        pops.SetActive(false);
+    }
+
+    [Fact]
     public void NoticeWithoutBodyIsDroppedWithAnErrorAndTheGameGoesOn()
     {
         List<JObject> sent;
