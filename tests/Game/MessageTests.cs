@@ -241,6 +241,41 @@ public class MessageTests
     }
 
     [Fact]
+    public void NoticesStillShowAfterLeavingTheSleepSceneWithACardUp()
+    {
+        TestGame.Run("wait 1");
+        if (!Session.Show().Contains("ModeView/ModeItem1/"))
+            TestGame.Run("click ChooseMode");
+        TestGame.Run("click ModeItem1", "wait 4");
+        try
+        {
+            TestGame.Run(Notice(3, "Cat", "in sleep"));
+            Assert.NotNull(CardShowing("Cat:in sl"));
+        }
+        finally
+        {
+            TestGame.Run("key Escape", "wait 4");
+        }
+        TestGame.Run(Notice(3, "Ann", "after sleep"));
+        Assert.NotNull(CardShowing("Ann:after"));
+    }
+
+    [Fact]
+    public void ANoticeGivenBeforeTheCardPanelWokeShowsOnceItIsActive()
+    {
+        GameObject pops = RPrefab.Generate(ResourcePath.kUIPromptPath, "PromptPopPanel");
+        pops.name = "EarlyPops";
+        pops.SetActive(false);
+        Object.DontDestroyOnLoad(pops);
+        pops.AddComponent<PromptPopPanel>().Show(new MessageInfo { Type = PushMessageType.Sms, Title = "Eve", Content = "early" });
+
+        pops.SetActive(true);
+        TestGame.Run("wait 0.5");
+        Assert.Contains("EarlyPops/", Session.Show().Split('\n').Single(l => l.Contains("\"Eve:early\"")));
+        pops.SetActive(false);
+    }
+
+    [Fact]
     public void NoticeWithoutBodyIsDroppedWithAnErrorAndTheGameGoesOn()
     {
         List<JObject> sent;
