@@ -114,11 +114,12 @@ public class AssetManager : AssetBundleManager
         // The name is not lower-cased here as it is in LoadAsset, so a mixed-case name misses the
         // cache keyed by lower-case names and goes to the async load, as does a name cached only as
         // another type.
-        if (GetLoadedAssetByType<T>(assetBundleName, assetName) != null)
+        T cached = GetLoadedAssetByType<T>(assetBundleName, assetName);
+        if (cached != null)
         {
             // On a cache hit the asset is wrapped in a simulation operation, so callers can treat
             // cached and bundle loads alike.
-            AssetBundleLoadAssetOperation abLoadOperation = new AssetBundleLoadAssetOperationSimulation(GetLoadedAssetByType<T>(assetBundleName, assetName));
+            AssetBundleLoadAssetOperation abLoadOperation = new AssetBundleLoadAssetOperationSimulation(cached);
             return abLoadOperation;
         }
         return LoadAssetInternalAsync<T>(assetBundleName, assetName, isAsyncWhenLoadAsset, isAutoSaveAssetsUnloadAB);
@@ -207,9 +208,10 @@ public class AssetManager : AssetBundleManager
 
         // Only a bundle whose assets were all cached as T or a base of T counts as a hit; the
         // result is then an empty array if it holds no asset of type T.
-        if (GetLoadedAllAssetsByType<T>(assetBundleName) != null)
+        T[] cachedAll = GetLoadedAllAssetsByType<T>(assetBundleName);
+        if (cachedAll != null)
         {
-            AssetBundleLoadAssetOperation abLoadOperation = new AssetBundleLoadAssetOperationSimulation(GetLoadedAllAssetsByType<T>(assetBundleName));
+            AssetBundleLoadAssetOperation abLoadOperation = new AssetBundleLoadAssetOperationSimulation(cachedAll);
             return abLoadOperation;
         }
 
