@@ -138,9 +138,9 @@ public class Display : MonoBehaviour
         // negative and offsetY ends below zero; OnGUI then raises firIndex back to 0.
         if (offsetY < 0)
             offsetY = 0;
-        int tmpMinOffsetY = logInfos.Count * labelHeight - (int)size.y;
-        if (offsetY > tmpMinOffsetY)
-            offsetY = tmpMinOffsetY;
+        int maxOffsetY = logInfos.Count * labelHeight - (int)size.y;
+        if (offsetY > maxOffsetY)
+            offsetY = maxOffsetY;
 
         // This raise happens after offsetY was clamped with the old height, so the clamp can be
         // one frame behind.

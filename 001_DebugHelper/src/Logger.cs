@@ -52,8 +52,7 @@ public class Logger
                 // rather than appends.
                 File.Create(path).Dispose();
             }
-            Encoding encoding = Encoding.UTF8;
-            using (StreamWriter sw = new StreamWriter(path, false, encoding))
+            using (StreamWriter sw = new StreamWriter(path, false, Encoding.UTF8))
             {
                 foreach (var val in logInfos)
                 {

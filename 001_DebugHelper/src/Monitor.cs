@@ -80,8 +80,7 @@ public class Monitor : MonoBehaviour
     {
         if (writeInfos.Count > 0)
         {
-            string[] lines = writeInfos.ToArray();
-            foreach (var line in lines)
+            foreach (var line in writeInfos.ToArray())
             {
                 using (StreamWriter writer = new StreamWriter(writePath, true, Encoding.UTF8))
                 {

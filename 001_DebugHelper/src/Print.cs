@@ -37,8 +37,7 @@ public class Print
             Convert.ToString((int)(color.b * 255), 16).PadLeft(2, '0'),
             Convert.ToString((int)(color.a * 255), 16).PadLeft(2, '0')
         );
-        string str = string.Format("<color={0}>{1}</color>", colorStr, text);
-        return str;
+        return string.Format("<color={0}>{1}</color>", colorStr, text);
     }
 
     /// <summary>
@@ -49,8 +48,7 @@ public class Print
     {
         if (logToggle)
         {
-            var str = MergeDateTime(text);
-            Debug.Log(str);
+            Debug.Log(MergeDateTime(text));
         }
     }
 
@@ -62,8 +60,7 @@ public class Print
     {
         if (logToggle)
         {
-            var str = MergeDateTime(ToHtmlString(text, color));
-            Debug.Log(str);
+            Debug.Log(MergeDateTime(ToHtmlString(text, color)));
         }
     }
 
@@ -91,8 +88,7 @@ public class Print
     {
         if (logToggle)
         {
-            var str = MergeDateTime(text);
-            Debug.LogWarning(str);
+            Debug.LogWarning(MergeDateTime(text));
         }
     }
 
@@ -106,9 +102,8 @@ public class Print
         {
             // Socket errors log their numeric and enum codes on a separate line before the full
             // exception text.
-            if (e is SocketException)
+            if (e is SocketException se)
             {
-                var se = (SocketException)e;
                 // Goes through LogError, so it is also pushed into Logger history and the
                 // on-screen list.
                 LogError("(" + se.ErrorCode + ")" + se.SocketErrorCode.ToString());
