@@ -16,7 +16,7 @@ public abstract class AssetBundleManager : MonoBehaviour
     private const string AssetBundlesPath = "AssetBundles/";
 
     /****** 资源服务器的根地址 ******/
-    public readonly string relativePath = "http://203.0.113.1:9999/";
+    public readonly string serverRootURL = "http://203.0.113.1:9999/";
 
     /****** 是否在Console输出日志 ******/
     public bool isLog = false;
@@ -107,7 +107,7 @@ public abstract class AssetBundleManager : MonoBehaviour
         this.stateChangeDelegate = stateChangeDelegate;
         string platfromFolderForAssetBundles = GetPlatformFolderForAssetBundles(Application.platform);
         streamingAssetURL = GetStreamingAssetsPath(true) + AssetBundlesPath + platfromFolderForAssetBundles + "/";
-        downloadingURL = relativePath + AssetBundlesPath + platfromFolderForAssetBundles + "/";
+        downloadingURL = serverRootURL + AssetBundlesPath + platfromFolderForAssetBundles + "/";
 
         //1. 获取Manifest文件以实现对AssetBundle信息的操作       //2. 获取资源版本号
         WWW packageVersionWWW = new WWW(GetStreamingAssetsPath(false) + "PackageVersion.txt");
@@ -138,7 +138,7 @@ public abstract class AssetBundleManager : MonoBehaviour
         if (!isOnlyUseStreamingAssets)
         {
             //5.1.获取服务器版本文件
-            WWW serverVersionWWW = new WWW(relativePath + "AssetBundles/ServerVersion.txt");
+            WWW serverVersionWWW = new WWW(serverRootURL + "AssetBundles/ServerVersion.txt");
             yield return serverVersionWWW;
             if (serverVersionWWW.error != null)
             {

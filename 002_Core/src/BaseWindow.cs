@@ -441,19 +441,19 @@ public abstract class BaseWindow : BaseObject
         return panel;
     }
 
-    public BasePanel OpenPanelByPreview(string panelName, string prevName)
+    public BasePanel OpenPanelByPrevious(string panelName, string prevName)
     {
-        return OpenPanelByPreview(panelName, prevName, true);
+        return OpenPanelByPrevious(panelName, prevName, true);
     }
 
     /// <summary>
     /// The previous panel is loaded if needed so Show receives it.
     /// </summary>
-    public BasePanel OpenPanelByPreview(string panelName, string prevName, bool prevHide)
+    public BasePanel OpenPanelByPrevious(string panelName, string prevName, bool prevHide)
     {
         BasePanel panel = FindPanel(panelName, true);
-        BasePanel previewPanel = FindPanel(prevName, true);
-        OpenPanel(panel, previewPanel, prevHide);
+        BasePanel prevPanel = FindPanel(prevName, true);
+        OpenPanel(panel, prevPanel, prevHide);
         return panel;
     }
 
@@ -521,16 +521,16 @@ public abstract class BaseWindow : BaseObject
         });
     }
 
-    public IEnumerator OpenPanelAsyncByPreview(string panelName, string prevName, UnityAction<BasePanel> callback)
+    public IEnumerator OpenPanelAsyncByPrevious(string panelName, string prevName, UnityAction<BasePanel> callback)
     {
-        return OpenPanelAsyncByPreview(panelName, prevName, true, callback);
+        return OpenPanelAsyncByPrevious(panelName, prevName, true, callback);
     }
 
     /// <summary>
     /// The preview panel is looked up only after the target resolves, in a nested coroutine on this
     /// window.
     /// </summary>
-    public IEnumerator OpenPanelAsyncByPreview(string panelName, string prevName, bool prevHide, UnityAction<BasePanel> callback)
+    public IEnumerator OpenPanelAsyncByPrevious(string panelName, string prevName, bool prevHide, UnityAction<BasePanel> callback)
     {
         return FindPanelAsync(panelName, true, delegate(BasePanel panel)
         {

@@ -24,7 +24,7 @@ public class CameraFollow : MonoBehaviour {
     private float cacheheight = 0;
     //是否自动转向背面  
     public bool AutoLook = false;
-    private CameraRotate tCR;
+    private CameraRotate mCameraRotate;
     public System.Action TouchCallBack = null;
 
     float wantedRotationAngle = 0;
@@ -35,16 +35,16 @@ public class CameraFollow : MonoBehaviour {
     float Gap = 0;
     private float mCurRoteValue;
     private float mRotateStartValue = 0;
-    private float mFdvStartValue = 0;
+    private float mFovStartValue = 0;
     public bool mbPressRotate;
     private Camera mcacheCamera;
     private float mPressRotateSpeed = 8f;
     public float mfDir = 1;
-    private float mFdvMax = 70;
-    private float mFdvMin = 40;
-    public float mFdvSpeed = 30;
-    private float mfFdvChangeTime = 0;
-    private bool mbFdvChangeState = false;
+    private float mFovMax = 70;
+    private float mFovMin = 40;
+    public float mFovSpeed = 30;
+    private float mfFovChangeTime = 0;
+    private bool mbFovChangeState = false;
     private Vector2 moldPosition1 = Vector2.zero;
     private Vector2 moldPosition2 = Vector2.zero;
     public bool mIsEnlarge = false;
@@ -72,8 +72,8 @@ public class CameraFollow : MonoBehaviour {
             return;
 
         // The pinch delta is applied once per frame at double strength; only its sign matters,
-        // because UpdateFdv moves the field of view at a fixed rate.
-        UpdateFdv(Delta * 2);
+        // because UpdateFov moves the field of view at a fixed rate.
+        UpdateFov(Delta * 2);
 
         //获取目标的朝向角度 
         wantedRotationAngle = target.eulerAngles.y;
@@ -150,7 +150,7 @@ public class CameraFollow : MonoBehaviour {
 
     void Update() {
         UpdateMouse();
-        UpdateFdvState();
+        UpdateFovState();
         // LateUpdate already set y to cacheheight, so this gap is usually zero; the correction
         // moves only a tenth of it per second.
         float diff = cacheheight - transform.position.y;
@@ -175,7 +175,7 @@ public class CameraFollow : MonoBehaviour {
         if (GUI.Button(new Rect(300, 50, 100, 50), "Auto false")) {
             AutoLook = false;
         }
-        string s = "mIsRotate: " + tCR.mIsRotate + "  Delta: " + Delta + "  Gap:" + Gap;
+        string s = "mIsRotate: " + mCameraRotate.mIsRotate + "  Delta: " + Delta + "  Gap:" + Gap;
         GUI.Label(new Rect(50, 20, 700, 50), s);
     }
 
@@ -214,14 +214,14 @@ public class CameraFollow : MonoBehaviour {
     private void Init() {
         mRotateStartValue = transform.eulerAngles.y;
         // The starting field of view is what ResetChange restores.
-        mFdvStartValue = cacheCamera.fieldOfView;
+        mFovStartValue = cacheCamera.fieldOfView;
         InputController.Instance().OnPinchEvent += OnPinch;
     }
 
     private void _Init() {
         Print.Log("the scene was loaded! ", Color.green);
-        tCR = BehaviourRef.GetComponent<CameraRotate>(transform);
-        tCR.Init(this,height, distance);
+        mCameraRotate = BehaviourRef.GetComponent<CameraRotate>(transform);
+        mCameraRotate.Init(this,height, distance);
         DefaultDistance = distance;
         DefaultHeight = height;
         DefaultCamera_Y = transform.localEulerAngles.y;
@@ -238,20 +238,20 @@ public class CameraFollow : MonoBehaviour {
         }
     }
 
-    public bool FdvChangeState {
+    public bool FovChangeState {
         get {
-            return mbFdvChangeState;
+            return mbFovChangeState;
         }
         set {
-            mbFdvChangeState = value;
+            mbFovChangeState = value;
         }
     }
 
-    private void UpdateFdvState() {
-        if (mbFdvChangeState) {
+    private void UpdateFovState() {
+        if (mbFovChangeState) {
             // The state stays set for half a second after the last zoom change.
-            if (Time.time - mfFdvChangeTime > 0.5f) {
-                mbFdvChangeState = false;
+            if (Time.time - mfFovChangeTime > 0.5f) {
+                mbFovChangeState = false;
             }
         }
     }
@@ -287,41 +287,41 @@ public class CameraFollow : MonoBehaviour {
             // Setting rotation makes LateUpdate ease back to the start angle instead of jumping.
             rotation = true;
         }
-        cacheCamera.fieldOfView = mFdvStartValue;
+        cacheCamera.fieldOfView = mFovStartValue;
     }
 
     private void UpdateMouse() {
         float scroll = Input.GetAxis("Mouse ScrollWheel");
         if (scroll != 0) {
-            UpdateFdv(scroll);
+            UpdateFov(scroll);
         }
     }
 
     /// <summary>
     /// A positive value zooms in toward 40 degrees and a negative one zooms out toward 70, at
-    /// mFdvSpeed degrees per second whatever the magnitude.
+    /// mFovSpeed degrees per second whatever the magnitude.
     /// </summary>
-    private void UpdateFdv(float fValue) {
+    private void UpdateFov(float fValue) {
         if (fValue == 0) {
             return;
         }
 
         float curValue = cacheCamera.fieldOfView;
         if (fValue < 0) {
-            curValue += mFdvSpeed * Time.deltaTime;
-            if (curValue >= mFdvMax) {
-                curValue = mFdvMax;
+            curValue += mFovSpeed * Time.deltaTime;
+            if (curValue >= mFovMax) {
+                curValue = mFovMax;
             }
         }
         else {
-            curValue -= mFdvSpeed * Time.deltaTime;
-            if (curValue <= mFdvMin) {
-                curValue = mFdvMin;
+            curValue -= mFovSpeed * Time.deltaTime;
+            if (curValue <= mFovMin) {
+                curValue = mFovMin;
             }
         }
         cacheCamera.fieldOfView = curValue;
-        mbFdvChangeState = true;
-        mfFdvChangeTime = Time.time;
+        mbFovChangeState = true;
+        mfFovChangeTime = Time.time;
     }
 
     void UpdateTouch() {
@@ -360,7 +360,7 @@ public class CameraFollow : MonoBehaviour {
                 }
                 // A drag already in progress turns two-finger input into orbiting rather than
                 // zoom.
-                if (!tCR.mIsRotate) {
+                if (!mCameraRotate.mIsRotate) {
                     mIsEnlarge = true;
                 }
                 return;
@@ -370,10 +370,10 @@ public class CameraFollow : MonoBehaviour {
                     Vector2 newPosition1 = Input.GetTouch(0).position;
                     Vector2 newPosition2 = Input.GetTouch(1).position;
                     if (IsEnlarge(moldPosition1, moldPosition2, newPosition1, newPosition2)) {
-                        UpdateFdv(1);
+                        UpdateFov(1);
                     }
                     else {
-                        UpdateFdv(-1);
+                        UpdateFov(-1);
                     }
                     moldPosition1 = newPosition1;
                     moldPosition2 = newPosition2;

@@ -112,8 +112,7 @@ public class CharacterBehavior
         // A zero point means "no move"; the action starts in place at once.
         if (_action.mPoint != Vector3.zero)
         {
-            bool isArriverd = mPlayer.IsArrived(_action.mPoint.x, _action.mPoint.y);
-            if (!isArriverd)
+            if (!mPlayer.IsArrived(_action.mPoint.x, _action.mPoint.y))
             {
                 // Set before Move so the arrival is reported even if Move finishes at once.
                 mPlayer.mMoveArrived = MoveArrivedCallBack;
@@ -153,7 +152,7 @@ public class CharacterBehavior
 
         if (mBehaviorData.orientation_decide == CharacterDirection.LookAtCamera.GetHashCode())
         {
-            GameSceneController.Instance().tb.AutoLook = true;
+            GameSceneController.Instance().cameraFollow.AutoLook = true;
         }
 
         int _voiceId = BehaviorUtil.GetBehaviorValue(mBehaviorClass.mVoiceProportionGenre,

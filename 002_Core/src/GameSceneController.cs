@@ -4,7 +4,7 @@ public class GameSceneController : MonoBehaviour
 {			
 	private static GameSceneController instance = null;
 	public ScreenRaycaster mSceneRaycaster;
-	public CameraFollow tb;
+	public CameraFollow cameraFollow;
 	public Camera mSceneCamera;
 
 	/// <summary>
@@ -79,8 +79,8 @@ public class GameSceneController : MonoBehaviour
 			// that requires PlayerDict.player to exist.
 			if (MapInfo.accompanyType != ACCOMPANY_TYPE.Normal)
 				return;
-            tb = BehaviourRef.GetComponent<CameraFollow>(mSceneCamera.gameObject);
-			tb.target = PlayerDict.player.transform;
+            cameraFollow = BehaviourRef.GetComponent<CameraFollow>(mSceneCamera.gameObject);
+			cameraFollow.target = PlayerDict.player.transform;
 		}
 
 

@@ -165,7 +165,7 @@ public class PetTests
         try
         {
             Pet.StopMove();
-            GameSceneController.Instance().tb.AutoLook = false;
+            GameSceneController.Instance().cameraFollow.AutoLook = false;
             TestGame.Run("wait 1");
             Transform camera = SceneCamera.transform;
             float yaw = camera.eulerAngles.y;
@@ -186,7 +186,7 @@ public class PetTests
     [Fact]
     public void PressRotatingPastZeroDegreesSettlesTheCamera()
     {
-        CameraFollow follow = GameSceneController.Instance().tb;
+        CameraFollow follow = GameSceneController.Instance().cameraFollow;
         follow.AutoLook = false;
         try
         {
