@@ -22,7 +22,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
 
     public void Init()
     {
-        MessageFactory.RegisterMessageCallback(1010, QueryDataCallBack);
+        MessageFactory.RegisterMessageCallback(MessageID.Achieve_QueryData, QueryDataCallBack);
     }
 
     private void QueryDataCallBack(AndroidMessage _message)
@@ -34,20 +34,19 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
         // once for count-based and once for value-based progress.
         for (int i = 1; i < DailyType.Count.GetHashCode(); i++)
         {
-            AchievementData minValueDataHasComplete = GetMinValueDataHasComplete((DailyType)i, DailyValueType.Count);
-            if (minValueDataHasComplete != null)
+            AchievementData countData = GetMinValueDataHasComplete((DailyType)i, DailyValueType.Count);
+            if (countData != null)
             {
-                list.Add(minValueDataHasComplete);
+                list.Add(countData);
             }
-            AchievementData minValueDataHasComplete2 = GetMinValueDataHasComplete((DailyType)i, DailyValueType.Vaule);
-            if (minValueDataHasComplete2 != null)
+            AchievementData valueData = GetMinValueDataHasComplete((DailyType)i, DailyValueType.Vaule);
+            if (valueData != null)
             {
-                list.Add(minValueDataHasComplete2);
+                list.Add(valueData);
             }
         }
         list.Sort();
-        string msgBody = JsonUtils.SerializeObject<List<AchievementData>>(list);
-        androidMessage.MsgBody = msgBody;
+        androidMessage.MsgBody = JsonUtils.SerializeObject<List<AchievementData>>(list);
         if (_message.MsgBack)
         {
             Singleton<UnityCallAndroid>.GetInstance().SendMsg2Android<AndroidMessage>(androidMessage);
@@ -65,8 +64,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
             return;
         }
         CurrentData.Clear();
-        string achieveData = player.Param.AchieveData;
-        List<AchievementSaveData> list = JsonUtils.DeserializeObject<List<AchievementSaveData>>(achieveData);
+        List<AchievementSaveData> list = JsonUtils.DeserializeObject<List<AchievementSaveData>>(player.Param.AchieveData);
         // A missing or empty save creates every tier again with zero progress.
         if (list == null || list.Count == 0)
         {
@@ -82,8 +80,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
             // saved back.
             if (achievementData.id != 0)
             {
-                AchievementData item = new AchievementData(achievementSaveData, achievementData);
-                CurrentData.Add(item);
+                CurrentData.Add(new AchievementData(achievementSaveData, achievementData));
             }
         }
         SaveData();
@@ -105,8 +102,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
             KeyValuePair<int, achievementData> current = enumerator.Current;
             if (current.Value.id != 0)
             {
-                AchievementData item = new AchievementData(current.Value);
-                CurrentData.Add(item);
+                CurrentData.Add(new AchievementData(current.Value));
             }
         }
         SaveData();
@@ -118,8 +114,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
         List<AchievementSaveData> list = new List<AchievementSaveData>();
         foreach (AchievementData item in CurrentData)
         {
-            AchievementSaveData item2 = new AchievementSaveData(item);
-            list.Add(item2);
+            list.Add(new AchievementSaveData(item));
         }
         achieveData = JsonUtils.SerializeObject<List<AchievementSaveData>>(list);
         Player player = PlayerDict.player;
@@ -152,8 +147,7 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
         {
             return;
         }
-        bool flag = PlayerManager.SetState(_data.GetLogical());
-        if (!flag)
+        if (!PlayerManager.SetState(_data.GetLogical()))
         {
             return;
         }
@@ -340,13 +334,13 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
 
     private AchievementData GetMinValueData(DailyType _type, DailyValueType _valueType)
     {
-        int num = 2147483647;
+        int minTarget = int.MaxValue;
         AchievementData result = null;
         foreach (AchievementData item in CurrentData)
         {
-            if (item.mGetType() == _type && item.GetValueType() == _valueType && !item.IsComplete && num > item.TargetValue)
+            if (item.mGetType() == _type && item.GetValueType() == _valueType && !item.IsComplete && minTarget > item.TargetValue)
             {
-                num = item.TargetValue;
+                minTarget = item.TargetValue;
                 result = item;
             }
         }
@@ -358,13 +352,13 @@ public class AchievementManager : BaseManager<AchievementManager>, IManager
     /// </summary>
     private AchievementData GetMinValueDataHasComplete(DailyType _type, DailyValueType _valueType)
     {
-        int num = 2147483647;
+        int minTarget = int.MaxValue;
         AchievementData result = null;
         foreach (AchievementData item in CurrentData)
         {
-            if (item.mGetType() == _type && item.GetValueType() == _valueType && num > item.TargetValue)
+            if (item.mGetType() == _type && item.GetValueType() == _valueType && minTarget > item.TargetValue)
             {
-                num = item.TargetValue;
+                minTarget = item.TargetValue;
                 result = item;
             }
         }

@@ -30,7 +30,7 @@ public class CartoonManager : BaseManager<CartoonManager>, IManager
 
     public void Init()
     {
-        MessageFactory.RegisterMessageCallback(1300, EnterGameCallBack);
+        MessageFactory.RegisterMessageCallback(MessageID.Cartoon_EnterGame, EnterGameCallBack);
     }
 
     private void EnterGameCallBack(AndroidMessage _message)
@@ -102,9 +102,8 @@ public class CartoonManager : BaseManager<CartoonManager>, IManager
             Print.LogError("CurrentData.id == 0");
             return;
         }
-        bool flag = PlayerManager.SetState(CurrentData.logical_relationship_id);
         // If the state change is refused, the behaviours are skipped and the intro still ends.
-        if (!flag)
+        if (!PlayerManager.SetState(CurrentData.logical_relationship_id))
         {
             Print.Log("CurrentData is not play !!!!    CurrentData ID:" + CurrentData.id);
             GuideEnd();
@@ -143,7 +142,7 @@ public class CartoonManager : BaseManager<CartoonManager>, IManager
     {
         AndroidMessage androidMessage = new AndroidMessage();
         // Message 1301 tells the host the intro has finished, then AI and touch are enabled again.
-        androidMessage.MsgId = 1301;
+        androidMessage.MsgId = MessageID.Cartoon_Finish;
         Singleton<UnityCallAndroid>.GetInstance().SendMsg2Android<AndroidMessage>(androidMessage);
         CharacterConfig.CanAI = true;
         CharacterConfig.CanTouch = true;

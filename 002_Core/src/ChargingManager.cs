@@ -19,11 +19,11 @@ public class ChargingManager : BaseManager<ChargingManager>, IManager
 
     public void Init()
     {
-        MessageFactory.RegisterMessageCallback(9011, ChargingStart);
-        MessageFactory.RegisterMessageCallback(9012, Full);
-        MessageFactory.RegisterMessageCallback(9013, Notify20);
-        MessageFactory.RegisterMessageCallback(9014, Notify10);
-        MessageFactory.RegisterMessageCallback(9015, Notify5);
+        MessageFactory.RegisterMessageCallback(MessageID.Charging, ChargingStart);
+        MessageFactory.RegisterMessageCallback(MessageID.FullBattery, Full);
+        MessageFactory.RegisterMessageCallback(MessageID.LowBattter20, Notify20);
+        MessageFactory.RegisterMessageCallback(MessageID.LowBattter10, Notify10);
+        MessageFactory.RegisterMessageCallback(MessageID.LowBattter5, Notify5);
     }
 
     public void ChargingStart(AndroidMessage msg)
@@ -44,13 +44,13 @@ public class ChargingManager : BaseManager<ChargingManager>, IManager
         if (StartCharging)
         {
             StartCharging = false;
-            float num = UnityEngine.Time.realtimeSinceStartup - StartTime;
+            float elapsed = UnityEngine.Time.realtimeSinceStartup - StartTime;
             // One second is taken off the elapsed time; for example 4.7 s becomes 3, and nothing
             // is credited for under 2 s.
-            int num2 = (int)num - 1;
-            if (num2 > 0)
+            int seconds = (int)elapsed - 1;
+            if (seconds > 0)
             {
-                BaseManager<AchievementManager>.Instance().RefreshCurrentDataFromType(DailyType.Cancel_Charging, DailyValueType.Vaule, num2);
+                BaseManager<AchievementManager>.Instance().RefreshCurrentDataFromType(DailyType.Cancel_Charging, DailyValueType.Vaule, seconds);
             }
         }
     }
@@ -67,8 +67,7 @@ public class ChargingManager : BaseManager<ChargingManager>, IManager
         {
             return;
         }
-        bool flag = PlayerManager.SetState(data.logical_relationship_id);
-        if (!flag)
+        if (!PlayerManager.SetState(data.logical_relationship_id))
         {
             return;
         }

@@ -52,20 +52,19 @@ public class ClothingManager : BaseManager<ClothingManager>, IManager
         // An id of 0 means the table has no row for this skin, so no reaction is played.
         if (clothData.id != 0)
         {
-            int _id = BehaviorUtil.GetBehaviorValue(clothData.behavior_proportion_genre, clothData.behavior_proportion, clothData.behavior_id);
+            int behaviorId = BehaviorUtil.GetBehaviorValue(clothData.behavior_proportion_genre, clothData.behavior_proportion, clothData.behavior_id);
             // A behavior id of zero or less means the weighted pick chose nothing to play.
-            if (_id <= 0)
+            if (behaviorId <= 0)
             {
                 return;
             }
             // If the character cannot enter the required state, the reaction is dropped and no
             // finish callback will run.
-            bool result = PlayerManager.SetState(clothData.logical_relationship_id);
-            if (!result)
+            if (!PlayerManager.SetState(clothData.logical_relationship_id))
             {
                 return;
             }
-            PlayerDict.player.mCharacterBehavior.SetBehaviorData(_id, BehaViorFinishCallBack);
+            PlayerDict.player.mCharacterBehavior.SetBehaviorData(behaviorId, BehaViorFinishCallBack);
         }
     }
 
@@ -82,9 +81,9 @@ public class ClothingManager : BaseManager<ClothingManager>, IManager
     /// </summary>
     public void Init()
     {
-        MessageFactory.RegisterMessageCallback(1201, SetCurrentSkinCallBack);
-        MessageFactory.RegisterMessageCallback(1200, QueryClothingDataCallBack);
-        MessageFactory.RegisterMessageCallback(1202, ConvertClothing);
+        MessageFactory.RegisterMessageCallback(MessageID.Set_CurrentClothing, SetCurrentSkinCallBack);
+        MessageFactory.RegisterMessageCallback(MessageID.Query_ClothingData, QueryClothingDataCallBack);
+        MessageFactory.RegisterMessageCallback(MessageID.Convert_Clothing, ConvertClothing);
     }
 
     private void ReadLocalData()
@@ -165,11 +164,11 @@ public class ClothingManager : BaseManager<ClothingManager>, IManager
     {
         Player player = PlayerDict.player;
 
-        AndroidMessage Result = new AndroidMessage();
-        Result.MsgId = _message.MsgId;
+        AndroidMessage msg = new AndroidMessage();
+        msg.MsgId = _message.MsgId;
 
         SkinPOJO skin = JsonUtils.DeserializeObject<SkinPOJO>(_message.MsgBody);
-        ConvertResult message = new ConvertResult();
+        ConvertResult result = new ConvertResult();
 
         ClothingData mData = GetData(skin.currentId);
 
@@ -177,16 +176,16 @@ public class ClothingManager : BaseManager<ClothingManager>, IManager
         // other condition answers Success false without changing anything.
         if (mData != null && mData.mAcquireCondition==AcquireCondition.FormByVigor && !mData.IsHas && player.Property.AccompanyVigor >= mData.AcquireValue)
         {
-            message.Success = true;
+            result.Success = true;
             mData.IsHas = true;
             player.SetParamValue(ParamType.GetClothing, mData.ClothingId);
             // Vigor is taken off by passing the price as a negative amount, e.g. price 30 passes
             // -30.
             player.SetParamValue(ParamType.AccompanyVigorType, -mData.AcquireValue);
         }
-        Result.MsgBody = JsonUtils.SerializeObject(message);
+        msg.MsgBody = JsonUtils.SerializeObject(result);
         // Unlike the other handlers, this reply is sent whether or not MsgBack is set.
-        UnityCallAndroid.GetInstance().SendMsg2Android<AndroidMessage>(Result);
+        UnityCallAndroid.GetInstance().SendMsg2Android<AndroidMessage>(msg);
     }
 
     /// <summary>
@@ -208,8 +207,7 @@ public class ClothingManager : BaseManager<ClothingManager>, IManager
         {
             result.currentId = player.Param.DataID;
             result.currentList = currentList;
-            string bodyMsg = JsonUtils.SerializeObject<PushClothings>(result);
-            msg.MsgBody = bodyMsg;
+            msg.MsgBody = JsonUtils.SerializeObject<PushClothings>(result);
 
             if (_message.MsgBack)
             {

@@ -54,7 +54,7 @@ public class DailyManager : BaseManager<DailyManager>, IManager
     public void Init()
     {
 
-        MessageFactory.RegisterMessageCallback(1007, QueryDataCallBack);
+        MessageFactory.RegisterMessageCallback(MessageID.Daily_QueryData, QueryDataCallBack);
 
         InitTimeData();
     }
@@ -199,7 +199,7 @@ public class DailyManager : BaseManager<DailyManager>, IManager
     public void OpenDailyView()
     {
         AndroidMessage _msg = new AndroidMessage();
-        _msg.MsgId = 1009;
+        _msg.MsgId = MessageID.Daily_OpenView;
         UnityCallAndroid.GetInstance().SendMsg2Android<AndroidMessage>(_msg);
     }
 
@@ -260,7 +260,7 @@ public class DailyManager : BaseManager<DailyManager>, IManager
             ResetData();
             AndroidMessage msg = new AndroidMessage();
             // Message 1008 tells the host that the dailies were reset.
-            UnityCallAndroid.GetInstance().WrapAndroidMsg(1008, string.Empty, msg);
+            UnityCallAndroid.GetInstance().WrapAndroidMsg(MessageID.Daily_RefreshData, string.Empty, msg);
             UnityCallAndroid.GetInstance().SendMsg2Android<AndroidMessage>(msg);
             player.SetParamValue(ParamType.AcquaintanceDayType, player.Property.GetAcquaintanceDays());
             BaseManager<TaskManager>.Instance().ResetData();
@@ -407,8 +407,7 @@ public class DailyManager : BaseManager<DailyManager>, IManager
         }
 
 
-        bool result = PlayerManager.SetState(_data.GetLogical());
-        if (!result)
+        if (!PlayerManager.SetState(_data.GetLogical()))
         {
             return;
         }

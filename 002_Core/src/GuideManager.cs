@@ -43,7 +43,7 @@ public class GuideManager : BaseManager<GuideManager>, IManager
 
     public void Init()
     {
-        MessageFactory.RegisterMessageCallback(1050, QueryDataCallBack);
+        MessageFactory.RegisterMessageCallback(MessageID.Guide_QueryData, QueryDataCallBack);
     }
 
     /// <summary>
@@ -67,8 +67,7 @@ public class GuideManager : BaseManager<GuideManager>, IManager
 
         }
 
-        string body = JsonUtils.SerializeObject<List<GuideData>>(mResult);
-        msg.MsgBody = body;
+        msg.MsgBody = JsonUtils.SerializeObject<List<GuideData>>(mResult);
 
         if (_message.MsgBack)
         {
@@ -91,8 +90,7 @@ public class GuideManager : BaseManager<GuideManager>, IManager
         }
         CurrentData.Clear();
 
-        string savaData = player.Param.GuideData;
-        List<GuideSaveData> currentSave = JsonUtils.DeserializeObject<List<GuideSaveData>>(savaData);
+        List<GuideSaveData> currentSave = JsonUtils.DeserializeObject<List<GuideSaveData>>(player.Param.GuideData);
 
         // Missing or empty saved data loads every row of the guide table with zero progress.
         if (currentSave == null || currentSave.Count == 0)
@@ -251,8 +249,7 @@ public class GuideManager : BaseManager<GuideManager>, IManager
             return;
         }
 
-        bool result = PlayerManager.SetState(_data.GetLogical());
-        if (!result)
+        if (!PlayerManager.SetState(_data.GetLogical()))
         {
             return;
         }

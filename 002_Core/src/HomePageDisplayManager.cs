@@ -16,7 +16,7 @@ public class HomePageDisplayManager : BaseManager<HomePageDisplayManager>, IMana
 
     public void Init()
     {
-        MessageFactory.RegisterMessageCallback(9001, Process);
+        MessageFactory.RegisterMessageCallback(MessageID.ScreenOn, Process);
     }
 
     public void Process(AndroidMessage msg)
@@ -33,8 +33,7 @@ public class HomePageDisplayManager : BaseManager<HomePageDisplayManager>, IMana
 
         if (player != null && player.IsStand)
         {
-            DateTime now = DateTime.Now;
-            int hour = now.Hour;
+            int hour = DateTime.Now.Hour;
             deblockingData dData = GetUnlockDataByHour(hour);
 
             if (dData.id == 0)
@@ -54,8 +53,7 @@ public class HomePageDisplayManager : BaseManager<HomePageDisplayManager>, IMana
                 Count++;
             }
 
-            bool result = PlayerManager.SetState(dData.logical_relationship_id);
-            if (!result)
+            if (!PlayerManager.SetState(dData.logical_relationship_id))
             {
                 return;
             }

@@ -57,8 +57,7 @@ public class LevelOpenManger : BaseManager<LevelOpenManger>, IManager
             }
             else
             {
-                List<OpenType> list = new List<OpenType>();
-                mOpenDict.Add(enumerator.Current.Key, list);
+                mOpenDict.Add(enumerator.Current.Key, new List<OpenType>());
                 for (int j = 0; j < intCorr.Length; j++)
                 {
                     mOpenDict[enumerator.Current.Key].Add((OpenType)intCorr[j]);
@@ -91,10 +90,10 @@ public class LevelOpenManger : BaseManager<LevelOpenManger>, IManager
             else
             {
                 // CardView ends with Tag0 (Player's AddCard); its empty last piece is no card 0.
-                int[] intArr = StringUtils.SpliteInt(value.TrimEnd(StringUtils.Tag0), StringUtils.Tag0);
-                for (int i = 0; i < intArr.Length; i++)
+                int[] cardCodes = StringUtils.SpliteInt(value.TrimEnd(StringUtils.Tag0), StringUtils.Tag0);
+                for (int i = 0; i < cardCodes.Length; i++)
                 {
-                    AddLeftCard(intArr[i]);
+                    AddLeftCard(cardCodes[i]);
                 }
             }
         }
@@ -143,7 +142,7 @@ public class LevelOpenManger : BaseManager<LevelOpenManger>, IManager
     {
         // Message 1403 carries the current side card list to the host.
         AndroidMessage _msg = new AndroidMessage();
-        _msg.MsgId = 1403;
+        _msg.MsgId = MessageID.PushLeftCardView;
 
         PushOpenPanel _data = new PushOpenPanel();
         // The live list is serialized as is, so its order is the order the host receives.
@@ -158,7 +157,7 @@ public class LevelOpenManger : BaseManager<LevelOpenManger>, IManager
     public void PushOpenDataToAndroid()
     {
         AndroidMessage _msg = new AndroidMessage();
-        _msg.MsgId = 1500;
+        _msg.MsgId = MessageID.PushLevelOpenToAndroid;
 
         PushLevelOpen _data = new PushLevelOpen();
         // Assumes a player exists; unlike IsOpen there is no null check here.

@@ -49,10 +49,10 @@ public class MemoryCleanManager : BaseManager<MemoryCleanManager>, IManager
     public void Init()
     {
         // 9031 to 9033 ask for a high, middle or low memory tip; 2007 reports the finished clean.
-        MessageFactory.RegisterMessageCallback(2007, NotifyMemoryCleanFinish);
-        MessageFactory.RegisterMessageCallback(9031, NotifyMemoryCleanTipHigh);
-        MessageFactory.RegisterMessageCallback(9032, NotifyMemoryCleanTipMiddle);
-        MessageFactory.RegisterMessageCallback(9033, NotifyMemoryCleanTipLow);
+        MessageFactory.RegisterMessageCallback(MessageID.GCEnd, NotifyMemoryCleanFinish);
+        MessageFactory.RegisterMessageCallback(MessageID.MemoryPercent90, NotifyMemoryCleanTipHigh);
+        MessageFactory.RegisterMessageCallback(MessageID.MemoryPercent70, NotifyMemoryCleanTipMiddle);
+        MessageFactory.RegisterMessageCallback(MessageID.MemoryPercent50, NotifyMemoryCleanTipLow);
     }
 
     public void NotifyMemoryCleanTipHigh(AndroidMessage msg)
@@ -107,19 +107,19 @@ public class MemoryCleanManager : BaseManager<MemoryCleanManager>, IManager
         HideTip();
         AndroidMessage msg = new AndroidMessage();
         // Message 2004 asks the host to run the clean.
-        msg.MsgId = 2004;
+        msg.MsgId = MessageID.GC;
         Singleton<UnityCallAndroid>.GetInstance().SendMsg2Android(msg);
 
         // The animation's end callback starts the finish animation, so the two play back to back.
         int index = BehaviorUtil.GetBehaviorValue(int.Parse(m_itemData.behavior_proportion_genre), m_itemData.behavior_proportion, m_itemData.behavior_id);
-        ((Player)PlayerDict.player).mCharacterBehavior.SetBehaviorData(index, MemoryCleanFinishDo);
+        PlayerDict.player.mCharacterBehavior.SetBehaviorData(index, MemoryCleanFinishDo);
     }
 
     private void MemoryCleanFinishDo()
     {
         m_itemData = GetData(ClearType.Finish);
         int index = BehaviorUtil.GetBehaviorValue(int.Parse(m_itemData.behavior_proportion_genre), m_itemData.behavior_proportion, m_itemData.behavior_id);
-        ((Player)PlayerDict.player).mCharacterBehavior.SetBehaviorData(index, BehaViorFinishCallBack);
+        PlayerDict.player.mCharacterBehavior.SetBehaviorData(index, BehaViorFinishCallBack);
     }
 
     private void BehaViorFinishCallBack()

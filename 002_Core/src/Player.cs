@@ -120,8 +120,8 @@ public class Player : BaseCharacter
     /// </summary>
     public bool Offset(float x, float z)
     {
-        Vector3 destination = new Vector3(x, 0, z);
-        return Offset(destination);
+        Vector3 offset = new Vector3(x, 0, z);
+        return Offset(offset);
     }
     /// <summary>
     /// 相对坐标平移  
@@ -130,9 +130,9 @@ public class Player : BaseCharacter
     {
         // The offset is treated as a direction per second: it is scaled by frame time and
         // MoveSpeed, then snapped onto the walkable area before moving.
-        Vector3 dir = transform.position + offset * Time.deltaTime * property.MoveSpeed;
+        Vector3 targetPosition = transform.position + offset * Time.deltaTime * property.MoveSpeed;
         Vector3 destination;
-        if (NavCheck.TryRetargetPosition(transform.position, dir, out destination))
+        if (NavCheck.TryRetargetPosition(transform.position, targetPosition, out destination))
         {
             return Move(destination);
         }
@@ -156,8 +156,7 @@ public class Player : BaseCharacter
             Print.LogError("can not find clip:" + motionData.name + " in animator controller!!!!!");
             return 0f;
         }
-        string actionName = motionData.name;
-        return GetLength(actionName);
+        return GetLength(motionData.name);
     }
 
     public float GetLength(string _actionName)
@@ -321,14 +320,14 @@ public class Player : BaseCharacter
             mTouchData = new List<touchData>(ExcelData.Instance.GettouchDic().Values);
         }
         //找到与当前情绪 伴随状态 区域点的 行为数据
-        MoodState tMS = BaseManager<MoodManager>.Instance().GetState();
-        int tAT = MapInfo.accompanyType.GetHashCode();
+        MoodState tMoodState = BaseManager<MoodManager>.Instance().GetState();
+        int tAccompanyType = MapInfo.accompanyType.GetHashCode();
         // While sleeping, touch rows are matched with MoodState.None whatever the current mood is.
-        if (tAT == ACCOMPANY_TYPE.Sleep.GetHashCode())//睡觉不需要情绪状态  
+        if (tAccompanyType == ACCOMPANY_TYPE.Sleep.GetHashCode())//睡觉不需要情绪状态  
         {
-            tMS = MoodState.None;
+            tMoodState = MoodState.None;
         }
-        tTouchdata = mTouchData.Find(e => { return e.accompany_form == tAT && e.emotion_id == tMS.GetHashCode() && e.area ==eventData.Selection.name;});
+        tTouchdata = mTouchData.Find(e => { return e.accompany_form == tAccompanyType && e.emotion_id == tMoodState.GetHashCode() && e.area ==eventData.Selection.name;});
         // Find returns the default touchData when nothing matches, so id 0 means no row for this
         // accompany form, mood and tapped area.
         if (tTouchdata.id!=0)//存在
@@ -454,7 +453,7 @@ public class Player : BaseCharacter
                     if (Property.Level <4)
                     {
                         AndroidMessage data = new AndroidMessage();
-                        Singleton<UnityCallAndroid>.GetInstance().WrapAndroidMsg(1406, string.Empty, data);
+                        Singleton<UnityCallAndroid>.GetInstance().WrapAndroidMsg(MessageID.UPdataGuideData, string.Empty, data);
                         Singleton<UnityCallAndroid>.GetInstance().SendMsg2Android(data);
                     }
                     Singleton<UnityCallAndroid>.GetInstance().PushDataBuriedToAndroid("assistant_level_up",0,new string[]{"level",Property.Level.ToString()});
@@ -472,14 +471,14 @@ public class Player : BaseCharacter
                         // ExpForNextLevel 100, Exp is reset to 0, the level goes up by 1, then 20
                         // is re-added. The recursion repeats while the remainder still exceeds the
                         // new threshold.
-                        int tLvValue = Property.Exp - Property.ExpForNextLevel;
+                        int tExpRemainder = Property.Exp - Property.ExpForNextLevel;
                         Property.Exp = 0;
                         // The level step runs first, so the remainder is checked against the new
                         // level's ExpForNextLevel.
                         SetParamValue(ParamType.LvType, 1);
-                        SetParamValue(ParamType.ExpType, tLvValue);
+                        SetParamValue(ParamType.ExpType, tExpRemainder);
                         // The call above has counted the remainder toward the daily experience.
-                        _value -= tLvValue;
+                        _value -= tExpRemainder;
                     }
                     BaseManager<AchievementManager>.Instance().RefreshCurrentDataFromType(DailyType.Get_EXp, DailyValueType.Vaule,_value);	//每日任务完成数据统计的接口
 

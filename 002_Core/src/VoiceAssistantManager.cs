@@ -113,7 +113,7 @@ public class VoiceAssistantManager : BaseManager<VoiceAssistantManager>, IManage
 		m_timer.AutoReset = false;
 		m_timer.Enabled = false;
 
-		MessageFactory.RegisterMessageCallback(2006, VoiceAssistantEnd);
+		MessageFactory.RegisterMessageCallback(MessageID.TalkResult, VoiceAssistantEnd);
 	}
 
 	bool IsNetwork()
@@ -279,7 +279,7 @@ public class VoiceAssistantManager : BaseManager<VoiceAssistantManager>, IManage
 	{
 		Print.Log("VoiceAssistant-Start-AndroidVoiceAssistantStart");
 		AndroidMessage start = new AndroidMessage();
-		start.MsgId = 2005;
+		start.MsgId = MessageID.TAlk;
 		Singleton<UnityCallAndroid>.GetInstance().SendMsg2Android(start);
 	}
 

@@ -64,8 +64,8 @@ public class VolumePlusOrMinus : BaseManager<VolumePlusOrMinus>, IManager
 
 	public void Init()
 	{
-		MessageFactory.RegisterMessageCallback(9021, VolumePlus);
-		MessageFactory.RegisterMessageCallback(9023, VolumMinus);
+		MessageFactory.RegisterMessageCallback(MessageID.VolumePlus, VolumePlus);
+		MessageFactory.RegisterMessageCallback(MessageID.VolumeMinus, VolumMinus);
 	}
 
 	private void SetDataId(volumeData data)
