@@ -15,32 +15,32 @@ public class Air_Mathf
     public static int[] GetNoRepeatRandoms(int randomNum,int MinNum,int MaxNum)
     {
         int temp, j;
-        int[] temp200 = new int[MaxNum - MinNum];
+        int[] pool = new int[MaxNum - MinNum];
         j = 0;
         for(temp = MinNum;temp < MaxNum;temp++)
         {
-            temp200[j] = temp;
+            pool[j] = temp;
             j++;
         }
         randomNum = Mathf.Min(randomNum, MaxNum - MinNum);
         for (temp = 0; temp < randomNum; temp++)
         {
-            j = UnityEngine.Random.Range(temp, temp200.Length);
-            int tempSwitch = temp200[temp];
-            temp200[temp] = temp200[j];
-            temp200[j] = tempSwitch;
+            j = UnityEngine.Random.Range(temp, pool.Length);
+            int tempSwitch = pool[temp];
+            pool[temp] = pool[j];
+            pool[j] = tempSwitch;
         }
         // When every value is asked for, the shuffled pool itself is returned and no copy is made.
-        if(randomNum == temp200.Length)
+        if(randomNum == pool.Length)
         {
-            return temp200;
+            return pool;
         }
         else
         {
             int[] endArray = new int[randomNum];
             for (temp = 0; temp < randomNum; temp++)
             {
-                endArray[temp] = temp200[temp];
+                endArray[temp] = pool[temp];
             }
             return endArray;
         }
@@ -52,12 +52,12 @@ public class Air_Mathf
     public static int[] GetRepeatRandoms(int randomNum, int MinNum, int MaxNum)
     {
         randomNum = Mathf.Min(randomNum, MaxNum - MinNum);
-        int[] temp200 = new int[randomNum];
+        int[] result = new int[randomNum];
         for(int i = 0; i < randomNum;i++)
         {
-            temp200[i] = GetRandom(MinNum, MaxNum);
+            result[i] = GetRandom(MinNum, MaxNum);
         }
-        return temp200;
+        return result;
     }
 
     /// <summary> 

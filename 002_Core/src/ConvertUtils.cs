@@ -127,9 +127,9 @@ public static class ConvertUtils
     public static int GetInt(byte[] data, ref int index)
     {
         // 大端转换(主机字节顺序是高字节在低地址, 网路字节顺序是高字节在高地址)
-        int num = (int)data[index++]; num = (num << 8) | (int)data[index++];
-        num = (num << 8) | (int)data[index++]; num = (num << 8) | (int)data[index++];
-        return num;
+        int value = data[index++]; value = (value << 8) | data[index++];
+        value = (value << 8) | data[index++]; value = (value << 8) | data[index++];
+        return value;
     }
 
     public static int GetInt(byte[] data)
@@ -140,9 +140,9 @@ public static class ConvertUtils
 
     public static int GetInt(List<byte> data, ref int index)
     {
-        int Length = (int)data[index++]; Length = (Length << 8) | (int)data[index++];
-        Length = (Length << 8) | (int)data[index++]; Length = (Length << 8) | (int)data[index++];
-        return Length;
+        int value = data[index++]; value = (value << 8) | data[index++];
+        value = (value << 8) | data[index++]; value = (value << 8) | data[index++];
+        return value;
     }
 
     public static int GetInt(List<byte> data)
@@ -214,9 +214,9 @@ public static class ConvertUtils
 
         string[] arr       = text.Split(separator);
         uint[]   value     = new uint[arr.Length];
-        for (int convertor = 0; convertor < arr.Length; ++convertor)
+        for (int i = 0; i < arr.Length; ++i)
         {
-            value[convertor] = GetUint(arr[convertor]);
+            value[i] = GetUint(arr[i]);
         }
 
         return value;
@@ -258,10 +258,10 @@ public static class ConvertUtils
             return false;
         }
 
-        int num = 0;
-        if (int.TryParse(text, out num))
+        int value = 0;
+        if (int.TryParse(text, out value))
         {
-            return num != 0 ? true : false;
+            return value != 0;
         }
 
         return bool.Parse(text);
@@ -275,9 +275,9 @@ public static class ConvertUtils
     /// <summary>
     /// Only 1 is true; 2 or 255 give false.
     /// </summary>
-    public static bool GetBool(Byte text)
+    public static bool GetBool(Byte value)
     {
-        return text == 1 ? true : false;
+        return value == 1;
     }
     #endregion
 
@@ -376,11 +376,11 @@ public static class ConvertUtils
     public static long GetLong(byte[] data, ref int index)
     {
         // 大端转换(主机字节顺序是高字节在低地址, 网路字节顺序是高字节在高地址)
-        long num = (long)data[index++]; num = (num << 8) | (long)data[index++];
-        num = (num << 8) | (long)data[index++]; num = (num << 8) | (long)data[index++];
-        num = (num << 8) | (long)data[index++]; num = (num << 8) | (long)data[index++];
-        num = (num << 8) | (long)data[index++]; num = (num << 8) | (long)data[index++];
-        return num;
+        long value = data[index++]; value = (value << 8) | data[index++];
+        value = (value << 8) | data[index++]; value = (value << 8) | data[index++];
+        value = (value << 8) | data[index++]; value = (value << 8) | data[index++];
+        value = (value << 8) | data[index++]; value = (value << 8) | data[index++];
+        return value;
     }
 
     public static long GetLong(byte[] data)
@@ -392,11 +392,11 @@ public static class ConvertUtils
     public static long GetLong(List<byte> data, ref int index)
     {
         // 大端转换(主机字节顺序是高字节在低地址, 网路字节顺序是高字节在高地址)
-        long num = (long)data[index++]; num = (num << 8) | (long)data[index++];
-        num = (num << 8) | (long)data[index++]; num = (num << 8) | (long)data[index++];
-        num = (num << 8) | (long)data[index++]; num = (num << 8) | (long)data[index++];
-        num = (num << 8) | (long)data[index++]; num = (num << 8) | (long)data[index++];
-        return num;
+        long value = data[index++]; value = (value << 8) | data[index++];
+        value = (value << 8) | data[index++]; value = (value << 8) | data[index++];
+        value = (value << 8) | data[index++]; value = (value << 8) | data[index++];
+        value = (value << 8) | data[index++]; value = (value << 8) | data[index++];
+        return value;
     }
 
     public static long GetLong(List<byte> data)
@@ -415,13 +415,13 @@ public static class ConvertUtils
             return 0.0f;
         }
 
-        float num = 0.0f;
-        if (!float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num))
+        float value = 0.0f;
+        if (!float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
         {
             Print.LogError("text = " + text);
         }
 
-        return num;
+        return value;
     }
 
     public static float GetFloat(string[] data, ref int index)
@@ -478,38 +478,38 @@ public static class ConvertUtils
     /// </summary>
     public static Vector2[] GetVector2Array(string[] data, char separator1, char separator2, ref int index)
     {
-        string data1 = data[index++];
-        if (string.IsNullOrEmpty(data1))
+        string field = data[index++];
+        if (string.IsNullOrEmpty(field))
         {
             return null;
         }
 
-        string[] data2 = data1.Split(separator1);
-        List<Vector2> vector2IdArray = new List<Vector2>();
-        foreach(string text in data2)
+        string[] items = field.Split(separator1);
+        List<Vector2> vectors = new List<Vector2>();
+        foreach(string text in items)
         {
-            vector2IdArray.Add(ConvertUtils.GetVector2(text, separator2));
+            vectors.Add(ConvertUtils.GetVector2(text, separator2));
         }
 
-        return vector2IdArray.Count == 0 ? null : vector2IdArray.ToArray();
+        return vectors.Count == 0 ? null : vectors.ToArray();
     }
 
     public static Vector3[] GetVector3Array(string[] data, char separator1, char separator2, ref int index)
     {
-        string data1 = data[index++];
-        if (string.IsNullOrEmpty(data1))
+        string field = data[index++];
+        if (string.IsNullOrEmpty(field))
         {
             return null;
         }
 
-        string[] data2 = data1.Split(separator1);
-        List<Vector3> vector2IdArray = new List<Vector3>();
-        foreach (string text in data2)
+        string[] items = field.Split(separator1);
+        List<Vector3> vectors = new List<Vector3>();
+        foreach (string text in items)
         {
-            vector2IdArray.Add(ConvertUtils.GetVector3(text, separator2));
+            vectors.Add(ConvertUtils.GetVector3(text, separator2));
         }
 
-        return vector2IdArray.Count == 0 ? null : vector2IdArray.ToArray();
+        return vectors.Count == 0 ? null : vectors.ToArray();
     }
 
     #endregion
@@ -543,8 +543,8 @@ public static class ConvertUtils
     public static short GetShort(byte[] data, ref int index)
     {
         // 大端转换(主机字节顺序是高字节在低地址, 网路字节顺序是高字节在高地址)
-        short num = (short)data[index++]; num = (short)((short)(num << 8) | (short)data[index++]);
-        return num;
+        short value = data[index++]; value = (short)((short)(value << 8) | data[index++]);
+        return value;
     }
 
     public static short GetShort(byte[] data)
@@ -556,8 +556,8 @@ public static class ConvertUtils
     public static short GetShort(List<byte> data, ref int index)
     {
         // 大端转换(主机字节顺序是高字节在低地址, 网路字节顺序是高字节在高地址)
-        short num = (short)data[index++]; num = (short)((short)(num << 8) | (short)data[index++]);
-        return num;
+        short value = data[index++]; value = (short)((short)(value << 8) | data[index++]);
+        return value;
     }
 
     public static short GetShort(List<byte> data)
@@ -992,9 +992,9 @@ public static class ConvertUtils
         if(elements.Length > 0)
         {
             T[] result         = new T[elements.Length];
-            for(int convertor  = 0; convertor < elements.Length; convertor++)
+            for(int i  = 0; i < elements.Length; i++)
             {
-                result[convertor] = AssetBundleRef.LoadAsset<T>(elements[convertor]);
+                result[i] = AssetBundleRef.LoadAsset<T>(elements[i]);
             }
 
             return result;
@@ -1009,10 +1009,9 @@ public static class ConvertUtils
         if (elements.Length > 0)
         {
             T[] result = new T[elements.Length];
-            for (int convertor = 0; convertor < elements.Length; convertor++)
+            for (int i = 0; i < elements.Length; i++)
             {
-                Type type = typeof(T);
-                result[convertor] = Convert.ChangeType(elements[convertor], type) as T;
+                result[i] = Convert.ChangeType(elements[i], typeof(T)) as T;
             }
 
             return result;
@@ -1030,9 +1029,9 @@ public static class ConvertUtils
         if (elements.Length > 0)
         {
             float[] result = new float[elements.Length];
-            for (int convertor = 0; convertor < elements.Length; convertor++)
+            for (int i = 0; i < elements.Length; i++)
             {               
-                result[convertor] = ConvertUtils.GetFloat(elements[convertor]);
+                result[i] = ConvertUtils.GetFloat(elements[i]);
             }
 
             return result;

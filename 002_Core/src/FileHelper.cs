@@ -86,9 +86,9 @@ public class FileHelper
     /// </summary>
     public static string GetExtension(string filename, bool includeDot)
     {
-        int sepIndex = filename.LastIndexOf('.');
-        if (sepIndex > 0)
-            return filename.Substring(sepIndex + (includeDot ? 0 : 1));
+        int dotIndex = filename.LastIndexOf('.');
+        if (dotIndex > 0)
+            return filename.Substring(dotIndex + (includeDot ? 0 : 1));
         return string.Empty;
     }
 
@@ -157,8 +157,8 @@ public class FileHelper
 
     public static bool WriteFile(string text, string path, string encodingName)
     {
-        Encoding utf8 = Encoding.GetEncoding(encodingName);
-        byte[] data = utf8.GetBytes(text);
+        Encoding encoding = Encoding.GetEncoding(encodingName);
+        byte[] data = encoding.GetBytes(text);
 
         return WriteFile(data, path);
     }
@@ -168,8 +168,8 @@ public class FileHelper
     /// </summary>
     public static void WriteLog(string text, string path)
     {
-        Encoding utf8 = Encoding.GetEncoding("gb2312");
-        byte[] bytes = utf8.GetBytes(System.DateTime.Now.ToString() + ":" + text + "\r\n");
+        Encoding encoding = Encoding.GetEncoding("gb2312");
+        byte[] bytes = encoding.GetBytes(System.DateTime.Now.ToString() + ":" + text + "\r\n");
 
         using (FileStream fileStream = new FileStream(path, FileMode.Append))
         {

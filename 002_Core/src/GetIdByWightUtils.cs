@@ -26,11 +26,11 @@ public class GetIdByWightUtils
             wightTotal = wightTotal + w;
         }
 
-        int result = RandomUtils.getRandom(0, wightTotal);
+        int roll = RandomUtils.getRandom(0, wightTotal);
         for (int i = 0; i < wight.Length; i++)
         {
-            result = result - wight[i];
-            if (result < 0)
+            roll = roll - wight[i];
+            if (roll < 0)
                 return id[i];
         }
 

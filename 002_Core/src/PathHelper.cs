@@ -116,11 +116,7 @@ public class PathHelper
 
     public static string GetAbsolutePath(string path, RootType rootType)
     {
-        string dstPath = path;
-
-        dstPath = CombineRoot(rootType, path);
-
-        return dstPath;
+        return CombineRoot(rootType, path);
     }
 
     public static string GetRelativePath(string path, string floder)
@@ -160,7 +156,6 @@ public class PathHelper
     /// </summary>
     public static string RemoveSuffix(string source, string suffix)
     {
-        string target = source.Replace(suffix, string.Empty);
-        return target;
+        return source.Replace(suffix, string.Empty);
     }
 }

@@ -2,7 +2,7 @@ using System;
 
 public class RandomUtils
 {
-    private static Random ro = null;
+    private static Random random = null;
 
     public RandomUtils()
     {
@@ -14,9 +14,9 @@ public class RandomUtils
     /// </summary>
     private static Random GetRandomInstance()
     {
-        if (ro == null)
-            ro = new Random();
-        return ro;
+        if (random == null)
+            random = new Random();
+        return random;
     }
 
     /// <summary>

@@ -42,10 +42,10 @@ public class ReadExcelDataManager {
 			// The name between the last slash and the last dot picks the reader.
 			// "Data/Item.assetbundle" calls ReadItemData on ExcelData.Instance when such a method
 			// exists.
-			int lastI = path.LastIndexOf('/') ;
-			int lastII = path.LastIndexOf('.');
-			if (lastII <= lastI) lastII = path.Length;
-			string className = path.Substring(lastI + 1,lastII - lastI - 1);
+			int slashIndex = path.LastIndexOf('/') ;
+			int dotIndex = path.LastIndexOf('.');
+			if (dotIndex <= slashIndex) dotIndex = path.Length;
+			string className = path.Substring(slashIndex + 1,dotIndex - slashIndex - 1);
 
 			System.Reflection.MethodInfo m = typeof(ExcelData).GetMethod(string.Format("Read{0}Data", className));
 

@@ -13,8 +13,7 @@ public class Square
         // squared ranges.
         float x = position0.x - position1.x;
         float z = position0.z - position1.z;
-        float distance = x * x + z * z;
-        return distance;
+        return x * x + z * z;
     }
 
     /// <summary>

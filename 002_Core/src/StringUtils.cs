@@ -37,15 +37,15 @@ public class StringUtils {
 	public static string ChangeTextColor(string context, Color color) {
 		// Each channel is scaled to 0–255 and written in hex, and CheckString pads single digits.
 		// Color(1, 0.5, 0) gives ff, 7f, 00, so the tag is "#ff7f00". Alpha is ignored.
-		string color0 = SysConvert((int)(color.r * 255), 16);
-		string color1 = SysConvert((int)(color.g * 255), 16);
-		string color2 = SysConvert((int)(color.b * 255), 16);
+		string red = SysConvert((int)(color.r * 255), 16);
+		string green = SysConvert((int)(color.g * 255), 16);
+		string blue = SysConvert((int)(color.b * 255), 16);
 		
-		color0 = CheckString(color0);
-		color1 = CheckString(color1);
-		color2 = CheckString(color2);
+		red = CheckString(red);
+		green = CheckString(green);
+		blue = CheckString(blue);
 		
-		return "<color=#" + color0 + color1 + color2 + ">" + context + "</color>";
+		return "<color=#" + red + green + blue + ">" + context + "</color>";
 	}
 	
 	public static string CheckString(string context) {
@@ -53,8 +53,8 @@ public class StringUtils {
         return list.Length == 1 ? "0" + context : context;
 	}
 
-	public static string SysConvert(int value , int genericBinary) {
-		return Convert.ToString(value, genericBinary);
+	public static string SysConvert(int value , int toBase) {
+		return Convert.ToString(value, toBase);
 	}
 
 	/// <summary>
@@ -132,18 +132,18 @@ public class StringUtils {
 			return original;
 		}
 		
-		int index1 = original.IndexOf(startTag) + startTag.Length;
-		int index2 = 0;
+		int startIndex = original.IndexOf(startTag) + startTag.Length;
+		int endIndex = 0;
 		
 		if(!isSame) {
-			index2 = original.IndexOf(endTag);
+			endIndex = original.IndexOf(endTag);
 		}
 		else {
-			index2 = original.LastIndexOf(endTag);
+			endIndex = original.LastIndexOf(endTag);
 		}
 		
-		int length = index2 - index1;
-		return original.Substring(index1 , length);
+		int length = endIndex - startIndex;
+		return original.Substring(startIndex , length);
 	}
 
 	/// <summary>
@@ -170,8 +170,8 @@ public class StringUtils {
 		if(!original.Contains(sign)) {
 			return original;
 		}
-		int num = original.IndexOf(sign);
-		return original.Substring(0, num);
+		int index = original.IndexOf(sign);
+		return original.Substring(0, index);
 	}
 
 	/// <summary>
@@ -207,14 +207,12 @@ public class StringUtils {
 	}
                        
     public static string[] SpliteString(string original , char[] tag) {
-        string[] result = original.Split(tag);
-        return result;
+        return original.Split(tag);
     }
 
 	public static string[] SpliteString(string original , char tag) {
 		// Only the outer whitespace is trimmed. The pieces themselves keep their spaces.
-		string[] result = original.Trim().Split(tag);
-		return result;
+		return original.Trim().Split(tag);
 	}
 
 	public static string[][] SpliteString(string original , char tag , char tag0) {
@@ -456,7 +454,7 @@ public class StringUtils {
 
         char[] Chars = mString.ToCharArray();
 
-        int mCount = 0;
+        int lastFitIndex = 0;
 
         for (int i = 0; i < Chars.Length;i++ ) {
             _mStr += Chars[i].ToString();
@@ -465,9 +463,9 @@ public class StringUtils {
             if (_range > pixel) {
                 break;
             }
-            mCount = i;
+            lastFitIndex = i;
         }
-        return mString.Substring(0, mCount + 1);
+        return mString.Substring(0, lastFitIndex + 1);
     }
 
 	/// <summary>
@@ -476,9 +474,9 @@ public class StringUtils {
 	public static string ParseTbTime(int value) {
 		// Splits the table value by hundreds. 709 becomes "07:09" and 1230 becomes "12:30".
 		int hours = value / 100;
-		int seconds = value % 100;
+		int minutes = value % 100;
 		
-		return string.Format("{0:D2}:{1:D2}" , hours , seconds);
+		return string.Format("{0:D2}:{1:D2}" , hours , minutes);
 	}
 	
 	/// <summary>
@@ -577,15 +575,15 @@ public class StringUtils {
 	public static void RamdomValuesPhiz(string _percentArray , string _exclusiveArray , string _ValuesArray , int ArrayIndex,out int exclusive , out int phizId){
 			// Uses the smallest of the three group counts. An ArrayIndex past the end is clamped
 			// to the last group. One weighted pick chooses both exclusive and phizId.
-			int arroys = 0;
+			int groupCount = 0;
 			string[] _presentArroy = SpliteString(_percentArray , Tag0);
 			string[] _exclusiveArroy = SpliteString(_exclusiveArray , Tag0);
 			string[] _ValuesArroy = SpliteString(_ValuesArray , Tag0);
-			if(_presentArroy != null){arroys = _presentArroy.Length;}
-			if(_exclusiveArroy != null) {arroys = arroys > _exclusiveArroy.Length ? _exclusiveArroy.Length : arroys;}
-			if(_ValuesArroy != null) {arroys = arroys > _ValuesArroy.Length ? _ValuesArroy.Length : arroys;}
-			if(ArrayIndex >= arroys){ArrayIndex = arroys - 1;}
-			if(arroys != 0)
+			if(_presentArroy != null){groupCount = _presentArroy.Length;}
+			if(_exclusiveArroy != null) {groupCount = groupCount > _exclusiveArroy.Length ? _exclusiveArroy.Length : groupCount;}
+			if(_ValuesArroy != null) {groupCount = groupCount > _ValuesArroy.Length ? _ValuesArroy.Length : groupCount;}
+			if(ArrayIndex >= groupCount){ArrayIndex = groupCount - 1;}
+			if(groupCount != 0)
 			{
 				int pick;
 				exclusive = RandomValues(_presentArroy[ArrayIndex] , _exclusiveArroy[ArrayIndex] , Tag1 , out pick);

@@ -25,10 +25,10 @@ public class CountDownTimer {
 	}
 	public string GetTimeBySecond()
 	{
-		// Despite the name, "hour" holds minutes; 125 seconds gives "2:5", with no zero padding.
-		int hour=(int)timer%3600/60;
+		// 125 seconds gives "2:5", with no zero padding.
+		int minutes=(int)timer%3600/60;
 		int leftsec=(int)timer%3600%60;
-		return string.Format("{0}:{1}", hour, leftsec);
+		return string.Format("{0}:{1}", minutes, leftsec);
 	}
 
 	/// <summary>

@@ -19,10 +19,10 @@ public class TimeUtils  {
 	public static long CalcMistiming() {
 		 // Milliseconds between the zone-shifted DateTime19700101 and a fixed 1970-01-01 08:00
 		 // reference.
-		 DateTime _utcNow = TimeZoneRef.ToLocalTime();
-		 DateTime _utcNowStandard = new DateTime(1970 , 1, 1, 8 , 0 ,0,0);
+		 DateTime _localEpoch = TimeZoneRef.ToLocalTime();
+		 DateTime _referenceEpoch = new DateTime(1970 , 1, 1, 8 , 0 ,0,0);
 		 
-		 long _ticks = (_utcNow.Ticks - _utcNowStandard.Ticks);
+		 long _ticks = (_localEpoch.Ticks - _referenceEpoch.Ticks);
 		
         return _ticks/10000;
     }
@@ -161,7 +161,6 @@ public class TimeUtils  {
 
     public static float GetSecondTime(int _millisecond)
     {
-        float _SecondTime = _millisecond * 0.001f;
-        return _SecondTime;
+        return _millisecond * 0.001f;
     }
 }

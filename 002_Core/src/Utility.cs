@@ -134,16 +134,16 @@ public static class Utility
         if (parent.name == childName)
             return parent;
 
-        GameObject temp = null;
+        GameObject found = null;
         for (int i = 0; i < parent.transform.childCount; i++)
         {
             GameObject child = parent.transform.GetChild(i).gameObject;
-            temp = Utility.FindChildGameObject(child, childName);
+            found = Utility.FindChildGameObject(child, childName);
 
-            if (temp != null)
+            if (found != null)
                 break;
         }
-        return temp;
+        return found;
     }
 
     public static T FindChildGameObject<T>(GameObject parent, string childName) where T : Component
@@ -156,35 +156,35 @@ public static class Utility
         if (parent.name == childName)
             return parent.GetComponent<T>();
 
-        T temp = null;
+        T found = null;
         for (int i = 0; i < parent.transform.childCount; i++)
         {
             GameObject child = parent.transform.GetChild(i).gameObject;
-            temp = Utility.FindChildGameObject<T>(child, childName);
+            found = Utility.FindChildGameObject<T>(child, childName);
 
-            if (temp != null)
+            if (found != null)
                 break;
         }
-        return temp;
+        return found;
     }
     //从一个父节点遍历寻找到第一个含有某个组件的GameObject
     public static T FindChildGameObject<T>(GameObject parent) where T : Component
     {
         if (parent == null)
             return null;
-        T temp = null;
-        temp = parent.GetComponent<T>();
-        if (temp != null)
-            return temp;
+        T found = null;
+        found = parent.GetComponent<T>();
+        if (found != null)
+            return found;
         for (int i = 0; i < parent.transform.childCount; i++)
         {
             GameObject child = parent.transform.GetChild(i).gameObject;
-            temp = Utility.FindChildGameObject<T>(child);
+            found = Utility.FindChildGameObject<T>(child);
 
-            if (temp != null)
+            if (found != null)
                 break;
         }
-        return temp;
+        return found;
     }
 
     /// <summary>
@@ -214,30 +214,30 @@ public static class Utility
     /// <returns></returns>
     public static Vector3 ScreenToWorldPoint(Camera camera, Vector3 mousePosition, float offset)
     {
-        Vector3 temp = mousePosition;
+        Vector3 screenPoint = mousePosition;
         // ScreenToWorldPoint reads z as the distance in front of the camera. Near plane 0.3 and
         // offset 10 give a point 10.3 units out.
-        temp.z = camera.nearClipPlane + offset;
-        return camera.ScreenToWorldPoint(temp);
+        screenPoint.z = camera.nearClipPlane + offset;
+        return camera.ScreenToWorldPoint(screenPoint);
     }
 
     //根据配置文件中的百分比转换为权重序号的比较
     public static int RandomByTheWeight(string percentStr, string paramStr, char split)
     {
-        string[] array = percentStr.Split(split);
+        string[] percentArray = percentStr.Split(split);
         string[] paramarray = paramStr.Split(split);
-        if (array.Length != paramarray.Length || array.Length == 0)
+        if (percentArray.Length != paramarray.Length || percentArray.Length == 0)
         {
             Debug.Log("data erro!!!!!!!!!!!");
             return -1;
         }
         //判断是否存在所有权重全部相等的情况
         bool isAllSamePercent = true;
-        string first = array[0];
-        for (int i = 1; i < array.Length; i++)
+        string first = percentArray[0];
+        for (int i = 1; i < percentArray.Length; i++)
         {
             // Weights are compared as text, so "10" and "010" count as different.
-            if (!first.Equals(array[i]))
+            if (!first.Equals(percentArray[i]))
             {
                 isAllSamePercent = false;
                 break;
@@ -245,27 +245,27 @@ public static class Utility
         }
         if (isAllSamePercent)
         {
-            return UnityEngine.Random.Range(0, array.Length);
+            return UnityEngine.Random.Range(0, percentArray.Length);
         }
 
         //生成权重数组
-        int[] noramlizePercent = new int[array.Length];
-        int randomIndex = 0;
+        int[] noramlizePercent = new int[percentArray.Length];
+        int roll = 0;
         int sum = 0;
-        int sum2 = 0;
+        int runningSum = 0;
         for (int i = 0; i < noramlizePercent.Length; i++)
         {
-            noramlizePercent[i] = int.Parse(array[i]);
+            noramlizePercent[i] = int.Parse(percentArray[i]);
             sum += noramlizePercent[i];
         }
         // A roll in 0..sum-1 lands in an entry's share: weights "30,70" give index 0 for rolls
         // 0..29 and index 1 for rolls 30..99.
-        randomIndex = UnityEngine.Random.Range(0, sum);
+        roll = UnityEngine.Random.Range(0, sum);
         int index = 0;
         for (int i = 0; i < noramlizePercent.Length; i++)
         {
-            sum2 += noramlizePercent[i];
-            if (randomIndex < sum2)
+            runningSum += noramlizePercent[i];
+            if (roll < runningSum)
             {
                 index = i;
                 break;

@@ -25,8 +25,7 @@ namespace DG.Tweening.Core.Easing
             float evaluatedTime = (time / duration); // Convert to 0-1 range
             // The 0-1 progress is scaled to that span, e.g. time 1 of duration 2 with a last key
             // at 3 evaluates the curve at 1.5.
-            float x = _animCurve.Evaluate(evaluatedTime * maxTime);
-            return x;
+            return _animCurve.Evaluate(evaluatedTime * maxTime);
         }
     }
 }
