@@ -153,9 +153,9 @@ public class AnimatorDataInfo : ScriptableObject
 
     public List<AnimatorTransitionInfo> GetTransitions(int nameHash)
     {
-        AnimatorStateTransitionDataInfo itemTransitionHash = mTransitions.Find(e => (e.nameHash == nameHash));
-        if (itemTransitionHash != null)
-            return itemTransitionHash.transitions;
+        AnimatorStateTransitionDataInfo transition = mTransitions.Find(e => (e.nameHash == nameHash));
+        if (transition != null)
+            return transition.transitions;
         else
             return null;
         
@@ -164,7 +164,7 @@ public class AnimatorDataInfo : ScriptableObject
     public AnimatorStateDataInfo GetDefaultState()
     {
         // The first state marked default wins; if none is marked, the result is an empty struct.
-        return mStates.Find(e => (e.isdefault == true));
+        return mStates.Find(e => (e.isdefault));
     }
 
     public string GetDefaultClip()

@@ -244,7 +244,7 @@ public class AnimatorUtils
         switch (parameter.type)
         {
             case AnimatorControllerParameterType.Bool:
-                animator.SetBool(parameter.nameHash, value == 1 ? true : false);
+                animator.SetBool(parameter.nameHash, value == 1);
                 break;
             case AnimatorControllerParameterType.Float:
                 animator.SetFloat(parameter.nameHash, value);

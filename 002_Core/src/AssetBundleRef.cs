@@ -463,25 +463,25 @@ public class AssetBundleRef
     private static IEnumerator _LoadManifestAysnc()
     {
         //不知道该资源属于 Streaming 还是 Persistent,两个地方都判断一下
-        string _manifestPath1 = GetMainfestBundlePath(RootType.Persistent, AssetManifestName());
+        string _persistentManifestPath = GetMainfestBundlePath(RootType.Persistent, AssetManifestName());
         //Persistent 资源, 去掉后缀名
-        _manifestPath1 = PathHelper.RemoveSuffix(_manifestPath1, FileHelper.kAssetBundleSuffix);
+        _persistentManifestPath = PathHelper.RemoveSuffix(_persistentManifestPath, FileHelper.kAssetBundleSuffix);
 
-        string _manifestPath2 = GetMainfestBundlePath(RootType.Streaming, AssetManifestName());
+        string _streamingManifestPath = GetMainfestBundlePath(RootType.Streaming, AssetManifestName());
         //Streaming 资源, 去掉后缀名
-        _manifestPath2 = PathHelper.RemoveSuffix(_manifestPath2, FileHelper.kAssetBundleSuffix);
+        _streamingManifestPath = PathHelper.RemoveSuffix(_streamingManifestPath, FileHelper.kAssetBundleSuffix);
 
         //先假设这个资源是属于 Persistent, 如果不存在则判断在 Streaming 是否存在
         string _manifestPath = string.Empty;
         // As in GetBundlePath, the persistent manifest wins when both exist, so it matches the
         // bundles that load from there.
-        if (IsBundleExist(_manifestPath1))
+        if (IsBundleExist(_persistentManifestPath))
         {
-            _manifestPath = _manifestPath1;
+            _manifestPath = _persistentManifestPath;
         }
-        else if (IsBundleExist(_manifestPath2))
+        else if (IsBundleExist(_streamingManifestPath))
         {
-            _manifestPath = _manifestPath2;
+            _manifestPath = _streamingManifestPath;
         }
 
         AssetBundleCreateRequest manifestAB = null;
@@ -513,9 +513,9 @@ public class AssetBundleRef
 
         AssetBundleManifest manifest = request.asset as AssetBundleManifest;
         string[] AssetBundlesNames = manifest.GetAllAssetBundles();
-        foreach (string AssetBundle in AssetBundlesNames)
+        foreach (string assetBundleName in AssetBundlesNames)
         {
-            string[] allDependencies = manifest.GetAllDependencies(AssetBundle);
+            string[] allDependencies = manifest.GetAllDependencies(assetBundleName);
             // Bundles without dependencies get no entry, so ContainsKey also tells whether a
             // bundle has dependencies.
             if (allDependencies != null && allDependencies.Length > 0)
@@ -527,7 +527,7 @@ public class AssetBundleRef
                 }
 
                 //为了方便，AB记录名 去掉扩展名
-                Dependencies.Add(PathHelper.RemoveSuffix(AssetBundle, FileHelper.kAssetBundleSuffix), allDependencies);
+                Dependencies.Add(PathHelper.RemoveSuffix(assetBundleName, FileHelper.kAssetBundleSuffix), allDependencies);
             }
         }
         DependenciesInit = true;
@@ -828,8 +828,8 @@ public class AssetBundleRef
                 _helper = new AndroidJavaClass("brinolor.unity.helper.Unity3dHelper");
                 using (AndroidJavaClass cls = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    var obj = cls.GetStatic<AndroidJavaObject>("currentActivity");
-                    _helper.CallStatic("init", obj);
+                    var activity = cls.GetStatic<AndroidJavaObject>("currentActivity");
+                    _helper.CallStatic("init", activity);
                 }
             }
             return _helper;
@@ -854,8 +854,7 @@ public class AssetBundleRef
     {
         // Unlike GetBundleName this keeps case, since the manifest names "Android", "iOS" and
         // "Windows" are capitalised.
-        string bundleName = fullname.Replace("\\", "/");
-        return bundleName;
+        return fullname.Replace("\\", "/");
     }
 
     /// <summary>
@@ -905,8 +904,7 @@ public class AssetBundleRef
     /// </summary>
     public static string GetBundlePathBy(RootType rootType, string bundleName)
     {
-        string bundleNamePath = PathHelper.CombineRoot(rootType, bundleName);
-        return bundleNamePath;
+        return PathHelper.CombineRoot(rootType, bundleName);
     }
 
     /// <summary>
@@ -919,16 +917,14 @@ public class AssetBundleRef
         if (bundlePath.ToLower().Contains("files"))
         {
             string _bundlePath = bundlePath.Replace(PathHelper.PersistentRoot + "/", string.Empty);
-            bool blBundlePath = Unity3dHelper.isPackageFileExists(_bundlePath);
-            return blBundlePath;
+            return Unity3dHelper.isPackageFileExists(_bundlePath);
         }
         // "!assets" marks paths inside the packaged archive, which FileInfo cannot see, so the
         // Android helper does the check.
         if (bundlePath.ToLower().Contains("!assets"))
         {
             string _bundlePath = bundlePath.Replace(PathHelper.StreamingRoot + "/", string.Empty);
-            bool blBundlePath = helper.CallStatic<bool>("isFileExists", _bundlePath);
-            return blBundlePath;
+            return helper.CallStatic<bool>("isFileExists", _bundlePath);
         }
 
         System.IO.FileInfo bundleFile = new System.IO.FileInfo(bundlePath);

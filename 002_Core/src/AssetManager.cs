@@ -52,14 +52,14 @@ public class AssetManager : AssetBundleManager
         switch (abnData.loadType)
         {
             case AssetBundleLoadType.AutoSaveABDestroyAB:
-                T to = GetLoadedAssetByType<T>(assetBundleName, assetName);
-                if (to != null)
+                T cached = GetLoadedAssetByType<T>(assetBundleName, assetName);
+                if (cached != null)
                 {
-                    return to;
+                    return cached;
                 }
 
-                string stringErrorItems;
-                LoadedAssetBundle loadedAssetBundle = GetLoadedAssetBundle(assetBundleName, out stringErrorItems);
+                string error;
+                LoadedAssetBundle loadedAssetBundle = GetLoadedAssetBundle(assetBundleName, out error);
                 if (loadedAssetBundle != null)
                 {
                     // The bundle is unloaded right after the asset is cached (OnSaveAsset unloads
@@ -119,8 +119,7 @@ public class AssetManager : AssetBundleManager
         {
             // On a cache hit the asset is wrapped in a simulation operation, so callers can treat
             // cached and bundle loads alike.
-            AssetBundleLoadAssetOperation abLoadOperation = new AssetBundleLoadAssetOperationSimulation(cached);
-            return abLoadOperation;
+            return new AssetBundleLoadAssetOperationSimulation(cached);
         }
         return LoadAssetInternalAsync<T>(assetBundleName, assetName, isAsyncWhenLoadAsset, isAutoSaveAssetsUnloadAB);
     }
@@ -151,14 +150,14 @@ public class AssetManager : AssetBundleManager
         {
             case AssetBundleLoadType.AutoSaveABDestroyAB:
                 // Returns null unless all assets of the bundle were cached as T or a base of T.
-                T[] t = GetLoadedAllAssetsByType<T>(assetBundleName);
-                if (t != null)
+                T[] cachedAll = GetLoadedAllAssetsByType<T>(assetBundleName);
+                if (cachedAll != null)
                 {
-                    return t;
+                    return cachedAll;
                 }
 
-                string stringErrorItems;
-                LoadedAssetBundle loadedAssetBundle = GetLoadedAssetBundle(assetBundleName, out stringErrorItems);
+                string error;
+                LoadedAssetBundle loadedAssetBundle = GetLoadedAssetBundle(assetBundleName, out error);
                 if (loadedAssetBundle != null)
                 {
                     OnSaveAllAssets(assetBundleName, loadedAssetBundle.assetBundle.LoadAllAssets<T>(), typeof(T));
@@ -211,8 +210,7 @@ public class AssetManager : AssetBundleManager
         T[] cachedAll = GetLoadedAllAssetsByType<T>(assetBundleName);
         if (cachedAll != null)
         {
-            AssetBundleLoadAssetOperation abLoadOperation = new AssetBundleLoadAssetOperationSimulation(cachedAll);
-            return abLoadOperation;
+            return new AssetBundleLoadAssetOperationSimulation(cachedAll);
         }
 
         return LoadAllAssetInternalAsync<T>(assetBundleName, isAsyncWhenLoadAsset, isAutoSaveAssets);

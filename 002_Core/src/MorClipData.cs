@@ -20,24 +20,24 @@ public class MorClipData
 	public float Time;
 
 
-	public MorClipData(string[] temp)
+	public MorClipData(string[] fields)
 	{
-		Parse(temp);
+		Parse(fields);
 	}
 
 	/// <summary>
 	/// Expects at least six fields in this order. Indexing throws on short rows, and int.Parse
 	/// throws on non-numbers.
 	/// </summary>
-	private void Parse(string[] temp)
+	private void Parse(string[] fields)
 	{
 		int i = 0;
-		Id = int.Parse (temp [i++]);
-		name = temp [i++];
-		firstFrame = int.Parse (temp [i++]);
-		loopFrame = int.Parse (temp [i++]);
-		loopEndFrame = int.Parse (temp [i++]);
-		lastFrame = int.Parse (temp [i++]);
+		Id = int.Parse (fields [i++]);
+		name = fields [i++];
+		firstFrame = int.Parse (fields [i++]);
+		loopFrame = int.Parse (fields [i++]);
+		loopEndFrame = int.Parse (fields [i++]);
+		lastFrame = int.Parse (fields [i++]);
 		startTime = MorphUtil.GetMorTime (firstFrame, loopFrame);
 		loopTime = MorphUtil.GetMorTime (loopFrame, loopEndFrame);
 		endTime = MorphUtil.GetMorTime (loopEndFrame, lastFrame);
@@ -97,7 +97,6 @@ public class MorClipData
 		if (_type == MorClipType.Loop) {
 			_loop = MegaRepeatMode.Loop;
 		}
-		MegaMorphAnimClip clip = new MegaMorphAnimClip (_name, _start, _end, _loop);
-		return clip;
+		return new MegaMorphAnimClip (_name, _start, _end, _loop);
 	}
 }

@@ -15,7 +15,7 @@ public class MorphController : MonoBehaviour {
     private bool mCanPlayMorphAnimClip = true;
 
     /// <summary>
-    /// Start and End are frame numbers. Line 103 turns them into seconds by dividing by sourceFPS.
+    /// Start and End are frame numbers. PlayUnSpecialAnimEmo turns them into seconds by dividing by sourceFPS.
     /// At 30 fps, frames 96 to 131 become 3.2 s to about 4.37 s.
     /// </summary>
     private List<MegaMorphAnimationInfo> mMorphAnimationInfo = new List<MegaMorphAnimationInfo>()
@@ -289,8 +289,7 @@ public class MorphController : MonoBehaviour {
         if (mCurrentMorphAnimClipContex == null)
             return;
 
-        string anima = mCurrentMorphAnimClipContex.GetAnimaClipName();
-        if (!anima.Equals("phiz_wubiaoqing_001") && mMMA != null)
+        if (!mCurrentMorphAnimClipContex.GetAnimaClipName().Equals("phiz_wubiaoqing_001") && mMMA != null)
         {
             mMMA.PlayClip("phiz_wubiaoqing_001");
         }

@@ -89,7 +89,7 @@ public class MorphSystem : MonoBehaviour {
             return;
         }
 
-        // The three lists are matched by index, and line 444 checks that their lengths agree.
+        // The three lists are matched by index, and PlayMorph checks that their lengths agree.
         string[] name = StringUtils.SpliteString(data.clipsname, StringUtils.Tag1);
         int[] duration = StringUtils.SpliteInt(data.times, StringUtils.Tag1);
         int[] delay = StringUtils.SpliteInt(data.delays, StringUtils.Tag1);
@@ -152,9 +152,7 @@ public class MorphSystem : MonoBehaviour {
             // delays.
             if (!string.IsNullOrEmpty(_name)) {
 
-                MorClipData data = null;
-                
-                data = GetMorClipData(_name);
+                MorClipData data = GetMorClipData(_name);
 
                 if ( data != null) {
 
@@ -223,9 +221,9 @@ public class MorphSystem : MonoBehaviour {
         string data = string.Empty;
        
         try {
-            TextAsset tl = RText.Load("Mor", "MorConfig");
-            if (tl != null) {
-                System.IO.Stream s = new System.IO.MemoryStream(tl.bytes);
+            TextAsset textAsset = RText.Load("Mor", "MorConfig");
+            if (textAsset != null) {
+                System.IO.Stream s = new System.IO.MemoryStream(textAsset.bytes);
                 System.IO.StreamReader sr = new System.IO.StreamReader(s, System.Text.Encoding.UTF8);
 
                 // The first line is a header row.

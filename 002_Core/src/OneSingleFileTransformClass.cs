@@ -200,8 +200,7 @@ public class OneSingleFileTransformClass
 
         #region 集成
         asset = RText.Load(ResourcePath.kData, fileName);
-        byte[] m_bytes = asset.bytes;
-        stream = new MemoryStream(m_bytes);
+        stream = new MemoryStream(asset.bytes);
         #endregion
 
         binReader = new BinaryReader(stream, encoding);

@@ -42,12 +42,12 @@ public class RFont : ResourcePath {
             return fontDict[fullname];
 		}
 		
-        Font text = AssetBundleRef.LoadAsset<Font>(fullname);
-        fontDict.Add(fullname, text);
-		if(text == null){
+        Font font = AssetBundleRef.LoadAsset<Font>(fullname);
+        fontDict.Add(fullname, font);
+		if(font == null){
 			Print.LogError("load text failure! fullname = " + fullname);
 		}
-        return text;
+        return font;
     }
 
     /// <summary>
@@ -95,16 +95,16 @@ public class RFont : ResourcePath {
             return FunctionEmpty ();
 		}
 		
-		return AssetBundleRef.LoadAssetAsync<Font>(fullname, (Font text) =>
+		return AssetBundleRef.LoadAssetAsync<Font>(fullname, (Font font) =>
 		                                                     {
             // Uses the indexer rather than Add, so a key cached by a synchronous Load while this
             // one was pending is overwritten instead of throwing.
-            fontDict[fullname] = text;
-			if(text == null){
+            fontDict[fullname] = font;
+			if(font == null){
 				Print.LogError("load text failure! fullname = " + fullname);
 			}
 			if(callback != null){
-				callback(text);
+				callback(font);
 			}
 		});
 	}

@@ -428,10 +428,10 @@ public class RTexture : ResourcePath {
 			return AssetBundleRef.LoadAllAssetsAsync<Sprite>(atlasPath, (_sprites) => {
 				
 				spritesDict[atlasPath] = _sprites;
-				Sprite sprite2 = FindSpriteByAtlas(_sprites, spriteName);
+				Sprite foundSprite = FindSpriteByAtlas(_sprites, spriteName);
 				
 				if(callback != null) 
-					callback(sprite2);
+					callback(foundSprite);
 			});
 		}
 		
