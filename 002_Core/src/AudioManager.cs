@@ -8,7 +8,7 @@ public class AudioManager : MonoBehaviour
     private static AudioManager m_pInstance = null;
     public const string PREFABNAME = "AudioManager";
     public const string AUDIONAME = "Audio:";
-    private AudioSource m_AudioMgr = null;
+    private AudioSource m_BackgroundSource = null;
 
     private AudioSource playSource = null;
 
@@ -63,9 +63,9 @@ public class AudioManager : MonoBehaviour
             _backGroundVolume = value;
 
             //背景音乐的进度条需要马上改变，而不仅仅改变下一次走这里时候的Volum
-            if (m_AudioMgr != null)
+            if (m_BackgroundSource != null)
             {
-                m_AudioMgr.volume = _backGroundVolume;
+                m_BackgroundSource.volume = _backGroundVolume;
             }
         }
     }
@@ -317,48 +317,48 @@ public class AudioManager : MonoBehaviour
     public AudioSource PlayBackground(string sName, bool bLoop)
     {
         //如果正在播放的背景音乐就是需要播放的，就直接return
-        if (m_AudioMgr != null && m_AudioMgr.clip != null && sName == m_AudioMgr.clip.name)
+        if (m_BackgroundSource != null && m_BackgroundSource.clip != null && sName == m_BackgroundSource.clip.name)
         {
-            return m_AudioMgr;
+            return m_BackgroundSource;
         }
         AudioClip pClip = RAudio.Load(ResourcePath.kSound + "/" + sName);
-        if (m_AudioMgr == null)
+        if (m_BackgroundSource == null)
         {
             // The first background source is a child of this manager and is never auto-deleted.
             // Later calls swap its clip and take the new bLoop value.
-            m_AudioMgr = PlayAudio(pClip, base.gameObject.transform, this.BackGroundVolum, 1.0f, bLoop, false);
+            m_BackgroundSource = PlayAudio(pClip, base.gameObject.transform, this.BackGroundVolum, 1.0f, bLoop, false);
         }
         else
         {
-            m_AudioMgr.clip = pClip;
-            m_AudioMgr.loop = bLoop;
+            m_BackgroundSource.clip = pClip;
+            m_BackgroundSource.loop = bLoop;
         }
-        if (m_AudioMgr != null)
+        if (m_BackgroundSource != null)
         {
-            m_AudioMgr.Play();
+            m_BackgroundSource.Play();
         }
-        return m_AudioMgr;
+        return m_BackgroundSource;
     }
 
     public void StopBackground()
     {
-        if (m_AudioMgr != null)
+        if (m_BackgroundSource != null)
         {
-            m_AudioMgr.Stop();
+            m_BackgroundSource.Stop();
         }
     }
     public void PauseBackground()
     {
-        if (m_AudioMgr != null)
+        if (m_BackgroundSource != null)
         {
-            m_AudioMgr.Pause();
+            m_BackgroundSource.Pause();
         }
     }
     public void PlayBackground()
     {
-        if (m_AudioMgr != null)
+        if (m_BackgroundSource != null)
         {
-            m_AudioMgr.Play();
+            m_BackgroundSource.Play();
         }
     }
     public AudioSource PlayAudio(AudioClip clip, Transform emitter, bool loop, bool bAutoDel)

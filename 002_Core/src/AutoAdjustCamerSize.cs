@@ -23,27 +23,27 @@ public class AutoAdjustCamerSize : MonoBehaviour
             int width = Screen.width;
             int height = Screen.height;
             // 1920 by 1080 gives about 1.78.
-            float num = (float)width / (float)height;
-            string text = LayerMask.LayerToName(this.gameObject.layer);
+            float aspect = (float)width / (float)height;
+            string layerName = LayerMask.LayerToName(this.gameObject.layer);
             if(this.m_bUse)
             {
                 // The orthographic half-height is set to the aspect ratio, about 1.78 at 16:9.
-                this.m_cameraModel.orthographicSize = num;
+                this.m_cameraModel.orthographicSize = aspect;
                 // Depth by layer. Higher values draw later and on top: Default -1, UI 1,
                 // SceneProjecting 30, Tips 50, and 0 for any other layer.
-                if(string.Equals(text, "Default"))
+                if(string.Equals(layerName, "Default"))
                 {
                     this.m_cameraModel.depth = -1f;
                 }
-                else if(string.Equals(text, "UI"))
+                else if(string.Equals(layerName, "UI"))
                 {
                     this.m_cameraModel.depth = 1f;
                 }
-                else if(string.Equals(text, "SceneProjecting"))
+                else if(string.Equals(layerName, "SceneProjecting"))
                 {
                     this.m_cameraModel.depth = 30f;
                 }
-                else if(string.Equals(text, "Tips"))
+                else if(string.Equals(layerName, "Tips"))
                 {
                     this.m_cameraModel.depth = 50f;
                 }
@@ -53,7 +53,7 @@ public class AutoAdjustCamerSize : MonoBehaviour
                 }
             }
             // The aspect is applied whether or not m_bUse is set.
-            this.m_cameraModel.aspect = num;
+            this.m_cameraModel.aspect = aspect;
             this.m_cameraModel.ResetAspect();
         }
     }

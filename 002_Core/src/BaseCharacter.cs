@@ -32,7 +32,7 @@ public abstract class BaseCharacter : MonoBehaviour
     /// Holds the target of DelaySetPos until the Invoke fires. A second call before then overwrites
     /// it, so only the latest target is applied.
     /// </summary>
-    private Vector2 m_v2Tmp = new Vector2();
+    private Vector2 m_v2DelayPos = new Vector2();
 
     public CharacterType Type { get { return type; } set { type = value; } }
     public bool IsPlayer
@@ -107,14 +107,14 @@ public abstract class BaseCharacter : MonoBehaviour
 
     private void DelaySetPosCall()
     {
-        ResetPosition(m_v2Tmp.x, m_v2Tmp.y);
+        ResetPosition(m_v2DelayPos.x, m_v2DelayPos.y);
     }
 
     //延迟设置位置点
     public void DelaySetPos(float x, float z, float delayTime)
     {
-        m_v2Tmp.x = x;
-        m_v2Tmp.y = z;
+        m_v2DelayPos.x = x;
+        m_v2DelayPos.y = z;
         // Invoke looks up the method by name, so renaming DelaySetPosCall silently stops this call
         // from working.
         Invoke("DelaySetPosCall", delayTime);
@@ -138,9 +138,8 @@ public abstract class BaseCharacter : MonoBehaviour
         }
 
         param.Dir = dir;
-        float cy = param.Dir;
         // Only yaw is applied. The character always stays upright.
-        transform.eulerAngles = new Vector3(0, cy, 0);
+        transform.eulerAngles = new Vector3(0, param.Dir, 0);
 
         property.MoveSpeed = moveSpeed;
 
@@ -265,7 +264,7 @@ public abstract class BaseCharacter : MonoBehaviour
         return false;
     }
 
-    public virtual float StoppingDistance() { return 0.01f; }
+    public virtual float StoppingDistance() { return CharacterConfig.StoppingDistance; }
     /// <summary>
     /// Squared so it can be compared with squared XZ distance without a square root. With the
     /// default 0.01 this is 0.0001.
@@ -343,7 +342,7 @@ public abstract class BaseCharacter : MonoBehaviour
     {
         model_clothesData data = ExcelData.Instance.Getmodel_clothesData(_modleID);
 
-        if (_modleID == 1)
+        if (_modleID == CharacterConfig.DefaultModelDataID)
         {
             modelParam.ModelData = data;
             SpawnAvatar(data.model_name);
@@ -361,7 +360,7 @@ public abstract class BaseCharacter : MonoBehaviour
             {
                 // The fallback is also written into param.DataID, so later code sees the default
                 // model id.
-                param.DataID = 1;
+                param.DataID = CharacterConfig.DefaultModelDataID;
                 SpawnAvatar(param.DataID);
             }
         }
@@ -371,7 +370,7 @@ public abstract class BaseCharacter : MonoBehaviour
     {
         model_clothesData data = ExcelData.Instance.Getmodel_clothesData(_modleID);
 
-        if (_modleID == 1)
+        if (_modleID == CharacterConfig.DefaultModelDataID)
         {
             modelParam.ModelData = data;
             SpawnAvatar(data.model_name, callback);
@@ -387,7 +386,7 @@ public abstract class BaseCharacter : MonoBehaviour
             }
             else//资源路径不存在,使用默认资源
             {
-                param.DataID = 1;
+                param.DataID = CharacterConfig.DefaultModelDataID;
                 SpawnAvatar(param.DataID, callback);
             }
         }

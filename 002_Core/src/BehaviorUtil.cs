@@ -522,9 +522,9 @@ public class BehaviorUtil
     {
         int[] genres = StringUtils.SpliteInt(_proportionGenres, StringUtils.Tag0);
         string[] proptions = StringUtils.SpliteString(_proportions, StringUtils.Tag0);
-        string[] id = StringUtils.SpliteString(_ids, StringUtils.Tag0);
+        string[] ids = StringUtils.SpliteString(_ids, StringUtils.Tag0);
 
-        return GetBehaviorValues(genres[_index], proptions[_index], id[_index]);
+        return GetBehaviorValues(genres[_index], proptions[_index], ids[_index]);
     }
 
 

@@ -78,17 +78,17 @@ public class CharacterPool
     public static void DeleteAllExceptPlayer()
     {
         // Copied to an array because Delete changes the dictionary during the loop.
-        Monster[] monster = CharacterDict<MonsterDict, Monster>.dict.Values.ToArray();
-        if (monster != null && monster.Length > 0)
+        Monster[] monsters = CharacterDict<MonsterDict, Monster>.dict.Values.ToArray();
+        if (monsters != null && monsters.Length > 0)
         {
-            foreach (var mch in monster)
+            foreach (var monster in monsters)
             {
                 // Monsters owned by the player are kept; without a player none are.
-                if (PlayerDict.player != null && mch.Param.OwnerID == PlayerDict.player.Param.ObjID)
+                if (PlayerDict.player != null && monster.Param.OwnerID == PlayerDict.player.Param.ObjID)
                 {
                     continue;
                 }
-                Delete(mch.Param.ObjID);
+                Delete(monster.Param.ObjID);
             }
         }
     }
@@ -118,7 +118,7 @@ public class CharacterPool
         // Only monsters are hit-tested; the nearest hit along the ray wins.
         float distance = float.MaxValue;
         float tmpDistance = float.MaxValue;
-        BaseCharacter obj = null;
+        BaseCharacter nearest = null;
         if (CharacterDict<MonsterDict, Monster>.dict.Count > 0)
         {
             foreach (var o in CharacterDict<MonsterDict, Monster>.dict.Values)
@@ -128,12 +128,12 @@ public class CharacterPool
                     if (tmpDistance < distance)
                     {
                         distance = tmpDistance;
-                        obj = o;
+                        nearest = o;
                     }
                 }
             }
         }
-        return obj;
+        return nearest;
     }
     /// <summary>
     /// One shared Bounds reused for every test, so this is not safe to call from other threads.

@@ -78,13 +78,13 @@ public class CharacterProperty
     /// </summary>
     public int GetRelation()
     {
-        int level = Level / 3;
-        int colum = Level % 3;
-        if (colum != 0)
+        int relation = Level / 3;
+        int remainder = Level % 3;
+        if (remainder != 0)
         {
-            level += 1;
+            relation += 1;
         }
-        return level;
+        return relation;
     }
 
     /// <summary>
@@ -119,8 +119,8 @@ public class CharacterProperty
         {
             
             // Parsed with the current culture, the same one ToString used to write it.
-            DateTime _over = DateTime.Parse(_acquaintanceDay);
-            TimeSpan t = DateTime.Now.Subtract(_over);
+            DateTime acquainted = DateTime.Parse(_acquaintanceDay);
+            TimeSpan t = DateTime.Now.Subtract(acquainted);
             _days = t.Days;
             
         }

@@ -51,7 +51,7 @@ public class ClothingData
 	private bool CheckClothingId(int _id)
 	{
 		// Clothing id 1 always counts as owned, even when no property data is loaded.
-		if (_id == 1)
+		if (_id == CharacterConfig.DefaultModelDataID)
 		{
 			return true;
 		}
@@ -64,10 +64,10 @@ public class ClothingData
 		if (!string.IsNullOrEmpty(clothings))
 		{
 			// Owned ids are stored as one delimited string, split with StringUtils.Tag0.
-			int[] array = StringUtils.SpliteInt(clothings, StringUtils.Tag0);
-			for (int i = 0; i < array.Length; i++)
+			int[] ownedIds = StringUtils.SpliteInt(clothings, StringUtils.Tag0);
+			for (int i = 0; i < ownedIds.Length; i++)
 			{
-				if (array[i] == _id)
+				if (ownedIds[i] == _id)
 				{
 					return true;
 				}

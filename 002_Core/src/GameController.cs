@@ -153,8 +153,7 @@ public class GameController : SingletonMono<GameController>
         Screen.fullScreen = false;
         // Capped at 27 fps, which keeps the per-frame timers in ScenePathAI running at a low rate.
         Application.targetFrameRate = 27;
-        int userId = Unity3dHelper.GetUserId();
-        CharacterConfig.CharacterId = userId;
+        CharacterConfig.CharacterId = Unity3dHelper.GetUserId();
         // Role data is loaded for the host user id before the managers are created, since they
         // read it when they start.
         RolePrefs.LoadRoleData(CharacterConfig.CharacterId);
@@ -172,10 +171,8 @@ public class GameController : SingletonMono<GameController>
 
     private void InitManager()
     {
-        string name = ResourcePath.Fullname(ResourcePath.kPrefab, "AndroidCallUnity");
-        RPrefab.Generate<AndroidCallUnity>(name, transform);
-        string name2 = ResourcePath.Fullname(ResourcePath.kPrefab, "AudioManager");
-        RPrefab.Generate(name2, transform);
+        RPrefab.Generate<AndroidCallUnity>(ResourcePath.Fullname(ResourcePath.kPrefab, "AndroidCallUnity"), transform);
+        RPrefab.Generate(ResourcePath.Fullname(ResourcePath.kPrefab, "AudioManager"), transform);
         BaseManager<AndroidMessageManger>.Instance();
         BaseManager<LevelOpenManger>.Instance();
         BaseManager<DailyManager>.Instance();

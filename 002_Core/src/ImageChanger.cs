@@ -9,8 +9,7 @@ public class ImageChanger
 
     public static void ChangeSprite(GameObject imageObj, string spriteName)
     {
-        Image image = imageObj.GetComponent<Image>();
-        ChangeSprite(image, string.Empty, spriteName);
+        ChangeSprite(imageObj.GetComponent<Image>(), string.Empty, spriteName);
     }
 
     public static void ChangeSprite(Image image, string spriteName)

@@ -26,9 +26,7 @@ public class InputController : SingletonMono<InputController>
 
     bool ShouldProcessTouch(int fingerIndex, Vector2 position)
     {
-        bool _overUI = EventHelper.IsPointerOverUIObject();
-
-        return !_overUI;
+        return !EventHelper.IsPointerOverUIObject();
     }
 
     protected void OnTap(TapGesture gesture)

@@ -85,9 +85,7 @@ public class LifeManager : BaseManager<LifeManager>, IManager
     /// </summary>
     public int GetExpansionValue(int _sourceValue)
     {
-        float value = GetExpansion();
-        float returnV = value * _sourceValue;
-        return (int)returnV;
+        return (int)(GetExpansion() * _sourceValue);
     }
 
     public float GetExpansion()

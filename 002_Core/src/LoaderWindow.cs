@@ -42,8 +42,7 @@ public class LoaderWindow : BaseWindow
     {
         base.Initialize();
 
-        string path = "LoaderPanel";
-        _OpenPanel(ResourcePath.kUILoaderPath, path);
+        _OpenPanel(ResourcePath.kUILoaderPath, "LoaderPanel");
     }
 
 }

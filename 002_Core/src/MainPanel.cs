@@ -104,8 +104,7 @@ public class MainPanel : SingletonPanel<MainPanel>
         VoiceTips = transform.Find("ImagePanel/Voice_Tips").gameObject;
         VoiceTips.SetActive(false);
         #endregion
-        Transform tempTransform = transform.Find("ImagePanel");
-        RectTransform rectTransform = tempTransform as RectTransform;
+        RectTransform rectTransform = transform.Find("ImagePanel") as RectTransform;
         Vector3 localPosition=rectTransform.localPosition;
         // Lifts the image panel clear of the navigation bar. A bar of 120 gives an offset of 90; a
         // bar of 40 or less uses a fixed 10.
@@ -164,15 +163,13 @@ public class MainPanel : SingletonPanel<MainPanel>
 			ImageChanger.ChangeSprite(LifeNums[i],ResourcePath.kMainUINumPath,"num_"+chs[i].ToString());
 		}
 
-		int id = 0;
 		// Sprite index is the state's enum value minus one; the background sprite is reloaded only
 		// when the state changes.
-		id = BaseManager<LifeManager>.Instance().GetState().GetHashCode() - 1;
+		int id = BaseManager<LifeManager>.Instance().GetState().GetHashCode() - 1;
 		if(lastId != id)
 		{
 			lastId = id; 
-			string name = lifename + id;
-			ImageChanger.ChangeSprite(LifeImage,ResourcePath.kMainUIPath, name);
+			ImageChanger.ChangeSprite(LifeImage,ResourcePath.kMainUIPath, lifename + id);
 		}
 	}
 
@@ -197,11 +194,9 @@ public class MainPanel : SingletonPanel<MainPanel>
     {
         if (mModeParent == null)
             return;
-		Dictionary<int,accompanyData> dic6=ExcelData.Instance.GetaccompanyDic();
-		foreach (KeyValuePair<int,accompanyData> item in dic6)  
+		foreach (KeyValuePair<int,accompanyData> item in ExcelData.Instance.GetaccompanyDic())  
 		{
-			ModeItem mMT =CreateListItem(item.Value);
-			mMT.SetVisible(true);
+			CreateListItem(item.Value).SetVisible(true);
 		}
         initData = true;
     }
@@ -221,14 +216,14 @@ public class MainPanel : SingletonPanel<MainPanel>
     /// Requires a logged-in user first. Open modes also need the sleep feature unlocked; locked
     /// items skip that check and get the coming-soon notice.
     /// </summary>
-    public void OnClick(ModeItem tMT)
+    public void OnClick(ModeItem item)
     {
 		if(!CharacterConfig.IsLine())
 		{
 			Unity3dHelper.intentLogin("Unity_MainPanel");
 			return;
 		}
-		if(!tMT.IsLock&&!BaseManager<LevelOpenManger>.Instance().IsOpen(OpenType.Sleep))
+		if(!item.IsLock&&!BaseManager<LevelOpenManger>.Instance().IsOpen(OpenType.Sleep))
 		{
 			function_dispark_typeData tdata=ExcelData.Instance.Getfunction_dispark_typeData(OpenType.Sleep.GetHashCode());
 			SingletonPanel<PromptBoxPanel>.Instance().Show(new string[]{string.Empty,"\n\n"+tdata.not_open_description});
@@ -238,13 +233,13 @@ public class MainPanel : SingletonPanel<MainPanel>
         {
             LastItem.SetSelect(false);
         }
-        if (tMT != null)
+        if (item != null)
         {
-            tMT.SetSelect(true);
-            LastItem = tMT;
+            item.SetSelect(true);
+            LastItem = item;
             // Toggles the list closed, since it is open while an item can be clicked.
             ChooseButtonOnClick();
-            if (!tMT.IsLock)
+            if (!item.IsLock)
             {
                 // Clears prompts, effects, voice and action state before switching scene so none
                 // carry into the mode scene.
@@ -253,9 +248,9 @@ public class MainPanel : SingletonPanel<MainPanel>
                 BaseManager<VoiceAssistantManager>.Instance().ResetState();
                 PlayerManager.RestActionState();
                 Singleton<UnityCallAndroid>.GetInstance().PushAccompanyStateToAndroid(true);
-				UnitySceneManager.SetSceneData(tMT.mData.scene_id);
+				UnitySceneManager.SetSceneData(item.mData.scene_id);
 				BaseManager<AchievementManager>.Instance().RefreshCurrentDataFromType(DailyType.Use_AccompanyScene,DailyValueType.Vaule,1);
-				if(tMT.mData.accompany_type == 1)
+				if(item.mData.accompany_type == (int)ACCOMPANY_TYPE.Sleep)
 				{
 					BaseManager<AchievementManager>.Instance().RefreshCurrentDataFromType(DailyType.Accompany_Sleep,1);
 				}

@@ -80,8 +80,7 @@ public class ModePanel : BasePanel
 		UnitySceneManager.SetSceneData(MapInfo.LastMapID);
 
         // Real time since Show, truncated to whole seconds, e.g. 125.9 becomes 125.
-        float t =Time.realtimeSinceStartup - StartTime;
-        int sleeptime = (int)t;
+        int sleeptime = (int)(Time.realtimeSinceStartup - StartTime);
         Singleton<UnityCallAndroid>.GetInstance().PushDataBuriedToAndroid("scene_accompany", 0, new string[] { "mode", "sleep" ,"time",sleeptime.ToString()});
         AudioManager.Instance().RemoveEffectAll();
         

@@ -104,8 +104,8 @@ public class MusicPanel : BasePanel
         if (MusicList == null)
         {
             MusicList = new List<musicData>();
-            Dictionary<int,musicData> dic3=ExcelData.Instance.GetmusicDic();
-			foreach (KeyValuePair<int,musicData> item in dic3)  
+            Dictionary<int,musicData> musicDic=ExcelData.Instance.GetmusicDic();
+			foreach (KeyValuePair<int,musicData> item in musicDic)  
 			{
 				if (item.Value.accompany_type == ACCOMPANY_TYPE.Sleep.GetHashCode())
 				MusicList.Add(item.Value);
@@ -170,11 +170,11 @@ public class MusicPanel : BasePanel
     private void PlayMusic()
     {
         musicData md = MusicList[CurrentMusicId];
-        AudioSource temp = AudioManager.Instance().PlayBackground(md.resource_id, false);
+        AudioSource audioSource = AudioManager.Instance().PlayBackground(md.resource_id, false);
         SetMusicName(md.name);
-        if (temp != null && temp.clip != null)
+        if (audioSource != null && audioSource.clip != null)
         {
-            MusicTime = temp.clip.length;
+            MusicTime = audioSource.clip.length;
         }
         else
         {

@@ -184,7 +184,7 @@ public class Navigator : MoveAgent
         if (!nma.enabled)
             nma.enabled = true;
 
-        if (NavMesh.CalculatePath(transform.position, position, -1/* NavMesh.AllAreas*/, nmp))
+        if (NavMesh.CalculatePath(transform.position, position, NavMesh.AllAreas, nmp))
         {
             return true;
         }

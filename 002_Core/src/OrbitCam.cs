@@ -45,7 +45,7 @@ public class OrbitCam : MonoBehaviour
             // upward mouse movement lower the pitch.
             this.x += Input.GetAxis("Mouse X") * this.xSpeed * 0.02f;
             this.y -= Input.GetAxis("Mouse Y") * this.ySpeed * 0.02f;
-            this.y = OrbitCam.ClampAngle(this.y, (float)this.yMinLimit, (float)this.yMaxLimit);
+            this.y = OrbitCam.ClampAngle(this.y, this.yMinLimit, this.yMaxLimit);
             Quaternion rotation = Quaternion.Euler(this.y, this.x, 0f);
             // Places the camera distance units behind the target along the rotated -Z axis, so it
             // faces the target.

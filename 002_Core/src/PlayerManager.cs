@@ -170,10 +170,7 @@ public class PlayerManager : BaseManager<PlayerManager>, IManager
         AndroidMessage arm = new AndroidMessage();
         arm.MsgId = _message.MsgId;
         RoleSendData autoData = new RoleSendData(player.Param, player.Property);
-        string currentObject = string.Empty;
-        currentObject = JsonUtils.SerializeObject(autoData);
-
-        arm.MsgBody = currentObject;
+        arm.MsgBody = JsonUtils.SerializeObject(autoData);
         if (_message.MsgBack)
         {
             Singleton<UnityCallAndroid>.GetInstance().SendMsg2Android(arm);
@@ -398,8 +395,7 @@ public class PlayerManager : BaseManager<PlayerManager>, IManager
             mPlayerActionState = new PlayerActionState(player);
         }
 
-        bool _IsSuc = mPlayerActionState.SetState(_functionId);
-        return _IsSuc;
+        return mPlayerActionState.SetState(_functionId);
     }
 
     public static void RestActionState()

@@ -13,7 +13,7 @@ public class PromptBoxPanel : SingletonPanel<PromptBoxPanel>
 
     private UnityEngine.UI.Button maskButton;
 
-    private UnityEngine.UI.Image titleText;
+    private UnityEngine.UI.Image titleImage;
     private UnityEngine.UI.Text contentText;
 
     public PromptBoxPanel()
@@ -56,9 +56,9 @@ public class PromptBoxPanel : SingletonPanel<PromptBoxPanel>
             maskButton.onClick.AddListener(Hide);
         }
 
-        if (titleText == null)
+        if (titleImage == null)
         {
-            titleText = rootTransform.FindChild("Back/Title").GetComponent<UnityEngine.UI.Image>();
+            titleImage = rootTransform.FindChild("Back/Title").GetComponent<UnityEngine.UI.Image>();
         }
 
         if (contentText == null)
@@ -101,12 +101,12 @@ public class PromptBoxPanel : SingletonPanel<PromptBoxPanel>
         // image.
         if (string.IsNullOrEmpty(prompt.title))
         {
-            titleText.gameObject.SetActive(false);
+            titleImage.gameObject.SetActive(false);
         }
         else
         {
-            titleText.gameObject.SetActive(true);
-            ImageChanger.ChangeSprite(titleText, ResourcePath.kMainUIPath, prompt.title);
+            titleImage.gameObject.SetActive(true);
+            ImageChanger.ChangeSprite(titleImage, ResourcePath.kMainUIPath, prompt.title);
         }
 
         contentText.text = prompt.content;

@@ -151,7 +151,7 @@ public class PromptPopItem : MonoBehaviour
     public Action<bool> mAction;
 
     private RectTransform mTransform;
-    private float ShowTime;
+    private float ElapsedTime;
     //初始化窗口大小
     private Vector2 defaultSize = new Vector2(360, 140);
     /// <summary>
@@ -233,7 +233,7 @@ public class PromptPopItem : MonoBehaviour
     {
         // Restarts the timeout for each new message.
         CanClick = true;
-        ShowTime = 0;
+        ElapsedTime = 0;
         string titleStr=string.Empty;
         string contentStr=string.Empty;
         string allContent =string.Empty;
@@ -265,8 +265,8 @@ public class PromptPopItem : MonoBehaviour
             // Example: 25 content characters give 25 / 13 = 1 full row and 12 left over, so 2
             // rows.
             int contentRow = contentStr.Length / defaulFonzCount;
-            int contentRow2 = contentStr.Length % defaulFonzCount;
-            if (contentRow >= defaulRow && contentRow2 > 0)
+            int contentRemainder = contentStr.Length % defaulFonzCount;
+            if (contentRow >= defaulRow && contentRemainder > 0)
             {
                 contentRow++;
             }
@@ -350,12 +350,12 @@ public class PromptPopItem : MonoBehaviour
     {
         if (CanClick)
         {
-            ShowTime += Time.deltaTime;
+            ElapsedTime += Time.deltaTime;
             // On timeout the timer stops before calling back, so the panel's close runs only once.
-            if (ShowTime > ShowTimer)
+            if (ElapsedTime > ShowTimer)
             {
                 CanClick = false;
-                ShowTime = 0;
+                ElapsedTime = 0;
                 if (null != mAction) mAction(false);
             }
         }
@@ -583,18 +583,18 @@ public class PromptPopPanel : SingletonPanel<PromptPopPanel>
 
         if (pushPrompts.Count > 0)
         {
-            int count = pushPrompts.Count;
+            int insertIndex = pushPrompts.Count;
             for (int i = 0; i < pushPrompts.Count; i++)
             {
                 // The prompt is placed after the first entry of lower type value, or at the end if
                 // none.
                 if (pushPrompts[i].type.GetHashCode() < _prompt.type.GetHashCode())
                 {
-                    count = i + 1;
+                    insertIndex = i + 1;
                     break;
                 }
             }
-            pushPrompts.Insert(count, _prompt);
+            pushPrompts.Insert(insertIndex, _prompt);
         }
         else
         {

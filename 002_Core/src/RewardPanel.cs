@@ -148,21 +148,21 @@ public class RewardPanel : BaseObject {
     {
         if (_newValue > _oldValue)
         {
-            int temp = _oldValue;
-            while (temp < _newValue)
+            int current = _oldValue;
+            while (current < _newValue)
             {
-                temp++;
-                _text.text = temp + _explain;
+                current++;
+                _text.text = current + _explain;
                 yield return new WaitForSeconds(0.08f);
             }
         }
         else
         {
-            int temp = _oldValue;
-            while (temp > _newValue)
+            int current = _oldValue;
+            while (current > _newValue)
             {
-                temp--;
-                _text.text = temp + _explain;
+                current--;
+                _text.text = current + _explain;
                 yield return new WaitForSeconds(0.08f);
             }
         }

@@ -152,14 +152,14 @@ public class ScenePathAI
 
     private int GetRandomIndex()
     {
-        int num = UnityEngine.Random.Range(0, mAIDatas[CurrentMoodState].Count);
+        int index = UnityEngine.Random.Range(0, mAIDatas[CurrentMoodState].Count);
         // Re-rolls so the same row never plays twice in a row, unless the mood has only one row;
         // if the list is empty the index is 0 and the indexer fails.
-        if (LastId == num && mAIDatas[CurrentMoodState].Count > 1)
+        if (LastId == index && mAIDatas[CurrentMoodState].Count > 1)
         {
             return GetRandomIndex();
         }
-        return num;
+        return index;
     }
 
     private void ParseAIData()
@@ -172,8 +172,7 @@ public class ScenePathAI
             Print.LogError("CurrentAI.id == 0");
             return;
         }
-        bool flag = PlayerManager.SetState(CurrentAI.logical_relationship_id);
-        if (!flag)
+        if (!PlayerManager.SetState(CurrentAI.logical_relationship_id))
         {
             Doing = false;
             Print.Log("CurrentAI is not play !!!!    CurrentAI ID:" + CurrentAI.id);

@@ -72,9 +72,9 @@ public class SceneWindow : BaseWindow
         ReigsterPanels();
         rootPanel = OpenPanel("MainPanel");
         currentPanel = rootPanel;
-        Canvas temp = transform.FindChild("Canvas").GetComponent<Canvas>();
-        temp.worldCamera = transform.FindChild("Camera").GetComponent<Camera>();
-        temp.renderMode = RenderMode.ScreenSpaceCamera;
+        Canvas canvas = transform.FindChild("Canvas").GetComponent<Canvas>();
+        canvas.worldCamera = transform.FindChild("Camera").GetComponent<Camera>();
+        canvas.renderMode = RenderMode.ScreenSpaceCamera;
         // Scene root is published after the canvas is set up and cleared again in OnDestroy.
         PanelFactory.kSceneRoot = SceneParent;
 

@@ -38,8 +38,7 @@ public class ServerCharacterParam
     /// <returns></returns>
     public Vector3 Destination()
     {
-        Vector3 destination = new Vector3(PositionX, PositionY, PositionZ);
-        return destination;
+        return new Vector3(PositionX, PositionY, PositionZ);
     }
     /// <summary>
     /// 设置位置

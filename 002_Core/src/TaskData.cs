@@ -100,7 +100,7 @@ public class TaskData : IComparable
             else
             {
                 // Example: 3 of 4 gives 0.75.
-                return (float)CurrentValue / (float)TargetValue;
+                return (float)CurrentValue / TargetValue;
             }
         }
     }
@@ -175,9 +175,9 @@ public class TaskData : IComparable
                     returnValue[i].RewardValue = accData.correlation_id;
                     break;
                 case RewardType.RewardMood:
-                    award_mood_valueData moodValue = ExcelData.Instance.Getaward_mood_valueData(value);
-                    returnValue[i].Name = moodValue.name;
-                    returnValue[i].RewardValue = moodValue.correlation_value;
+                    award_mood_valueData moodData = ExcelData.Instance.Getaward_mood_valueData(value);
+                    returnValue[i].Name = moodData.name;
+                    returnValue[i].RewardValue = moodData.correlation_value;
                     break;
             }
         }

@@ -144,7 +144,7 @@ public class TaskManager : BaseManager<TaskManager>, IManager
         if (_data.GetBehaviorID() <= 0) return;
         bool bCanPlay = PlayerManager.SetState(_data.GetLogical());
         if (!bCanPlay) return;
-        ((Player)PlayerDict.player).mCharacterBehavior.SetBehaviorData(_data.GetBehaviorID(), BehaViorFinishCallBack);
+        PlayerDict.player.mCharacterBehavior.SetBehaviorData(_data.GetBehaviorID(), BehaViorFinishCallBack);
     }
 
     private void BehaViorFinishCallBack()
